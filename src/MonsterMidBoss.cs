@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses MonsterAIA behaviour unchanged.
+/// </summary>
+public class MonsterMidBoss : MonsterAIA {
+}

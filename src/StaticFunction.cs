@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class StaticFunction {
+
+	public static bool GetRandom(int range, int total)
+	{
+		if (range <= 0)
+		{
+			return false;
+		}
+		int num = UnityEngine.Random.Range(0, total);
+		return num < range;
+	}
+
+	public static bool GetRandom(int range)
+	{
+		if (range <= 0)
+		{
+			return false;
+		}
+		int num = UnityEngine.Random.Range(0, 100);
+		return num < range;
+	}
+
+	public static bool GetRandom(float range, float total)
+	{
+		if (range <= 0.0)
+		{
+			return false;
+		}
+		float num = UnityEngine.Random.Range(0f, total);
+		return num < range;
+	}
+	
+	public static bool GetRandom(float range)
+	{
+		if (range <= 0f)
+		{
+			return false;
+		}
+		float num = UnityEngine.Random.Range(0f, 1f);
+		return num < range;
+	}
+
+	public static int GetRandom(float[] range)
+	{
+		float num = 0f;
+		for (int i = 0; i < range.Length; i++)
+		{
+			if (range[i] > 0f)
+			{
+				num += range[i];
+			}
+		}
+		if (num < 1f)
+		{
+			num = 1f;
+		}
+		float num2 = UnityEngine.Random.Range(0f, num);
+		for (int j = 0; j < range.Length; j++)
+		{
+			range[j] = (range[j] < 0f) ? 0f : range[j];
+			num2 -= range[j];
+			if (num2 <= 0f)
+			{
+				return j;
+			}
+		}
+		return range.Length;
+	}
+
+	public static List<RaycastHit> MergeRaycastHitArray(RaycastHit[] first, RaycastHit[] second)
+	{
+		List<RaycastHit> list = new List<RaycastHit>();
+		for (int i = 0; i < first.Length; i++)
+		{
+			list.Add(first[i]);
+		}
+		for (int j = 0; j < second.Length; j++)
+		{
+			if (!list.Contains(second[j]))
+			{
+				list.Add(second[j]);
+			}
+		}
+		return list;
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in edit mode too.
+/// </summary>
+[ExecuteInEditMode]
+public class labek : MonoBehaviour {
+
+    public GameObject[] game; 
+    public bool canExecute;
+    public UIAtlas button;
+    public Font myFont;
+	// Use this for initialization
+	void Start () {
+        if (canExecute)
+        {
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                // Substring(0, 5) throws for any child whose name is shorter than five characters.
+                if (transform.GetChild(i).gameObject.name.Substring(0, 5).Equals("level"))
+                {
+                }
+            }
+        }
+	}
+}
