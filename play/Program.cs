@@ -1,0 +1,77 @@
+// The start: plays the Unity player's part. It loads the scene Login, runs frames at a fixed step and
+// obeys the commands typed on standard input (see README).
+using System;
+using System.Globalization;
+using UnityEngine;
+
+namespace Play
+{
+    public static class Program
+    {
+        public const float Step = 1f / 30f;
+
+        /// <summary>A fresh world with the game's scenes, at the first scene.</summary>
+        public static void Boot(string scene = "Login")
+        {
+            Engine.Reset();
+            Engine.SceneBuilder = Scenes.Build;
+            Engine.LoadScene(scene);
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame(Step);
+        }
+
+        public static int Main()
+        {
+            Boot();
+            Frames(1);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                string[] a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (a.Length == 0) continue;
+                try
+                {
+                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, frames <n>, key <name>, text <object>, pref <key>, scene, quit");
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("! " + e.Message);
+                }
+            }
+            return 0;
+        }
+
+        static bool Command(string[] a)
+        {
+            switch (a[0])
+            {
+                case "quit": Engine.QuitRequested = true; return true;
+                case "frames": Frames(int.Parse(a[1])); return true;
+                case "scene": Console.WriteLine(Application.loadedLevelName); return true;
+                case "click": UICamera.Click(Scenes.Find(a[1])); Frames(1); return true;
+                case "tap":
+                    Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0f);
+                    Input.SetMouseButton(0, true); Frames(1);
+                    Input.SetMouseButton(0, false); Frames(1);
+                    return true;
+                case "key":
+                    Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), true); Frames(1);
+                    Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), false); Frames(1);
+                    return true;
+                case "text":
+                    UILabel label = Scenes.Find(a[1]).GetComponent<UILabel>();
+                    Console.WriteLine(label != null ? label.text : "(no label)");
+                    return true;
+                case "pref":
+                    Console.WriteLine(PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1], PlayerPrefs.GetInt(a[1], 0).ToString()) : "(none)");
+                    return true;
+            }
+            return false;
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    }
+}

@@ -1,0 +1,135 @@
+// Stand-in for the Unity engine: the transform hierarchy (only what the game scripts call).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentTr;
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        internal Transform() { }
+
+        public Transform parent
+        {
+            get { return parentTr; }
+            set { SetParent(value, true); }
+        }
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            bool before = gameObject.activeInHierarchy;
+            if (parentTr != null) parentTr.children.Remove(this);
+            parentTr = p;
+            if (p != null) p.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            if (before != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
+        }
+        static float Div(float a, float b) { return b == 0f ? a : a / b; }
+
+        public Transform root { get { return parentTr == null ? this : parentTr.root; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+        public bool IsChildOf(Transform p) { return this == p || (parentTr != null && parentTr.IsChildOf(p)); }
+        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
+
+        public Transform Find(string path)
+        {
+            Transform cur = this;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform c in cur.children) if (!c.destroyed && c.name == part) { next = c; break; }
+                if (next == null) return null;
+                cur = next;
+            }
+            return cur;
+        }
+        public Transform FindChild(string path) { return Find(path); }
+
+        public Vector3 position
+        {
+            get { return parentTr == null ? localPosition : parentTr.TransformPoint(localPosition); }
+            set { localPosition = parentTr == null ? value : parentTr.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentTr == null ? localRotation : parentTr.rotation * localRotation; }
+            set { localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value; }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 lossyScale
+        {
+            get { return parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale); }
+        }
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 w = localRotation * Vector3.Scale(localScale, p) + localPosition;
+            return parentTr == null ? w : parentTr.TransformPoint(w);
+        }
+        public Vector3 InverseTransformPoint(Vector3 w)
+        {
+            Vector3 p = parentTr == null ? w : parentTr.InverseTransformPoint(w);
+            p = Quaternion.Inverse(localRotation) * (p - localPosition);
+            return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
+        }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+        public void Translate(Vector3 v) { Translate(v, Space.Self); }
+        public void Translate(Vector3 v, Space relativeTo)
+        {
+            position += relativeTo == Space.Self ? rotation * v : v;
+        }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
+        public void Rotate(Vector3 euler, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(euler);
+            if (relativeTo == Space.Self) localRotation = localRotation * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            if (relativeTo == Space.Self) localRotation = localRotation * q;
+            else rotation = q * rotation;
+        }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+        public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
+        public void LookAt(Vector3 target, Vector3 worldUp)
+        {
+            Vector3 d = target - position;
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+    }
+}
