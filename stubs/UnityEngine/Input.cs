@@ -1,0 +1,77 @@
+// Stand-in for the Unity engine: input (only what the game scripts call).
+// The host sets the state:
+//   Input.mousePosition = new Vector3(x, y, 0);     (screen pixels, origin bottom left)
+//   Input.SetMouseButton(int button, bool down);     Input.SetKey(KeyCode key, bool down);
+//   Input.SetAxis(string axis, float value);         (kept until set again; GetAxis is 0 unless set)
+//   Input.SetTouches(params Touch[] touches);        (kept until set again)
+// GetMouseButtonDown/Up and GetKeyDown/Up are true from the change until Input.EndFrame(), which the frame loop
+// calls at the end of each frame. Input.Clear() drops all of it (for a fresh world).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static Touch[] touchList = new Touch[0];
+        const int Mouse = 1000;   // mouse button n is held as Mouse + n, beside the key codes
+
+        public static Vector3 mousePosition { get; set; }
+
+        static void Set(int code, bool isDown)
+        {
+            if (isDown ? held.Add(code) : held.Remove(code)) (isDown ? down : up).Add(code);
+        }
+        public static void SetMouseButton(int button, bool isDown) { Set(Mouse + button, isDown); }
+        public static void SetKey(KeyCode key, bool isDown) { Set((int)key, isDown); }
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+        public static void SetTouches(params Touch[] touches) { touchList = touches; }
+        public static void EndFrame() { down.Clear(); up.Clear(); }
+        public static void Clear() { EndFrame(); held.Clear(); axes.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero; }
+
+        public static bool GetMouseButton(int button) { return held.Contains(Mouse + button); }
+        public static bool GetMouseButtonDown(int button) { return down.Contains(Mouse + button); }
+        public static bool GetMouseButtonUp(int button) { return up.Contains(Mouse + button); }
+
+        static int Code(string name)
+        {
+            KeyCode k;
+            return Enum.TryParse(name, true, out k) ? (int)k : -1;
+        }
+        public static bool GetKey(KeyCode key) { return held.Contains((int)key); }
+        public static bool GetKey(string name) { return held.Contains(Code(name)); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains((int)key); }
+        public static bool GetKeyDown(string name) { return down.Contains(Code(name)); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains((int)key); }
+
+        public static float GetAxis(string axisName)
+        {
+            float v;
+            return axes.TryGetValue(axisName, out v) ? v : 0f;
+        }
+
+        public static int touchCount { get { return touchList.Length; } }
+        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+        public static Touch GetTouch(int index) { return touchList[index]; }
+    }
+}
