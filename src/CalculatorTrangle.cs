@@ -118,7 +118,7 @@ public class CalculatorTrangle {
 		totalAngle+=Vector3.Angle((detecPoint-leftDown),(detecPoint-rightDown));
 		totalAngle+=Vector3.Angle((detecPoint-rightDown),(detecPoint-rightUp));
 		totalAngle+=Vector3.Angle((detecPoint-rightUp),(detecPoint-leftUp));
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}
@@ -143,7 +143,7 @@ public class CalculatorTrangle {
 		totalAngle+=Vector3.Angle((detecPoint-leftDown),(detecPoint-rightDown));
 		totalAngle+=Vector3.Angle((detecPoint-rightDown),(detecPoint-rightUp));
 		totalAngle+=Vector3.Angle((detecPoint-rightUp),(detecPoint-leftUp));
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}
@@ -156,7 +156,7 @@ public class CalculatorTrangle {
 		totalAngle+=Vector3.Angle((detecPoint-point2),(detecPoint-point3));
 		totalAngle+=Vector3.Angle((detecPoint-point3),(detecPoint-point4));
 		totalAngle+=Vector3.Angle((detecPoint-point4),(detecPoint-point1));
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}
@@ -179,7 +179,7 @@ public class CalculatorTrangle {
 			}
 		}
 		Debug.Log("Angle:"+totalAngle);
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}
@@ -205,7 +205,7 @@ public class CalculatorTrangle {
 				totalAngle+=Vector3.Angle((detecPoint-points[i].position),(detecPoint-points[i+1].position));
 			}
 		}
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}
@@ -229,7 +229,7 @@ public class CalculatorTrangle {
 			}
 		}
 		Debug.Log("Angle:"+totalAngle);
-		if(totalAngle.ToString()=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}

@@ -264,13 +264,13 @@ public class MonsterBoss : MonsterAI
 			// 4 Lightning, 5 Paralysis. The param table must hold every key read here once
 			// DizzyPro is present. GetDataSkill leaves out "Paralysis_Pro", so unboxing it from
 			// that table throws.
-			int state = StaticFunction.GetRandom(
+			int state = StaticFunction.GetRandom(new float[]{
 				(float)param["DizzyPro"] - character.attributesImplementor.rDizzyPro,
 				(float)param["FrozenPro"] - character.attributesImplementor.rFrozenPro,
 				(float)param["ColdPro"] - character.attributesImplementor.rColdPro,
 				(float)param["CalcinationPro"] - character.attributesImplementor.rCalcinationPro,
 				(float)param["LightningPro"] - character.attributesImplementor.rLightningPro,
-				(float)param["Paralysis_Pro"] - character.attributesImplementor.rParalysisPro);
+				(float)param["Paralysis_Pro"] - character.attributesImplementor.rParalysisPro});
 			
 			
 			switch (state)

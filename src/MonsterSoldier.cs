@@ -180,7 +180,7 @@ public class MonsterSoldier : MonsterAIA
         // The direction is taken from the zombie's body rather than the hand, and the bomb is
         // aimed at the player whatever the current target is.
         bulletSC.moveDir = (player.transform.position - transform.position).normalized;
-        bulletSC.playerAiA = player;
+        bulletSC.playerAiA = (PlayerAIA)player;
         bulletSC.addEffect.Add("EffectMask", character.attributes.effectMask);
         bulletSC.addEffect.Add("FrozenPro", character.frozenRate);
         bulletSC.addEffect.Add("FrozenTime", character.frozenTime);
@@ -213,7 +213,7 @@ public class MonsterSoldier : MonsterAIA
         bombshell.transform.position = handPos.transform.position;
         Bullet bulletSC = bombshell.GetComponent<Bullet>();
         bulletSC.moveDir = (player.transform.position - transform.position).normalized;
-        bulletSC.playerAiA = player;
+        bulletSC.playerAiA = (PlayerAIA)player;
         bulletSC.addEffect.Add("EffectMask", character.attributes.effectMask);
         bulletSC.addEffect.Add("FrozenPro", character.frozenRate);
         bulletSC.addEffect.Add("FrozenTime", character.frozenTime);
@@ -308,7 +308,7 @@ public class MonsterSoldier : MonsterAIA
                 bulletObject.transform.position = handPos.transform.position;
                 Bullet bullet = bulletObject.GetComponent<Bullet>();
                 bullet.moveDir = (player.transform.position - handPos.transform.position).normalized;
-                bullet.playerAiA = player;
+                bullet.playerAiA = (PlayerAIA)player;
                 bullet.targetType = Bullet.TargetType.PLAYER;
                 bullet.addEffect = GetData();
             }
@@ -322,7 +322,7 @@ public class MonsterSoldier : MonsterAIA
             survivorBulletObject.transform.position = handPos.transform.position;
             Bullet survivorBullet = survivorBulletObject.GetComponent<Bullet>();
             survivorBullet.moveDir = (target.transform.position - handPos.transform.position).normalized;
-            survivorBullet.playerAiA = player;
+            survivorBullet.playerAiA = (PlayerAIA)player;
             survivorBullet.targetType = Bullet.TargetType.SURVIROUS;
             survivorBullet.survirous = target.GetComponent<MonsterAI>();
             survivorBullet.addEffect = GetData();
@@ -337,7 +337,7 @@ public class MonsterSoldier : MonsterAIA
             // at the hit transform.
             Vector3 barricadePos = new Vector3(target.parent.parent.transform.position.x, 1f, target.parent.parent.transform.position.z);
             barricadeBullet.moveDir = (barricadePos - handPos.transform.position).normalized;
-            barricadeBullet.playerAiA = player;
+            barricadeBullet.playerAiA = (PlayerAIA)player;
             barricadeBullet.targetType = Bullet.TargetType.BARRICADES;
             barricadeBullet.barricades = target.GetComponent<GroundLife>();
             barricadeBullet.addEffect = GetData();
@@ -379,7 +379,7 @@ public class MonsterSoldier : MonsterAIA
                 bulletObject.transform.position = handPos.transform.position;
                 Bullet bullet = bulletObject.GetComponent<Bullet>();
                 bullet.moveDir = (player.transform.position - handPos.transform.position).normalized;
-                bullet.playerAiA = player;
+                bullet.playerAiA = (PlayerAIA)player;
                 bullet.targetType = Bullet.TargetType.PLAYER;
                 bullet.addEffect = GetData();
             }
@@ -390,7 +390,7 @@ public class MonsterSoldier : MonsterAIA
                 survivorBulletObject.transform.position = handPos.transform.position;
                 Bullet survivorBullet = survivorBulletObject.GetComponent<Bullet>();
                 survivorBullet.moveDir = (target.transform.position - handPos.transform.position).normalized;
-                survivorBullet.playerAiA = player;
+                survivorBullet.playerAiA = (PlayerAIA)player;
                 survivorBullet.targetType = Bullet.TargetType.SURVIROUS;
                 survivorBullet.survirous = target.GetComponent<MonsterAI>();
                 survivorBullet.addEffect = GetData();
@@ -402,7 +402,7 @@ public class MonsterSoldier : MonsterAIA
                 barricadeBulletObject.transform.position = handPos.transform.position;
                 Bullet barricadeBullet = barricadeBulletObject.GetComponent<Bullet>();
                 barricadeBullet.moveDir = (target.transform.position - handPos.transform.position).normalized;
-                barricadeBullet.playerAiA = player;
+                barricadeBullet.playerAiA = (PlayerAIA)player;
                 barricadeBullet.targetType = Bullet.TargetType.BARRICADES;
                 barricadeBullet.barricades = target.GetComponent<GroundLife>();
                 barricadeBullet.addEffect = GetData();

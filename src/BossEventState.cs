@@ -1,0 +1,6 @@
+public enum BossEventState
+{
+    EventStart,
+    LoopRunning,
+    LoopComplete
+}

@@ -1,0 +1,5 @@
+public enum BossType
+{
+    Self,
+    Caller
+}
