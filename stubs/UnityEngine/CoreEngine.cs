@@ -138,6 +138,7 @@ namespace UnityEngine
             Time.frameCount = 0; Time.timeScale = 1f;
             Application.loadedLevelName = "";
             PlayerPrefs.Reload();
+            Input.Clear();
         }
 
         /// <summary>An inactive template outside the scene: no messages run on it until it is instantiated.</summary>
