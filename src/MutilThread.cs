@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Threading;
+
+/// <summary>
+/// Saves GameData on a background thread so a tap does not wait for the write. A failed save sets
+/// isThreadException, and callers then flush on the main thread instead.
+/// </summary>
+public static class MutilThread
+{
+    public static bool isThreadException = false;
+
+    public static void InitThreadFlush()
+    {
+        Thread flushThread = new Thread(ThreadFlush);
+        flushThread.IsBackground = true;
+        flushThread.Start();
+    }
+
+    static void ThreadFlush()
+    {
+        try
+        {
+            GameData.Flush();
+        }
+        catch (System.Exception e)
+        {
+            isThreadException = true;
+            Debug.Log("MutilThread flush failed: " + e.Message);
+        }
+    }
+}
