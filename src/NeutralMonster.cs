@@ -1,0 +1,5 @@
+public enum NeutralMonster
+{
+    rat,
+    raven
+}

@@ -1,0 +1,8 @@
+public enum NeutralMonsterPosture
+{
+    None,
+    idle,
+    eat,
+    walk,
+    fly
+}

@@ -1,0 +1,7 @@
+public enum PathType
+{
+    Single,
+    Circle,
+    PingPong,
+    PingPong_Circle
+}
