@@ -43,7 +43,7 @@ public class MonsterManager : MonoBehaviour
     void Awake()
     {
         INSTANTIATE = this;
-        monsterList.Clear();
+        monsterList.RemoveAll(monster => monster == null);
         otherTargetList.RemoveAll(target => target == null);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAI>();
         PlayerPosition = player.transform.position;
