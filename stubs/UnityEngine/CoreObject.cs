@@ -157,6 +157,7 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+        public bool isStatic;
         public string tag { get { return objTag; } set { objTag = value; } }
         public int layer { get { return objLayer; } set { objLayer = value; } }
         public bool CompareTag(string t) { return objTag == t; }
