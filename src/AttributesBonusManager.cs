@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The timed bonuses on a character. Each one counts down in Refresh and is removed, with its effect,
-/// when its time is up; attributesSummary says which states are on. "UnMatch" makes the character
-/// immune to states and damage while it lasts.
+/// The timed bonuses on a character; attributesSummary says which states are on. A bonus ends when its
+/// time is up, or, if it shows an effect, when the effect is gone (its EffectFollow time, which a repeated
+/// hit extends). "UnMatch" makes the character immune to states and damage while it lasts.
 /// </summary>
 [System.Serializable]
 public class AttributesBonusManager
@@ -30,7 +30,7 @@ public class AttributesBonusManager
         for (int i = bonusList.Count - 1; i >= 0; i--)
         {
             bonusList[i].effectTime -= deltaTime;
-            if (bonusList[i].effectTime <= 0)
+            if (ReferenceEquals(bonusList[i].effect, null) ? bonusList[i].effectTime <= 0 : !bonusList[i].effect)
             {
                 RemoveAt(i);
             }
