@@ -13,6 +13,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, KeyValuePair<char, string>> prefs;
+        static readonly object gate = new object();
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
@@ -45,11 +46,11 @@ namespace UnityEngine
             return b.ToString();
         }
 
-        static void Set(string key, char type, string value) { Prefs[key] = new KeyValuePair<char, string>(type, value); Save(); }
+        static void Set(string key, char type, string value) { lock (gate) { Prefs[key] = new KeyValuePair<char, string>(type, value); Save(); } }
         static string Get(string key, char type)
         {
             KeyValuePair<char, string> v;
-            return Prefs.TryGetValue(key, out v) && v.Key == type ? v.Value : null;
+            lock (gate) return Prefs.TryGetValue(key, out v) && v.Key == type ? v.Value : null;
         }
 
         public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
@@ -66,13 +67,13 @@ namespace UnityEngine
             return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture);
         }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
+        public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
+        public static void DeleteKey(string key) { lock (gate) if (Prefs.Remove(key)) Save(); }
+        public static void DeleteAll() { lock (gate) { Prefs.Clear(); Save(); } }
         public static void Save()
         {
-            File.WriteAllLines(FilePath, Prefs.Select(p => p.Value.Key + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.Value)));
+            lock (gate) File.WriteAllLines(FilePath, Prefs.Select(p => p.Value.Key + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.Value)));
         }
-        public static void Reload() { prefs = null; }
+        public static void Reload() { lock (gate) prefs = null; }
     }
 }
