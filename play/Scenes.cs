@@ -32,7 +32,7 @@ namespace Play
         {
             foreach (Transform c in t)
             {
-                Transform r = c.name == name ? c : Search(c, name);
+                Transform r = c.name == name ? c : c.Find(name) ?? Search(c, name);
                 if (r != null) return r;
             }
             return null;
