@@ -121,6 +121,7 @@ public class EmailClickEvent : MonoBehaviour {
 		fileName = Application.persistentDataPath + "/EmailData.xml";
 
 		//初始化邮件
+		ReadEmailXml();
 		InitEmail();
 
 		//判断是否有新邮件图标提示
@@ -294,7 +295,7 @@ public class EmailClickEvent : MonoBehaviour {
 		newEmail.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		newEmail.transform.localPosition = new Vector3(0.0f,100.0f,0.0f);
 		// Every mail added through this method is unread. The view is repositioned and emailIcon
-		// is rebuilt, but nothing is saved to disk here.
+		// is rebuilt; the recount saves the mails.
 		newEmail.name = "email01";
 
 		newEmail.transform.FindChild("title").GetComponent<UILabel>().text = title;
@@ -325,8 +326,8 @@ public class EmailClickEvent : MonoBehaviour {
 		newEmail.transform.parent = emailGrid.transform;
 		newEmail.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		newEmail.transform.localPosition = new Vector3(0.0f,position,0.0f);
-		// Each loaded mail becomes email01 and pushes the earlier ones down, so the file order
-		// ends up reversed in the grid. WriteEmailXml stores the mails in reverse to compensate.
+		// Each loaded mail becomes email01 and pushes the earlier ones down; the file holds the
+		// oldest first, so the last one read, the newest, sits on top.
 		newEmail.name = "email01";
 		
 		newEmail.transform.FindChild("title").GetComponent<UILabel>().text = title;
@@ -456,8 +457,7 @@ public class EmailClickEvent : MonoBehaviour {
 			}
 		}
 		
-		//将保存邮件调整为倒序输入
-		for(int i = eIconNum-1; i>=0; i--)
+		for(int i = 0; i < eIconNum; i++)
 		{
 			XmlElement write = xmlDoc.CreateElement("EmailDetail");
 			getSel.AppendChild(write);
@@ -541,5 +541,6 @@ public class EmailClickEvent : MonoBehaviour {
 		emailNum = emailGrid.childCount;
 		// The label shows unread/total, e.g. "2/5" means 2 unread out of 5.
 		emailNumLabel.text = read.ToString() + "/" + emailNum.ToString();
+		WriteEmailXml();
 	}
 }

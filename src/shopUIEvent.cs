@@ -40,6 +40,9 @@ public class shopUIEvent : MonoBehaviour {
     static int[] productGold = {0, 5000, 12000, 32000, 70000, 0, 0, 0, 0, 0};
     static int[] productDiamond = {0, 0, 0, 0, 0, 50, 120, 320, 700, 1500};
 
+    public GameObject[] buyBtn;
+    public UILabel[] priceLabel;
+
     private static shopUIEvent mInstance = null;
     public static shopUIEvent GetInstance()
     {
@@ -53,6 +56,50 @@ public class shopUIEvent : MonoBehaviour {
     void Awake()
     {
         mInstance = this;
+    }
+
+    void Start()
+    {
+        for (int i = 0; i < buyBtn.Length; i++)
+        {
+            UIEventListener.Get(buyBtn[i]).onClick = BuyClick;
+        }
+    }
+
+    void OnEnable()
+    {
+        if (RMBNum[0] == 0)
+        {
+            SetMoneyNum();
+        }
+        string symbolText = UCIndiaSDK.isINR ? "INR " : "$ ";
+        for (int i = 0; i < priceLabel.Length; i++)
+        {
+            priceLabel[i].text = symbolText + RMBNum[i].ToString();
+        }
+    }
+
+    /// <summary>
+    /// A buy tap goes to the billing SDK; nothing is given until its success callback arrives.
+    /// </summary>
+    void BuyClick(GameObject btn)
+    {
+        if (canBuy)
+        {
+            canBuy = false;
+            Invoke("CanBuySet", 2f);
+            int product = System.Array.IndexOf(buyBtn, btn);
+            if (QuataNexSDK.SDKOpen)
+            {
+                QuataNexSDK.Instance.DoCharge(product + 1);
+            }
+            UCIndiaSDK.GetInstance().Pay((UCIndiaSDK.PRODUCT)product);
+        }
+    }
+
+    void CanBuySet()
+    {
+        canBuy = true;
     }
 
     /// <summary>
