@@ -46,11 +46,14 @@ public class TaskSystem : MonoBehaviour
 
     /// <summary>
     /// 任务进度初始化: a daily or money task counts from the moment it is handed out, so the
-    /// statistic of the loaded task starts again from "no record".
+    /// statistic of the loaded task starts again from "no record"; a daily task handed out again
+    /// on a later day is unclaimed again.
     /// </summary>
     public virtual void taskProgressInit(TaskType tType)
     {
         GameData.SetInt(TaskStatKey(tType), NoRecord());
+        if (tType == TaskType.dailyTask)
+            GameData.SetInt(keyName + "Complete", 0);
     }
 
     /// <summary>

@@ -101,12 +101,10 @@ public class taskEvent : TaskSystem {
 			Hashtable hasNum = new Hashtable();
 			for(int i = 0;i < 4;i ++)
 			{
-				// Retries draw from 0..11 instead of 1..20, so a duplicate can be replaced by task
-				// 0 or a lower id.
 				int temNum = UnityEngine.Random.Range(1,21);
 				while(hasNum.ContainsValue(temNum))
 				{
-					temNum = UnityEngine.Random.Range(0,12);
+					temNum = UnityEngine.Random.Range(1,21);
 				}
 				hasNum.Add(i,temNum);
 				GameData.SetInt("dailyTask"+(i+1),temNum);
@@ -118,6 +116,7 @@ public class taskEvent : TaskSystem {
 			}
 			GameData.SetInt("dailyTaskNum",1);
 			
+			getTaskXMLData(TaskType.dailyTask,GameData.GetInt("dailyTask1"));
 			taskProgressInit(TaskType.dailyTask);
 			// Set to 0 on a new day; moneyTaskInit only writes 1 when the key is missing, so the
 			// label can read (0/20).
@@ -360,9 +359,7 @@ public class taskEvent : TaskSystem {
 			dailyTaskInit();	    // 刷新任务同时刷新每日任务，用于处于新手指导阶段，每次刷新一个任务达到day1完成标准
 		}
 
-		// Round 20 hides both buttons even when GoldAdd fails, since temTaskLoop is computed
-		// before the charge.
-		if(temTaskLoop == 20){
+		if(GameData.GetInt("moneyTaskLoop") == 20){
 			moneyRefreshBtn.SetActive(false);
 			moneyGetBtn.SetActive(false);
 
@@ -387,7 +384,7 @@ public class taskEvent : TaskSystem {
 			// false after a full bar.
 			moneyRefreshBtnClick(obj);
 			moneyGetBtn.SetActive(false);
-			moneyRefreshBtn.SetActive(true);
+			moneyRefreshBtn.SetActive(GameData.GetInt("moneyTaskLoop") < 20);
 			GameData.SetInt("moneyTaskMaxGet",0);
 		}else{
 			moneyGetBtn.SetActive(false);
