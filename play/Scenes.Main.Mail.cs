@@ -32,7 +32,7 @@ namespace Play
             mail.emailGrid = grid.transform;
 
             mail.emailDetailPanel = Obj("emailDetail", mail.emailScaleTS);
-            mail.selectMark = Obj("selectMark", mail.emailDetailPanel);
+            mail.selectMark = Obj("propSelectMark", mail.emailDetailPanel);
             mail.emailProp = new[] { Clickable("emailProp1", mail.emailDetailPanel) };
             Button("getBtn", mail.emailDetailPanel, mail, "getBtn");
             GameObject close = Button("emailCloseBtn", mail.emailScaleTS, mail, "closeBtn2", "closeBtn");

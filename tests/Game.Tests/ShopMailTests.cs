@@ -49,6 +49,8 @@ public class ShopMailTests
         Assert.Equal("1/2", Text("emailNum"));
         Assert.True(Shown("newMail"));
         Assert.True(Shown("emailDetail"));
+        Click("emailProp1");
+        Assert.True(Shown("propSelectMark"));
         Click("getBtn");
         Assert.True(Shown("emailView"));
         string file = File.ReadAllText(IOPath.Combine(Engine.DataPath, "EmailData.xml"));
