@@ -14,6 +14,7 @@ namespace Play
         public static void Boot(string scene = "Login")
         {
             Engine.Reset();
+            Prefabs.Register();
             Engine.SceneBuilder = Scenes.Build;
             Engine.LoadScene(scene);
         }
@@ -34,7 +35,7 @@ namespace Play
                 if (a.Length == 0) continue;
                 try
                 {
-                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, frames <n>, key <name>, text <object>, pref <key>, scene, quit");
+                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object>, pref <key>, scene, battle, quit");
                 }
                 catch (Exception e)
                 {
@@ -57,6 +58,12 @@ namespace Play
                     Input.SetMouseButton(0, true); Frames(1);
                     Input.SetMouseButton(0, false); Frames(1);
                     return true;
+                case "hold":
+                    Input.mousePosition = new Vector3(F(a[1]), F(a[2]), 0f);
+                    Input.SetMouseButton(0, true); Frames(int.Parse(a[3]));
+                    Input.SetMouseButton(0, false); Frames(1);
+                    return true;
+                case "battle": Console.WriteLine(BattleScene.Status()); return true;
                 case "key":
                     Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), true); Frames(1);
                     Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), false); Frames(1);

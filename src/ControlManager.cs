@@ -120,8 +120,16 @@ public abstract class ControlManager : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// A rebirth spent at zero health: back at full health, alive.
+    /// </summary>
     public virtual void RebirthPosture()
     {
+        Character character = GetComponent<Character>();
+        character.attributes.currectHelth = character.attributesImplementor.Health;
+        controlPosture.isRebirth = false;
+        controlPosture.isDie = false;
+        controlState = CharacterPosture.Idle;
     }
 
     public virtual void DizzyPosture()

@@ -1,10 +1,11 @@
 /// <summary>
-/// Bits of the value HurtHandle returns to a bullet (1 = the hit landed): CRIT bursts into a splash,
-/// RETURN lets the bullet fly on, BOMB hits the shooter back.
+/// Bits of the value HurtHandle returns to a bullet (1 = the hit landed): RETURN (a strike, the weapon's
+/// penetrance) lets the bullet fly on, CRIT (a splash) bursts over the zombies around, BOMB (the monster's
+/// rebound) hits the shooter back.
 /// </summary>
 public enum HurtType
 {
-    CRIT = 2,
-    RETURN = 4,
+    RETURN = 2,
+    CRIT = 4,
     BOMB = 8
 }

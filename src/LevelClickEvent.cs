@@ -6,7 +6,8 @@ using UnityEngine;
 /// skills keep, the level's three tasks, and the end of the level. A win (GameState WIN) records the
 /// stage as cleared (BigLevel{B}SmallLevel{S} = 1), its stars (Big{B}Small{S}Star, kept at the best),
 /// the level tasks done (LevelTask{ID}Complete = 1), the statistics and the stage's XP and gold; a loss
-/// (LOSE or PLAYERDIE) records the statistics only. backBtn goes back to main, to the battle panel.
+/// (LOSE or PLAYERDIE) records the statistics only; a revive from the lose panel (PlayerAI.ReLife) lets the
+/// level go on. backBtn goes back to main, to the battle panel.
 /// </summary>
 public class LevelClickEvent : MonoBehaviour
 {
@@ -106,6 +107,12 @@ public class LevelClickEvent : MonoBehaviour
             {
                 LevelEnd(false);
             }
+        }
+        else if (GameManager.GAMESTATE == GameState.RUN && losePanel && losePanel.activeSelf)
+        {
+            // Revived (PlayerAI.ReLife from the lose panel): the level goes on.
+            isOver = false;
+            losePanel.SetActive(false);
         }
     }
 

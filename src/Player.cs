@@ -65,6 +65,9 @@ public class Player : Character
                 weapons[index].damage = int.Parse(row.Attributes["attack"].InnerXml);
                 weapons[index].shootRate = float.Parse(row.Attributes["attack_frequency"].InnerXml);
                 weapons[index].shootCost = (int)float.Parse(row.Attributes["shoot_cost"].InnerXml);
+                weapons[index].critPro = float.Parse(row.Attributes["crit_rate"].InnerXml);
+                weapons[index].strikePro = float.Parse(row.Attributes["penetrance_rate"].InnerXml);
+                weapons[index].splashPro = float.Parse(row.Attributes["splash_rate"].InnerXml);
                 weapons[index].maxEnergy = (int)float.Parse(row.Attributes["m_power"].InnerXml);
             }
         }

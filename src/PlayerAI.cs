@@ -73,7 +73,7 @@ public class PlayerAI : ControlManager
 			else
 			{
 				controlPosture.isDie = true;
-				controlState = CharacterPosture.Die;
+				controlState = controlPosture.isRebirth ? CharacterPosture.Rebirth : CharacterPosture.Die;
 			}
 			//执行
 			ExecutionInstruction();
@@ -90,12 +90,13 @@ public class PlayerAI : ControlManager
 		{
 			if (character.attributes.currectHelth <= 0)
 			{
-				// Health at zero with rebirths left spends one and sets the rebirth flag;
-				// PostureLimit then makes Rebirth the final posture.
+				// Health at zero with rebirths left spends one and takes the Rebirth posture,
+				// which brings the player back.
 				if (character.attributes.reBirthCount > 0)
 				{
 					controlPosture.isRebirth = true;
 					character.attributes.reBirthCount -= 1;
+					controlState = CharacterPosture.Rebirth;
 				}
 				else
 				{

@@ -1,0 +1,404 @@
+// Battle: level play, aim and fire, zombie AI, player damage (jobs 15, 16, 17, 20). Each test starts as
+// Begin on a stage does (BeginClickEvent saves the stage, LoadingEvent names its scene) for a player who has
+// finished the guide with the default items equipped, then taps and runs frames.
+using System;
+using System.Collections;
+using System.Linq;
+using Play;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+    PlayerAIA player;
+    static readonly Vector3 ground = new Vector3(0f, 0f, 12f);
+
+    void Begin(int big = 1, int small = 1, string weapon = "Z1_JQ_LV1", string weaponID = "2001001", string fenceID = "7000001")
+    {
+        // The last test's world leaves as at a scene change, so its zombies leave the game's static lists.
+        Engine.LoadScene("");
+        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
+        PlayerPrefs.Reload();
+        GameData.SetString("equipBar1Name", weapon);
+        GameData.SetString("equipBar1ID", weaponID);
+        GameData.SetString("equipBar5Name", "Z1_Fence1");
+        GameData.SetString("equipBar5ID", fenceID);
+        GameData.SetInt("gold", 1000);
+        GameData.SetInt("BigLevel", big);
+        GameData.SetInt("SmallLevel", small);
+        newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
+        UnityEngine.Random.seed = 11;
+        Program.Boot(LoadingEvent.NextLevel);
+        player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
+    }
+
+    static void Seconds(float s) { Program.Frames((int)Math.Round(s / Program.Step)); }
+
+    static void Hold(Vector3 world, int frames)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+        Input.SetMouseButton(0, true);
+        Program.Frames(frames);
+        Input.SetMouseButton(0, false);
+        Program.Frames(1);
+    }
+
+    static void Tap(Vector3 world) { Hold(world, 1); }
+
+    static Vector3 Body(MonsterAI zombie) { return zombie.transform.position + Vector3.up; }
+
+    static MonsterAI[] Zombies { get { return MonsterManager.monsterList.ToArray(); } }
+
+    static Bullet[] Bullets { get { return UnityEngine.Object.FindObjectsOfType<Bullet>(); } }
+
+    static Transform[] Spawned(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name + "(Clone)").ToArray();
+    }
+
+    static void Click(string name)
+    {
+        UICamera.Click(Scenes.Find(name));
+        Program.Frames(1);
+    }
+
+    /// <summary>Each frame aims at the first zombie that can be hit, held down; up while there is none.</summary>
+    static void FightUntilTheEnd(float maxSeconds)
+    {
+        for (int i = 0; i < maxSeconds / Program.Step && GameManager.GAMESTATE == GameState.RUN; i++)
+        {
+            MonsterAI zombie = Zombies.FirstOrDefault(z => z.collider.enabled);
+            if (zombie) Input.mousePosition = Camera.main.WorldToScreenPoint(Body(zombie));
+            Input.SetMouseButton(0, zombie);
+            Program.Frames(1);
+        }
+        Input.SetMouseButton(0, false);
+    }
+
+    // ---- level play (job 15) ----
+
+    [Fact]
+    public void TheStageBringsItsZombiesAlongItsPath()
+    {
+        Begin(1, 1);
+        Seconds(10f);
+
+        Assert.Equal(6, Zombies.Length);
+        Assert.All(Zombies, z => Assert.Equal(0f, z.transform.position.x, 3));
+        Assert.True(Zombies[0].transform.position.z < Zombies[5].transform.position.z);
+        Assert.True(Zombies[0].transform.position.z < 13f);
+
+        Click("Pause");
+        Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void AWinRecordsTheStageForMainThenBackGoesThere()
+    {
+        Begin(1, 1);
+        FightUntilTheEnd(120f);
+        Program.Frames(1);
+
+        Assert.Equal(GameState.WIN, GameManager.GAMESTATE);
+        Assert.True(Scenes.Find("WinPanel").activeSelf);
+        Assert.Equal(1, GameData.GetInt("BigLevel1SmallLevel1"));
+        Assert.Equal(3, GameData.GetInt("Big1Small1Star"));
+        Assert.Equal(1, GameData.GetInt("LevelTask111Complete"));
+        Assert.Equal(1, GameData.GetInt("LevelTask112Complete"));
+        Assert.Equal(40, GameData.GetInt("playerExperience"));
+        Assert.Equal(1000 - LevelClickEvent.Instance.levelGoldCost + 25 * 10 + 100, GameData.GetInt("gold"));
+        Assert.Equal(1, mainEvent.levelToMain);
+
+        Click("Back");
+        Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TheLevelIsLostWhenZombiesBreakThrough()
+    {
+        Begin(1, 1);
+        for (int i = 0; i < 150 && GameManager.GAMESTATE == GameState.RUN; i++) Seconds(1f);
+
+        Assert.Equal(GameState.PLAYERDIE, GameManager.GAMESTATE);
+        Assert.Equal(BarState.Complete, UnityEngine.Object.FindObjectOfType<Barricades>().barState);
+        Assert.Equal(0f, player.character.attributes.currectHelth);
+        Assert.True(Scenes.Find("LosePanel").activeSelf);
+        Assert.NotEqual(1, GameData.GetInt("BigLevel1SmallLevel1"));
+        Assert.Equal(0, GameData.GetInt("playerExperience"));
+
+        Click("Menu");
+        Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    // ---- aim and fire (job 16) ----
+
+    [Fact]
+    public void ATapLocksAZombieAndTheTurretShootsItDead()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Tap(Body(zombie));
+
+        Assert.True(Spawned("Select")[0].gameObject.activeSelf);
+        Assert.True(Bullets.Length > 0);
+        Assert.True(GameData.GetInt("gold") < 1000);
+        for (int i = 0; i < 10 && zombie.character.attributes.currectHelth > 0; i++) Seconds(1f);
+
+        Assert.DoesNotContain(zombie, Zombies);
+        Assert.Equal(1000 - LevelClickEvent.Instance.levelGoldCost + 10, GameData.GetInt("gold"));
+        Assert.Equal(5, player.character.weapon.energy);
+        Assert.Equal(1, GameData.GetInt("ATask3ID3000001"));
+        Seconds(2f);
+        Assert.False(zombie);
+    }
+
+    [Fact]
+    public void ATapOnTheHudOrWithoutGoldDoesNotFire()
+    {
+        Begin();
+        Vector3 pause = Scenes.Find("Pause").transform.position;
+        Input.mousePosition = Scenes.Find("Camera").GetComponent<Camera>().WorldToScreenPoint(pause);
+        Input.SetMouseButton(0, true);
+        Program.Frames(5);
+        Input.SetMouseButton(0, false);
+        Assert.Empty(Bullets);
+
+        GameData.SetInt("gold", 0);
+        Hold(ground, 5);
+        Assert.Empty(Bullets);
+        Assert.True(Scenes.Find("MoneyEmpty").activeSelf);
+    }
+
+    [Theory]
+    [InlineData("Z1_JQ_LV1", "2001001", 1, 1)]
+    [InlineData("Z1_SD_LV1", "2021001", 3, 3)]
+    [InlineData("Z1_HP_LV1", "2011001", 2, 2)]
+    [InlineData("Z1_DCP_LV1", "2031001", 1, 2)]
+    public void EachWeaponFiresItsPattern(string weapon, string id, int bulletsAShot, int firePoints)
+    {
+        Begin(1, 1, weapon, id);
+        Tap(ground);
+        Seconds(0.35f);
+        int bullets = Bullets.Length;
+        var points = new System.Collections.Generic.HashSet<double>(Bullets.Select(b => Math.Round(b.transform.position.x, 2)));
+        Seconds(0.8f);
+        Tap(ground);
+        Seconds(0.35f);
+        points.UnionWith(Bullets.Select(b => Math.Round(b.transform.position.x, 2)));
+
+        Assert.Equal(bulletsAShot, bullets);
+        Assert.Equal(firePoints, points.Count);
+    }
+
+    [Fact]
+    public void ATapOnTheBarricadeRepairsItUntilTheNextShot()
+    {
+        Begin();
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        bar.health = 50f;
+        Tap(bar.transform.position + new Vector3(0f, 0.75f, 0f));
+        Seconds(0.5f);
+
+        Assert.Empty(Bullets);
+        Assert.Equal(BarState.Repair, UnityEngine.Object.FindObjectOfType<Barricades>().barState);
+        Assert.True(bar.health > 60f);
+
+        Tap(ground);
+        float health = bar.health;
+        Seconds(0.5f);
+        Assert.Equal(BarState.Normal, UnityEngine.Object.FindObjectOfType<Barricades>().barState);
+        Assert.Equal(health, bar.health);
+    }
+
+    [Theory]
+    [InlineData("Zombie", "Z1_Blood")]
+    [InlineData("Ground", "Z1_Dirt")]
+    [InlineData("GroundLife", "Z1_Dirt")]
+    [InlineData("Dun", "Z1_Dirt")]
+    public void BulletsStopAtWhatTheirTagSays(string tag, string effect)
+    {
+        Begin();
+        GameObject target;
+        if (tag == "Zombie")
+        {
+            Seconds(1.6f);
+            target = Zombies[0].gameObject;
+        }
+        else
+        {
+            target = new GameObject("Target") { tag = tag, layer = tag == "Ground" ? Layers.Ground : tag == "Dun" ? Layers.Dun : Layers.GroundLife };
+            target.transform.position = new Vector3(0f, 1f, 8f);
+            target.AddComponent<BoxCollider>();
+            if (tag == "GroundLife") target.AddComponent<GroundLife>();
+        }
+        Hold(ground, (int)(2.5f / Program.Step));
+        Seconds(1f);
+
+        Assert.Contains(Spawned(effect), t => Math.Abs(t.position.z - target.transform.position.z) < 1f);
+        if (target.GetComponent<GroundLife>()) Assert.True(target.GetComponent<GroundLife>().health < 100f);
+    }
+
+    [Theory]
+    [InlineData("crit", 85f, 1, 1000f)]
+    [InlineData("pierce", 90f, 2, 1000f)]
+    [InlineData("splash", 80f, 1, 1000f)]
+    [InlineData("rebound", 90f, 1, 990f)]
+    public void AHitsBitsCritPierceSplashAndRebound(string bit, float hitHealth, int hitZombies, float playerHealth)
+    {
+        Begin();
+        Seconds(3.2f);
+        Tap(ground);
+        Seconds(2.5f);
+        player.character.critPro = bit == "crit" ? 1f : 0f;
+        player.character.attributes.strikePro = bit == "pierce" ? 1f : 0f;
+        player.character.attributes.splashPro = bit == "splash" ? 1f : 0f;
+        foreach (MonsterAI z in Zombies) z.character.reBoundRate = bit == "rebound" ? 1f : 0f;
+        Tap(ground);
+        Seconds(1f);
+
+        float[] health = Zombies.Select(z => z.character.attributes.currectHelth).ToArray();
+        Assert.Equal(hitZombies, health.Count(h => h == hitHealth));
+        Assert.All(health.Where(h => h != hitHealth), h => Assert.Equal(bit == "splash" ? 90f : 100f, h));
+        Assert.Equal(playerHealth, player.character.attributes.currectHelth);
+        Assert.Equal(bit == "splash" ? 1 : 0, Spawned("Z1_Splash").Length);
+    }
+
+    // ---- zombie AI (job 17) ----
+
+    [Fact]
+    public void AZombieBreaksTheBarricadeThenAttacksThePlayer()
+    {
+        Begin();
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        foreach (BarricadesSingle b in UnityEngine.Object.FindObjectsOfType<BarricadesSingle>()) b.health = 20f;
+        Seconds(10f);
+        MonsterAI zombie = Zombies[0];
+        Assert.Equal(CharacterPosture.Walk, zombie.controlState);
+        Assert.InRange(zombie.transform.position.z, 11f, 12.5f);
+
+        for (int i = 0; i < 60 && bar.health == 20f; i++) Seconds(0.5f);
+        Assert.Equal(bar.transform, zombie.target);
+        Assert.Equal(CharacterPosture.Attack, zombie.controlState);
+
+        for (int i = 0; i < 60 && player.character.attributes.currectHelth == 1000f; i++) Seconds(0.5f);
+        Assert.Equal(BarState.Complete, UnityEngine.Object.FindObjectOfType<Barricades>().barState);
+        Assert.Equal(player.transform, Zombies[0].target);
+        Assert.Equal(990f, player.character.attributes.currectHelth);
+    }
+
+    [Fact]
+    public void TheFirstShotEnragesTheZombies()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Tap(ground);
+
+        Assert.Equal(ActiveType.Active, zombie.activeState);
+        Assert.False(zombie.collider.enabled);
+        Assert.Single(Spawned("Z1_Zombie_JH"));
+        Seconds(2.2f);
+        Assert.Equal(ActiveType.Complete, zombie.activeState);
+        Assert.True(zombie.collider.enabled);
+        Assert.Equal(10.5f, zombie.character.attributes.moveSpeed, 3);
+    }
+
+    [Theory]
+    [InlineData("DizzyPro", "DizzyTime", "Dizzy")]
+    [InlineData("FrozenPro", "FrozenTime", "Frozen")]
+    [InlineData("ColdPro", "ColdTime", "Cold")]
+    [InlineData("CalcinationPro", "CalcinationTime", "Calcination")]
+    [InlineData("LightningPro", "LightningTime", "Lightning")]
+    [InlineData("Paralysis_Pro", "Paralysis_time", "Paralysis")]
+    public void EachStateABulletCanGiveAZombie(string chance, string time, string state)
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Hashtable hit = player.GetData();
+        hit[chance] = 1f;
+        hit[time] = 2f;
+        zombie.HurtHandle(hit);
+        Seconds(0.5f);
+
+        Assert.True(zombie.character.attributesBonus.isExist(state));
+        Assert.Single(Spawned("e_State_" + (state == "Frozen" ? "Cold" : state == "Cold" ? "Slow" : state == "Calcination" ? "Burn" : state)));
+        Seconds(2f);
+        Assert.False(zombie.character.attributesBonus.isExist(state));
+    }
+
+    // ---- player damage, states and death (job 20) ----
+
+    [Theory]
+    [InlineData("Dizzy", 990f)]
+    [InlineData("Frozen", 990f)]
+    [InlineData("Cold", 990f)]
+    [InlineData("Calcination", 980f)]
+    [InlineData("Lightning", 990f)]
+    public void EachStateAZombieCanGiveThePlayer(string state, float healthAfterTwoSeconds)
+    {
+        Begin();
+        Seconds(1.6f);
+        Hashtable hit = Zombies[0].GetData();
+        hit[state + "Pro"] = 1f;
+        hit[state + "Time"] = 4f;
+        hit["CalcinationValue"] = 5f;
+        player.HurtHandle(hit);
+        Seconds(2.5f);
+
+        Assert.True(player.character.attributesBonus.isExist(state));
+        Assert.Equal(healthAfterTwoSeconds, player.character.attributes.currectHelth);
+        Tap(ground);
+        Assert.Equal(state == "Dizzy" || state == "Frozen" || state == "Cold", Bullets.Length == 0);
+    }
+
+    [Theory]
+    [InlineData("dodge", "7000001", 1000f, 100f)]
+    [InlineData("rebound", "7000001", 990f, 85f)]
+    [InlineData("thorns", "7002001", 2990f, 0f)]
+    [InlineData("mending", "7003001", 4000f, 100f)]
+    public void DodgeReboundAndTheFences(string rule, string fence, float playerHealth, float zombieHealth)
+    {
+        Begin(1, 1, "Z1_JQ_LV1", "2001001", fence);
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        if (rule == "dodge") player.character.attributes.missPro = 100f;
+        if (rule == "rebound")
+        {
+            player.tempReboundRate = 1f;
+            player.tempReboundValue = 5f;
+        }
+        player.HurtHandle(zombie.GetData());
+
+        Assert.Equal(playerHealth, player.character.attributes.currectHelth);
+        Assert.Equal(zombieHealth, zombie.character.attributes.currectHelth);
+    }
+
+    [Fact]
+    public void DeathComesAfterTheRebirthsAndTheLosePanelRevives()
+    {
+        Begin();
+        Seconds(1.6f);
+        Hashtable hit = Zombies[0].GetData();
+        hit["Damage"] = 5000f;
+        player.character.attributes.reBirthCount = 1;
+        player.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.Equal(GameState.RUN, GameManager.GAMESTATE);
+        Assert.Equal(1000f, player.character.attributes.currectHelth);
+
+        player.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.Equal(GameState.PLAYERDIE, GameManager.GAMESTATE);
+        Assert.True(Scenes.Find("LosePanel").activeSelf);
+
+        Click("Revive");
+        Program.Frames(1);
+        Assert.Equal(GameState.RUN, GameManager.GAMESTATE);
+        Assert.Equal(1000f, player.character.attributes.currectHelth);
+        Assert.False(Scenes.Find("LosePanel").activeSelf);
+        Tap(ground);
+        Assert.NotEmpty(Bullets);
+    }
+}
