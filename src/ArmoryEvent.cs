@@ -162,7 +162,7 @@ public class ArmoryEvent : MonoBehaviour
 			//武器换成lv1
 			if(GameData.HasKey("equipBar1Name"))
 			{
-				GameData.SetInt(GameData.GetString("equipBar1Name"),-1);
+				GameData.SetInt(GameData.GetString("equipBar1Name")+"State",-1);
 				
 			}
 			GameData.SetString("equipBar1Name",JQName[0]);
@@ -1291,8 +1291,7 @@ public class ArmoryEvent : MonoBehaviour
 	{
 		int level = GameData.GetInt(selectWeaponName+"Level");
 		GetWeaponXMLData(EquipType.JQ,xmlStartNum[selectEquipBar-1]+(15*weaponIndex)+level-1);
-		// The type icon is set to the type 1 icon here, whatever class is open.
-		weaponDetailInfo.typeSprite.spriteName = "weaponType1Icon";
+		weaponDetailInfo.typeSprite.spriteName = "weaponType"+weaponData.type+"Icon";
 		weaponDetailInfo.weaponName.text = weaponData.Name;
 		weaponDetailInfo.curLevel.text = level.ToString();
 		weaponDetailInfo.curKillAbility.text = weaponData.attack.ToString();

@@ -1,0 +1,140 @@
+// The armory (job 7): the main menu's armory page from the scene play/ builds, then clicks and frames.
+using System;
+using System.Linq;
+using IOPath = System.IO.Path;
+using Play;
+using UnityEngine;
+using Xunit;
+
+public class ArmoryTests
+{
+    /// <summary>
+    /// A new save with the guide behind the player; the title screen (it equips the default gear), the values
+    /// saved, a tap through Loading to the main menu, the armory opened.
+    /// </summary>
+    static void Armory(params (string key, object value)[] saved)
+    {
+        Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "armory-" + Guid.NewGuid().ToString("N"));
+        PlayerPrefs.Reload();
+        GameData.SetInt("guideCompleteNum", 76);
+        GameData.SetBool("getGuideReward", true);
+        Program.Boot("Login");
+        Program.Frames(1);
+        foreach (var s in saved)
+            if (s.value is string) GameData.SetString(s.key, (string)s.value);
+            else GameData.SetInt(s.key, (int)s.value);
+        Input.SetMouseButton(0, true);
+        Program.Frames(1);
+        Input.SetMouseButton(0, false);
+        Program.Frames(1);
+        Assert.Equal("main", Application.loadedLevelName);
+        Click("weaponBtn");
+    }
+
+    static void Click(string path)
+    {
+        Assert.True(UICamera.Click(Scenes.Find(path)), path);
+        Program.Frames(1);
+    }
+
+    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
+    static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
+
+    [Fact]
+    public void ABoughtWeaponIsEquippedAndUpgradedWithGoldAndDiamondsAndKept()
+    {
+        Armory(("PlayerLevel", 4), ("gold", 5000), ("diamond", 10));
+        GameObject showcase = Engine.Roots().Single(g => g.name.StartsWith("Z1_") && g.name.EndsWith("(Clone)"));
+        Assert.Null(showcase.GetComponent<Weapon>());
+
+        Click("equipBar2");
+        Assert.False(Shown("JQGroup"));
+        Assert.Equal("4000", Text("SDGroup/Z1_SD_LV2/buyBtn/cost"));
+        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Assert.Equal(1000, GameData.GetInt("gold"));
+        Click("SDGroup/Z1_SD_LV2/weapon");
+        Assert.Equal("Z1_SD_LV2", GameData.GetString("equipBar2Name"));
+        Assert.Equal(1, GameData.GetInt("Z1_SD_LV1State"));
+
+        Click("SDGroup/Z1_SD_LV2/upgradeBtn");
+        Click("weaponDetail/goldUpgradeBtn");
+        Click("weaponDetail/diamondUpgradeBtn");
+        Assert.Equal(800, GameData.GetInt("gold"));
+        Assert.Equal(2, GameData.GetInt("diamond"));
+        Assert.Equal("3", Text("weaponDetail/curLevel"));
+        Assert.Equal("weaponType2Icon", Scenes.Find("weaponDetail/typeSprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("2022003", GameData.GetString("equipBar2ID"));
+        Click("weaponDetail/closeBtn");
+
+        Click("equipBar5");
+        Click("FenceGroup/Z1_Fence1/upgradeBtn");
+        Click("fenceDetail/coinUpgradeBtn");
+        Assert.Equal("2", Text("fenceDetail/curLevel"));
+        Assert.Equal("7000002", GameData.GetString("equipBar5ID"));
+        Assert.Empty(Engine.Errors);
+
+        Program.Boot("main");
+        Program.Frames(1);
+        Click("weaponBtn");
+        Click("equipBar2");
+        Assert.Equal("3", Text("SDGroup/Z1_SD_LV2/levelInfo/curLevelText"));
+        Assert.True(Shown("SDGroup/Z1_SD_LV2/equipedMark"));
+        Assert.False(Shown("SDGroup/Z1_SD_LV1/equipedMark"));
+    }
+
+    // ---- the rules the armory rests on ----
+
+    [Fact]
+    public void AShortBalanceRefusesABuyOrAnUpgradeAndOpensTheShop()
+    {
+        Armory(("PlayerLevel", 3), ("gold", 3000));
+        Assert.Equal(Color.red, Scenes.Find("JQGroup/Z1_JQ_LV2/buyBtn/cost").GetComponent<UILabel>().color);
+        Click("JQGroup/Z1_JQ_LV2/buyBtn");
+        Assert.Equal(0, GameData.GetInt("Z1_JQ_LV2State"));
+        Assert.Equal(3000, GameData.GetInt("gold"));
+        Assert.True(Shown("shopPanel"));
+        Click("shopCloseBtn");
+
+        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Click("weaponDetail/diamondUpgradeBtn");
+        Assert.Equal(1, GameData.GetInt("Z1_JQ_LV1Level"));
+        Assert.True(Shown("shopPanel"));
+    }
+
+    [Fact]
+    public void AWeaponStaysLockedUntilThePlayerLevelAllowsIt()
+    {
+        Armory();
+        Assert.Equal("Unlock at level 3", Text("JQGroup/Z1_JQ_LV2/lockObj/lockDes"));
+        Assert.False(Shown("JQGroup/Z1_JQ_LV2/buyBtn"));
+        GameData.SetInt("PlayerLevel", 3);
+        Click("mainBacfkBtn");
+        Click("weaponBtn");
+        Assert.False(Shown("JQGroup/Z1_JQ_LV2/lockObj"));
+        Assert.True(Shown("JQGroup/Z1_JQ_LV2/buyBtn"));
+        Assert.Equal(-1, GameData.GetInt("Z1_JQ_LV3State"));
+    }
+
+    [Fact]
+    public void AWeaponAtTheTopLevelOffersNoUpgrade()
+    {
+        Armory(("Z1_JQ_LV1Level", 15), ("gold", 5000));
+        Assert.Equal("View", Text("JQGroup/Z1_JQ_LV1/upgradeBtn/label"));
+        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Assert.True(Shown("weaponDetail/levelFull"));
+        Assert.False(UICamera.Click(Scenes.Find("weaponDetail/goldUpgradeBtn")));
+        Assert.Equal(15, GameData.GetInt("Z1_JQ_LV1Level"));
+    }
+
+    [Fact]
+    public void ABuyIntoAnEmptySlotEquipsIt()
+    {
+        Armory(("PlayerLevel", 4), ("gold", 5000), ("equipBar2Name", ""), ("Z1_SD_LV1State", 1));
+        Click("equipBar2");
+        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Assert.Equal("Z1_SD_LV2", GameData.GetString("equipBar2Name"));
+        Assert.Equal("2022001", GameData.GetString("equipBar2ID"));
+        Assert.Equal(2, GameData.GetInt("Z1_SD_LV2State"));
+        Assert.True(Shown("SDGroup/Z1_SD_LV2/equipedMark"));
+    }
+}
