@@ -1107,8 +1107,7 @@ public class MonsterAI : ControlManager
 
 	/// <summary>
 	/// Builds the hit table for a normal attack. The keys must cover everything HurtHandle reads
-	/// without checking first. There is no "Paralysis_Pro" key, so a target that reaches the state
-	/// roll through "DizzyPro" would throw.
+	/// without checking first.
 	/// </summary>
 	public override Hashtable GetData()
 	{
@@ -1147,6 +1146,7 @@ public class MonsterAI : ControlManager
 
 		data.Add("LightningPro", 0f);
 		data.Add("LightningTime", 0f);
+		data.Add("Paralysis_Pro", 0f);
 
 		data.Add("attackMonster", this);
 

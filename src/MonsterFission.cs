@@ -29,6 +29,7 @@ public class MonsterFission : MonsterAIA
     {
         ownAttack = true;
         isTeleport = true;
+        controlPosture.skillTime = telepotTime;
 
         // Hidden while teleporting, so it cannot be hit.
         collider.enabled = false;
