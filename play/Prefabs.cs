@@ -29,6 +29,7 @@ namespace Play
             Zombies();
             BossPrefabs.Register();
             SpecialPrefabs.Register();
+            SkillPrefabs.Register();
         }
 
         /// <summary>An empty template registered under the path (named after its last part).</summary>

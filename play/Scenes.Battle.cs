@@ -174,6 +174,7 @@ namespace Play
             level.losePanel = lose;
             Button("Menu", lose.transform, new Vector3(-100f, -170f, 0f)).AddComponent<ToMenu>();
             Button("Revive", lose.transform, new Vector3(100f, -170f, 0f)).AddComponent<UIButton>().onClick.Add(new EventDelegate(playerAiA, "ReLife"));
+            SkillHud.Build(hud.transform, playerAiA);
 
             Scenes.BattleGuide(root);
         }
