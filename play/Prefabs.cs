@@ -30,6 +30,7 @@ namespace Play
             BossPrefabs.Register();
             SpecialPrefabs.Register();
             SkillPrefabs.Register();
+            Effects.Register();
         }
 
         /// <summary>An empty template registered under the path (named after its last part).</summary>

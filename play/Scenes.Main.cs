@@ -74,6 +74,7 @@ namespace Play
             MailPage(main);
             ActivePage(main);
             Guide(player);
+            Effects.Main(main);
         }
 
         /// <summary>A page button in the bottom bar: its handler and changePageLabel, which reads its name.</summary>

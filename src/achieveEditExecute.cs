@@ -56,7 +56,7 @@ public class achieveEditExecute : MonoBehaviour
         	{
         		UnityEngine.Debug.Log("     " + k + "       " + achieveTypeNum[k]);
         	}
-            // The array is sized by entry count, but only the first fifty slots are filled.
+            // The array is sized by entry count, but only the grid's items are filled.
             achieveItem = new GameObject[achieveNum];
             // Cleared before loading, so a single tick of the inspector toggle runs the fill once
             // even if a later step throws.
@@ -71,7 +71,7 @@ public class achieveEditExecute : MonoBehaviour
 			// entry, so entries fill slots in file order without repeats. Once the data runs out
 			// of matches, later slots keep their old contents.
 			int index = 0;
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < grid.childCount; i++)
             {
                 print(i);
                 // Children must be named with three-digit numbers starting at one; for example i =

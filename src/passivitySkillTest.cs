@@ -10,6 +10,7 @@ public class passivitySkillTest : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        showStr = fullString;
 	}
 
     void OnEnable()
@@ -55,9 +56,6 @@ public class passivitySkillTest : MonoBehaviour {
         }
 	}
 
-    /// <summary>
-    /// showStr is null until this is called, so Update throws before then.
-    /// </summary>
     public void setFullString(string str)
     {
         fullString = str;
