@@ -19,10 +19,8 @@ namespace Play
                     builders["Scene_00" + b + "_" + n] = BattleScene.Build;
         }
 
-        /// <summary>Where the newbie guide's objects join a battle scene (written with the guide).</summary>
-        static partial void AddBattleGuide(Transform uiRoot);
-
-        internal static void BattleGuide(Transform uiRoot) { AddBattleGuide(uiRoot); }
+        /// <summary>The newbie guide's camera object, as in Login and main (its battle steps run here).</summary>
+        internal static void BattleGuide() { Guide(null); }
     }
 
     public static class BattleScene
@@ -151,6 +149,7 @@ namespace Play
             }
             level.hurtShow = Obj("HurtShow", hud.transform, Vector3.zero, Layers.UI);
             level.hurtShow.SetActive(false);
+            Effects.HurtEdges(level.hurtShow);
             level.moneyEmpty = Obj("MoneyEmpty", hud.transform, new Vector3(0f, 120f, 0f), Layers.UI);
             level.moneyEmpty.SetActive(false);
             level.doubleHitLabel = Widget<UILabel>("DoubleHit", hud.transform, new Vector3(300f, 100f, 0f), false);
@@ -176,7 +175,7 @@ namespace Play
             Button("Revive", lose.transform, new Vector3(100f, -170f, 0f)).AddComponent<UIButton>().onClick.Add(new EventDelegate(playerAiA, "ReLife"));
             SkillHud.Build(hud.transform, playerAiA);
 
-            Scenes.BattleGuide(root);
+            Scenes.BattleGuide();
         }
 
         /// <summary>The battle at a glance (the `battle` command): state, the turret, the zombies and where to tap them.</summary>

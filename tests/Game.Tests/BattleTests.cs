@@ -26,7 +26,7 @@ public class BattleTests
         GameData.SetInt("gold", 1000);
         GameData.SetInt("BigLevel", big);
         GameData.SetInt("SmallLevel", small);
-        newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
+        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
         UnityEngine.Random.seed = 11;
         Program.Boot(LoadingEvent.NextLevel);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
