@@ -10,12 +10,17 @@ using Xunit;
 public class TaskTests
 {
     /// <summary>A new save with the guide behind the player; its first run in main is a new day.</summary>
-    static void MainMenu(params (string key, int value)[] saved)
+    static void NewSave()
     {
         Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "tasks-" + Guid.NewGuid().ToString("N"));
         PlayerPrefs.Reload();
         GameData.SetInt("guideCompleteNum", 76);
         GameData.SetBool("getGuideReward", true);
+    }
+
+    static void MainMenu(params (string key, int value)[] saved)
+    {
+        NewSave();
         foreach (var s in saved) GameData.SetInt(s.key, s.value);
         Program.Boot("main");
         Program.Frames(1);
@@ -30,6 +35,75 @@ public class TaskTests
     static bool Clickable(string path) { return UICamera.Click(Scenes.Find(path)); }
     static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
     static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
+
+    /// <summary>As a player starts: the title screen (first-run gear), a tap through Loading to the main menu.</summary>
+    static void FromTheTitle(params (string key, int value)[] saved)
+    {
+        NewSave();
+        Program.Boot("Login");
+        Program.Frames(1);
+        foreach (var s in saved) GameData.SetInt(s.key, s.value);
+        Input.SetMouseButton(0, true);
+        Program.Frames(1);
+        Input.SetMouseButton(0, false);
+        Program.Frames(1);
+        Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ADailyTaskDoneByBuyingIsClaimedOnceAndTheNextTaskComesUp()
+    {
+        FromTheTitle(("PlayerLevel", 4), ("gold", 5000));
+        GameData.SetInt("dailyTask1", 6);   // today's first task: "Spend 1000 gold"
+        Click("weaponBtn");
+        Click("equipBar2");
+        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Click("mainBacfkBtn");
+
+        Click("taskBtn");
+        Assert.Equal("Spend 1000 gold", Text("dailyDes"));
+        Assert.Equal("1000/1000", Text("dailyCur"));
+        Assert.Equal("x300", Text("dailyRewardNum1"));
+        Assert.Equal("x50", Text("dailyRewardNum3"));
+        Click("dailyGetBtn");
+        Assert.Equal(1000 + 300, GameData.GetInt("gold"));
+        Assert.Equal(50, GameData.GetInt("playerExperience"));
+        Assert.Equal("(2/4)", Text("dailyNum"));
+        Assert.StartsWith("0/", Text("dailyCur"));
+        Assert.Equal("buttonGray", Scenes.Find("dailyGetBtnBG").GetComponent<UISprite>().spriteName);
+        Assert.False(Clickable("dailyGetBtn"));
+        Assert.Equal(1300, GameData.GetInt("gold"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void UpgradesShowOnTheAchievementPageWhereACompleteOneIsClaimed()
+    {
+        FromTheTitle(("gold", 3000));
+        Click("weaponBtn");
+        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        for (int i = 0; i < 4; i++) Click("weaponDetail/goldUpgradeBtn");
+        Click("weaponDetail/closeBtn");
+        Click("mainBacfkBtn");
+        Assert.Equal(2000, GameData.GetInt("gold"));
+        Assert.True(Shown("achieveNew"));
+
+        Click("achieveBtn");
+        Assert.True(Shown("tabSelect4/new"));
+        Click("tabSelect4");
+        Assert.True(Shown("grid4"));
+        Assert.False(Shown("grid1"));
+        Assert.Equal("Engineer 5", Text("grid4/achieve010/achieveTitle"));
+        Assert.Equal("5/5", Text("grid4/achieve010/progressLabel"));
+        Assert.Equal("5/10", Text("grid4/achieve011/progressLabel"));
+        Click("grid4/achieve010/rightAward/getRewardBtn");
+        Assert.Equal(5, GameData.GetInt("achievePoint"));
+        Assert.Equal(2300, GameData.GetInt("gold"));
+        Assert.True(Shown("grid4/achieve010/rightAward/complete"));
+        Assert.False(Clickable("grid4/achieve010/rightAward/getRewardBtn"));
+        Assert.Equal(1f / 166, Scenes.Find("achieveStatistics").GetComponent<UIProgressBar>().value);
+        Assert.Empty(Engine.Errors);
+    }
 
     // ---- the rules these jobs rest on ----
 
