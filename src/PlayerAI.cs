@@ -177,21 +177,18 @@ public class PlayerAI : ControlManager
 		if (controlPosture.isDizzy)
 		{
 			controlState = CharacterPosture.Dizzy;
-			// Dizzy, frozen and cold also clear the skill and hurt flags, so the skill and hurt
-			// postures are dropped while they last.
-			controlPosture.isSkill = false;
+			// Dizzy, frozen and cold also clear the hurt flag; a skill under way (its slow motion
+			// included) waits until they pass.
 			controlPosture.isHurt = false;
 		}
 		if (controlPosture.isFrozen)
 		{
 			controlState = CharacterPosture.Frozen;
-			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
 		if (controlPosture.isCold)
 		{
 			controlState = CharacterPosture.Cold;
-			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
 
@@ -681,7 +678,7 @@ public class PlayerAI : ControlManager
 		temp.Add("SlowValue",character.weapon.slowValue);
 		temp.Add("Paralysis_time",0f);
 		temp.Add("Paralysis_Pro",0f);
-		temp.Add("Paralysis_Addition",0f);
+		temp.Add("Paralysis_Addition",1f);
 		
 		return temp;
 	}

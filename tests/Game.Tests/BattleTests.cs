@@ -324,6 +324,10 @@ public class BattleTests
 
         Assert.True(zombie.character.attributesBonus.isExist(state));
         Assert.Single(Spawned("e_State_" + (state == "Frozen" ? "Cold" : state == "Cold" ? "Slow" : state == "Calcination" ? "Burn" : state)));
+        // A bullet still hurts it (a hit on a lightning-struck zombie reads the Lightning skill's data from main).
+        float health = zombie.character.attributes.currectHelth;
+        if (state != "Lightning") zombie.HurtHandle(player.GetData());
+        Assert.True(state == "Lightning" || zombie.character.attributes.currectHelth < health);
         Seconds(2f);
         Assert.False(zombie.character.attributesBonus.isExist(state));
     }
