@@ -128,10 +128,10 @@ namespace UnityEngine
         /// <summary>The scene's root objects, active or not.</summary>
         public static GameObject[] Roots() { return SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
 
-        /// <summary>A fresh world: every object gone, time at 0, no prefabs, PlayerPrefs read anew.</summary>
+        /// <summary>A fresh world: every object destroyed (OnDisable, OnDestroy), time at 0, no prefabs, PlayerPrefs read anew.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
+            foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); prefabs.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); Errors.Clear();
             deferred = null; pendingScene = null; pendingLoad = null; QuitRequested = false;
             Time.deltaTime = Time.time = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0f;
