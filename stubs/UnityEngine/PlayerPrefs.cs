@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: PlayerPrefs (only what the game scripts call).
 // Kept in memory and written to PlayerPrefs.txt in Application.persistentDataPath on every change
 // (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped). Read lazily on first use;
-// host: PlayerPrefs.Reload() drops the cache so the next use reads the file of the current data path.
+// host: PlayerPrefs.Reload() drops the cache so the next use reads the file of the current data path;
+// until then writes go back to the file the cache was read from.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -14,6 +15,7 @@ namespace UnityEngine
     {
         static Dictionary<string, KeyValuePair<char, string>> prefs;
         static readonly object gate = new object();
+        static string loadedFrom;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
@@ -23,6 +25,7 @@ namespace UnityEngine
             {
                 if (prefs != null) return prefs;
                 prefs = new Dictionary<string, KeyValuePair<char, string>>();
+                loadedFrom = FilePath;
                 if (File.Exists(FilePath))
                     foreach (string line in File.ReadAllLines(FilePath))
                     {
@@ -72,7 +75,11 @@ namespace UnityEngine
         public static void DeleteAll() { lock (gate) { Prefs.Clear(); Save(); } }
         public static void Save()
         {
-            lock (gate) File.WriteAllLines(FilePath, Prefs.Select(p => p.Value.Key + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.Value)));
+            lock (gate)
+            {
+                var all = Prefs;
+                File.WriteAllLines(loadedFrom, all.Select(p => p.Value.Key + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.Value)));
+            }
         }
         public static void Reload() { lock (gate) prefs = null; }
     }
