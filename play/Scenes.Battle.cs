@@ -30,6 +30,7 @@ namespace Play
             GameObject go = new GameObject(name) { layer = layer };
             go.transform.parent = parent;
             go.transform.localPosition = localPosition;
+            go.transform.localScale = Vector3.one;
             return go;
         }
 
