@@ -34,9 +34,8 @@ public class UnMatchSkill : CharacterSkill {
 			player2 = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 		}
 		if(player2!=null){
-			// If an "UnMatch" bonus already exists, nothing plays and isTrigger stays false, so
-			// Update never counts down.
-			if(player2.attributesBonus.isExist("UnMatch")){
+			// Triggers once; an "UnMatch" bonus already on (the tortoise shell's) is replaced below.
+			if(isTrigger){
 				return;
 			}
 		}else{

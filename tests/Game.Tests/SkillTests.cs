@@ -126,17 +126,21 @@ public class SkillTests
     }
 
     [Fact]
-    public void TheTortoiseShellShieldsThePlayerForItsTime()
+    public void TheTortoiseShellShieldsThePlayerForItsTimeAndAnInvinciblePropOnItForItsOwn()
     {
-        Begin(weapon: "Z1_JQ_LV6", weaponID: "2006001");
+        Begin(props: 2, weapon: "Z1_JQ_LV6", weaponID: "2006001");
         player.weapon.energy = player.weapon.costEnergy;
         Assert.True(Click("WeaponSkill"));
-        Seconds(2.5f);
+        Seconds(3f);
         Assert.True(player.attributesBonus.attributesSummary.isDamageImmune);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<TortoiseSkill>());
+        Assert.True(Click("InvincibleSkill"));
         Seconds(5f);
-        Assert.False(player.attributesBonus.attributesSummary.isDamageImmune);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<TortoiseSkill>());
+        Assert.True(player.attributesBonus.attributesSummary.isDamageImmune);
+        Seconds(5.5f);
+        Assert.False(player.attributesBonus.attributesSummary.isDamageImmune);
+        Assert.True(Click("InvincibleSkill"));
     }
 
     [Fact]
