@@ -23,7 +23,7 @@ public class BossBomb : MonoBehaviour
         if (hit.collider.CompareTag("Zombie"))
         {
             Instantiate(Resources.Load("Prefabs_Skill/Z1_NBomb_Effect"), transform.position, Quaternion.Euler(new Vector3(-90, 0, 0)));
-            hit.collider.GetComponent<MonsterAI>().player.HurtHandle(this.GetData());
+            hit.collider.GetComponent<MonsterAI>().HurtHandle(this.GetData());
             Destroy(gameObject);
         }
     }

@@ -40,7 +40,7 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 	public string e_skill_tu = "Z1_MidBoss007_skill001";
 
 	[NonSerialized]
-	public string e_skill_bug = string.Empty;
+	public string e_skill_bug = "Z1_MidBoss007_bug";
 
 	[NonSerialized]
 	public string e_skill_xuli = "Z1_Boss003_skill02_Xuli";

@@ -187,6 +187,13 @@ public class MonsterAIBossMorris : MonsterMidBoss
 			
        
 		}
+		// A skill cut short from outside (a hit or a state clears isSkill) restarts the cooldown.
+		if((isSkillOne||isSkillTwo)&&!controlPosture.isSkill)
+		{
+			isSkillOne = false;
+			isSkillTwo = false;
+			currentSkillTime = fixedSkillTime;
+		}
 			
 	}
 	
