@@ -56,7 +56,9 @@ namespace Play
             MonsterAIDog dog = Z<MonsterAIDog>("Dog", "3000006", 80f, 9f);
             ByHits(dog);
             dog.GetComponent<Monster>().intensifyBloodPercent = 1.5f;
-            Z<MonsterAIDuChong>("DuChong", "3000008", 60f, 5f).attackRange = 2f;
+            MonsterAIDuChong duChong = Z<MonsterAIDuChong>("DuChong", "3000008", 60f, 5f);
+            duChong.warnRange = 0f;
+            duChong.attackRange = 3.5f;
 
             MonsterAIFat fat = Z<MonsterAIFat>("Fat", "3000009", 200f, 4f);
             ByHits(fat);
