@@ -692,6 +692,7 @@ public class PlayerAI : ControlManager
 		temp.Add("DamageAdd",character.weapon.skill.damage);
 		temp.Add("DamageMultiple",1f);
 		temp.Add("CritValue",1f);
+		temp.Add("ShootRate",character.weapon.shootRate);
 		temp.Add("AttackType",character.weapon.skill.activeType);
 		temp.Add("ID",character.weapon.ID);
 		temp.Add("EffectMask",character.attributes.effectMask);

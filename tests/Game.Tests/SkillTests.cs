@@ -47,12 +47,13 @@ public class SkillTests
 
     static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
 
-    /// <summary>A zombie standing at (x, z) (it steps half a metre toward the turret), the stage's own held back.</summary>
-    static MonsterAI Zombie(float x, float z)
+    /// <summary>A zombie standing at (x, z) (it steps half a metre toward the turret), the stage's own held back.
+    /// The dog is one that hits wake.</summary>
+    static MonsterAI Zombie(float x, float z, string name = "Z1_zombie_Common")
     {
         MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
         Vector3 at = new Vector3(x, 0f, z);
-        MonsterAI zombie = MonsterManager.INSTANTIATE.InstantiateZombie("Z1_zombie_Common", -1, at).GetComponent<MonsterAI>();
+        MonsterAI zombie = MonsterManager.INSTANTIATE.InstantiateZombie(name, -1, at).GetComponent<MonsterAI>();
         SinglePath stay = new SinglePath { moveType = MoveType.Move_Path };
         stay.path.Add(new SinglePathNode(at, 0f));
         stay.path.Add(new SinglePathNode(at + 0.5f * Vector3.back, 0f));
@@ -82,7 +83,7 @@ public class SkillTests
         Input.SetMouseButton(0, false);
         Assert.Equal(5 * kills, player.weapon.energy);
 
-        MonsterAI inside = Zombie(0f, 12f), outside = Zombie(6f, 12f);
+        MonsterAI inside = Zombie(0f, 12f, "Z1_zombie_Dog"), outside = Zombie(6f, 12f);
         Assert.True(UICamera.Click(Scenes.Find("WeaponSkill")));
         Assert.Equal(5 * kills - 90, player.weapon.energy);
         Program.Frames(1);
