@@ -165,6 +165,11 @@ public class MonsterAIA : MonsterAI
 					this.movePath.path[this.movePath.cPath].DirectlyToEnd(MonsterManager.PlayerPosition);
 				}
 			}
+			else if (this.movePath.path[this.movePath.cPath].moveType == MoveType.FollowTarget)
+			{
+				// The survivor it followed is gone (rescued or dead): it heads for the player.
+				this.movePath.path[this.movePath.cPath].DirectlyToEnd(MonsterManager.PlayerPosition);
+			}
 			this.target = _target;
 			this.targetRadius = _radius;
 			this.targetPos = _target.position;

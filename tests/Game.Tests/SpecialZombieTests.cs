@@ -43,6 +43,7 @@ public class SpecialZombieTests : IDisposable
         Vector3 at = iTween.PointOnPath(MonsterManager.INSTANTIATE.paths[0].path.path, along);
         T monster = MonsterManager.INSTANTIATE.InstantiateZombie(name, 0, at).GetComponent<T>();
         monster.movePath.path[0].precent = along;
+        monster.movePath.path[0].StartPosition = at;
         Program.Frames(1);
         return monster;
     }
@@ -362,9 +363,7 @@ public class SpecialZombieTests : IDisposable
         Assert.Equal(GameMode.Survivors, GameManager.GAMEMODE);
         MonsterAI rescued = Spawn<MonsterSurvivors>("Z1_Survivors", 0.98f);
         MonsterSurvivors first = Spawn<MonsterSurvivors>("Z1_Survivors", 0.5f);
-        Spawn<MonsterAIA>("Z1_zombie_Common", 0.45f);
-        MonsterSurvivors second = Spawn<MonsterSurvivors>("Z1_Survivors", 0.3f);
-        Spawn<MonsterAIA>("Z1_zombie_Common", 0.25f);
+        MonsterAI killer = Spawn<MonsterAIA>("Z1_zombie_Common", 0.45f);
         Seconds(3f);
 
         Assert.False(rescued);
@@ -375,6 +374,12 @@ public class SpecialZombieTests : IDisposable
         Seconds(1f);
         Assert.Equal(z, first.transform.position.z);
 
+        for (int i = 0; i < 40 && first; i++) Seconds(0.5f);
+        Program.Frames(1);
+        Assert.Equal(1, LevelClickEvent.Instance.canKillSurvive);
+        Assert.Equal(MoveType.WalkEndDirectly, killer.movePath.path[0].moveType);
+        Spawn<MonsterSurvivors>("Z1_Survivors", 0.3f);
+        Spawn<MonsterAIA>("Z1_zombie_Common", 0.25f);
         for (int i = 0; i < 20 && GameManager.GAMESTATE == GameState.RUN; i++) Seconds(1f);
         Program.Frames(1);
         Assert.Equal(0, LevelClickEvent.Instance.canKillSurvive);
