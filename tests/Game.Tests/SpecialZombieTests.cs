@@ -1,6 +1,6 @@
 // Special zombies, survivors, cancers, transports and neutral creatures (jobs 18, 23, 24). Each test starts a
-// stage as Begin does, stops the stage's own monsters where it brings its own (MonsterManager.InstantiateZombie,
-// as the spawner does), then hits them with the data a bullet carries, taps, or lets time pass.
+// stage as Begin on it does, stops the stage's own monsters where it brings its own (through
+// MonsterManager.InstantiateZombie, as the spawner does), then hits them with a bullet's data, taps, or waits.
 using System;
 using System.Collections;
 using System.Linq;
