@@ -27,6 +27,7 @@ public class BossTests
         GameData.SetInt("SmallLevel", small);
         GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
         UnityEngine.Random.seed = 13;
+        Player.isStartShoot = false;
         Program.Boot(LoadingEvent.NextLevel);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
     }
@@ -221,6 +222,7 @@ public class BossTests
         Assert.False(States(morris).isFrozen);
         Assert.True(Until(() => morris.controlPosture.isSkill, 10f));
         Assert.False(morris.collider.enabled);
+        Assert.DoesNotContain(MonsterManager.monsterList, m => m.name.StartsWith("Z1_zombie_Common") && m.activeState != ActiveType.UnActive);
         Assert.True(Until(() => !morris.controlPosture.isSkill, 6f));
         Assert.Contains(MonsterManager.monsterList, m => m.name.StartsWith("Z1_zombie_Common") && m.activeState != ActiveType.UnActive);
 
