@@ -29,6 +29,8 @@ public class SkillTests
         GameData.SetInt("Frostbite", learned ? 1 : 0);
         GameData.SetInt("Invincible", learned ? 1 : 0);
         GameData.SetInt("InvinciblePropNum", props);
+        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
+        GameData.SetBool("getGuideReward", true);
         newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
         UnityEngine.Random.seed = 14;
         Program.Boot("Scene_001_1");
@@ -70,17 +72,17 @@ public class SkillTests
         Assert.True(Click("WeaponSkill"));
         Assert.Equal(1f, Time.timeScale);
 
-        int kills = 0;
+        var seen = new System.Collections.Generic.HashSet<MonsterAI>();
         while (player.weapon.energy < player.weapon.costEnergy && Time.time < 120f)
         {
+            seen.UnionWith(MonsterManager.monsterList);
             MonsterAI zombie = MonsterManager.monsterList.FirstOrDefault(z => z.collider.enabled);
             if (zombie) Input.mousePosition = Camera.main.WorldToScreenPoint(zombie.transform.position + Vector3.up);
             Input.SetMouseButton(0, zombie);
-            int before = MonsterManager.monsterList.Count;
             Program.Frames(1);
-            kills += Math.Max(0, before - MonsterManager.monsterList.Count);
         }
         Input.SetMouseButton(0, false);
+        int kills = seen.Count(z => !MonsterManager.monsterList.Contains(z));
         Assert.Equal(5 * kills, player.weapon.energy);
 
         MonsterAI inside = Zombie(0f, 12f, "Z1_zombie_Dog"), outside = Zombie(6f, 12f);
