@@ -66,7 +66,9 @@ namespace Play
             cam.tag = "MainCamera";
             cam.transform.rotation = Quaternion.Euler(40f, 0f, 0f);
             cam.AddComponent<Camera>();
-            cam.AddComponent<Animation>();
+            Animation shake = cam.AddComponent<Animation>();
+            shake.AddClip("shook_001", 0.5f);
+            shake.AddClip("shook_003", 0.5f);
             cam.AddComponent<CameraControl>();
 
             GameObject light = Obj("Spotlight", null, new Vector3(0f, 4f, 0f));
