@@ -143,7 +143,7 @@ public class CalculatorTrangle {
 		totalAngle+=Vector3.Angle((detecPoint-leftDown),(detecPoint-rightDown));
 		totalAngle+=Vector3.Angle((detecPoint-rightDown),(detecPoint-rightUp));
 		totalAngle+=Vector3.Angle((detecPoint-rightUp),(detecPoint-leftUp));
-		if(totalAngle.ToString("G6")=="360")
+		if(totalAngle.ToString("G7")=="360")
 		{
 			return true;
 		}

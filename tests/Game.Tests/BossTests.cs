@@ -252,8 +252,7 @@ public class BossTests
         Seconds(6f);
         Assert.Equal(1, Spawned("Z1_MidBoss03_skill_end"));
         Assert.Equal(health - 20f, PlayerHealth);
-        // No Engine.Errors check here: the Fat's walk sets the speed of the camera's clip shook_003, which
-        // the battle scene's camera does not have yet.
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

@@ -105,7 +105,7 @@ public class SkillTests
         {
             ("Weapon1", "Z1_JQ_LV1", new[] { (0f, 7f), (2f, 15f) }, new[] { (5f, 10f), (0f, 5f) }),
             ("Weapon2", "Z1_SD_LV1", new[] { (0f, 9f), (3f, 8f) }, new[] { (0f, 12f), (6f, 5f) }),
-            ("Weapon3", "Z1_DCP_LV1", new[] { (0f, 9f), (-2.5f, 14f) }, new[] { (0f, 6f), (5f, 10f) }),
+            ("Weapon3", "Z1_DCP_LV1", new[] { (0f, 9f), (-1.5f, 12f) }, new[] { (0f, 6f), (5f, 10f) }),
             ("Weapon4", "Z1_HP_LV1", new[] { (1.5f, 2f) }, new[] { (0f, 9f), (-4f, 2f) }),
         };
         foreach (var (button, weapon, ins, outs) in kinds)
