@@ -91,6 +91,7 @@ namespace Play
                 Weapon weapon = go.AddComponent<Weapon>();
                 weapon.shootType = shootType;
                 weapon.attackType = attackType;
+                weapon.damageMultiple = 1.5f;
                 weapon.moveSpeed = 30f;
                 weapon.e_BulletName = "Z1_" + kind + "_Bullet";
                 weapon.e_BulletBloodName = "Z1_Blood";
