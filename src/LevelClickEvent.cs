@@ -230,64 +230,8 @@ public class LevelClickEvent : MonoBehaviour
             taskID[i] = task.GetAttribute("TaskID");
             taskEvent[i] = int.Parse(task.GetAttribute("EventID"));
             taskTarget[i] = int.Parse(task.GetAttribute("TaskTargetTotal"));
-            taskKey[i] = TaskKey(taskEvent[i], task.GetAttribute("ScenceID"), task.GetAttribute("TaskTargetID"));
-            GameData.SetInt(taskKey[i], NoRecord(taskEvent[i]));
-        }
-    }
-
-    private string TaskKey(int _event, string _scene, string _target)
-    {
-        string key = "LTask" + _event;
-        switch (_event)
-        {
-            case 0:
-            case 6:
-                return key + "ID" + _scene + "ID" + _target;
-            case 5:
-            case 9:
-            case 13:
-            case 21:
-            case 26:
-            case 27:
-            case 29:
-            case 32:
-            case 37:
-                return key + "ID" + _scene;
-            case 1:
-            case 7:
-            case 15:
-            case 16:
-            case 18:
-            case 25:
-            case 30:
-            case 34:
-            case 35:
-            case 36:
-            case 40:
-                return key;
-            default:
-                return key + "ID" + _target;
-        }
-    }
-
-    private bool IsLowerBetter(int _event)
-    {
-        return _event == 10 || _event == 24 || _event == 26 || _event == 37;
-    }
-
-    private int NoRecord(int _event)
-    {
-        switch (_event)
-        {
-            case 10:
-            case 37:
-                return 100000;
-            case 24:
-                return 10000;
-            case 26:
-                return 100;
-            default:
-                return 0;
+            taskKey[i] = TaskSystem.StatKey("L", taskEvent[i], task.GetAttribute("ScenceID"), task.GetAttribute("TaskTargetID"));
+            GameData.SetInt(taskKey[i], TaskSystem.NoRecord(taskEvent[i]));
         }
     }
 
@@ -303,7 +247,7 @@ public class LevelClickEvent : MonoBehaviour
                 continue;
             }
             int current = GameData.GetInt(taskKey[i]);
-            taskDone[i] = IsLowerBetter(taskEvent[i]) ? current <= taskTarget[i] : current >= taskTarget[i];
+            taskDone[i] = TaskSystem.IsLowerBetter(taskEvent[i]) ? current <= taskTarget[i] : current >= taskTarget[i];
             if (taskDone[i] && taskSprite.Length > i)
             {
                 taskSprite[i].spriteName = "TaskAchieve";
@@ -314,7 +258,10 @@ public class LevelClickEvent : MonoBehaviour
     private void LevelEnd(bool _isWin)
     {
         isOver = true;
-        mainEvent.levelToMain = 1;
+        if (newBieGuide.curProgress > newBieGuide.baseGuideNum)
+        {
+            mainEvent.levelToMain = 1;
+        }
 
         Character player = playerAiA.character;
         int bloodPercent = (int)(player.attributes.currectHelth * 100 / player.attributesImplementor.Health);

@@ -154,12 +154,21 @@ public class TaskSystem : MonoBehaviour
     /// </summary>
     string TaskStatKey(TaskType tType)
     {
-        string key = TaskPrefix(tType) + "Task" + EventID;
-        switch (EventID)
+        return StatKey(TaskPrefix(tType), EventID, ScenceID, TaskTargetID);
+    }
+
+    /// <summary>
+    /// A statistic key shaped as taskInterface writes that event: prefix+"Task"+event, then "ID"+scene
+    /// and/or "ID"+target.
+    /// </summary>
+    public static string StatKey(string prefix, int eventID, string scene, string target)
+    {
+        string key = prefix + "Task" + eventID;
+        switch (eventID)
         {
             case 0:
             case 6:
-                return key + "ID" + ScenceID + "ID" + TaskTargetID;
+                return key + "ID" + scene + "ID" + target;
             case 5:
             case 9:
             case 13:
@@ -169,7 +178,7 @@ public class TaskSystem : MonoBehaviour
             case 29:
             case 32:
             case 37:
-                return key + "ID" + ScenceID;
+                return key + "ID" + scene;
             case 1:
             case 7:
             case 15:
@@ -183,7 +192,7 @@ public class TaskSystem : MonoBehaviour
             case 40:
                 return key;
             default:
-                return key + "ID" + TaskTargetID;
+                return key + "ID" + target;
         }
     }
 
@@ -193,7 +202,12 @@ public class TaskSystem : MonoBehaviour
     /// </summary>
     bool IsLowerBetter()
     {
-        return EventID == 10 || EventID == 24 || EventID == 26 || EventID == 37;
+        return IsLowerBetter(EventID);
+    }
+
+    public static bool IsLowerBetter(int eventID)
+    {
+        return eventID == 10 || eventID == 24 || eventID == 26 || eventID == 37;
     }
 
     /// <summary>
@@ -201,7 +215,12 @@ public class TaskSystem : MonoBehaviour
     /// </summary>
     int NoRecord()
     {
-        switch (EventID)
+        return NoRecord(EventID);
+    }
+
+    public static int NoRecord(int eventID)
+    {
+        switch (eventID)
         {
             case 10:
             case 37:
