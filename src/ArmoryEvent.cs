@@ -155,6 +155,10 @@ public class ArmoryEvent : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
+		// weaponInit must run before the bar click, so states that reach their unlock level are
+		// already 0 when the list is drawn, and before the guide's step, whose states its first run
+		// would reset.
+		weaponInit();
 		// At this guide step the player's gear is reset to the first JQ weapon: the old slot 1
 		// weapon gets state -1, and the second JQ weapon is set to unlocked but not bought.
 		if(newBieGuide.guideIsOpen&&newBieGuide.curProgress==34)
@@ -173,9 +177,6 @@ public class ArmoryEvent : MonoBehaviour
 			GameData.SetInt(JQName[1]+"State",0);
 			GameData.SetInt(JQName[1]+"Level",1);
 		}
-		// weaponInit must run before the bar click, so states that reach their unlock level are
-		// already 0 when the list is drawn.
-		weaponInit();
 		
 		EquipBarBtnClick(equipBar[0]);
 	}

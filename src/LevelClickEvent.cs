@@ -85,6 +85,10 @@ public class LevelClickEvent : MonoBehaviour
     {
         targetSurvive = MonsterManager.INSTANTIATE.targetSurvive;
         canKillSurvive = MonsterManager.INSTANTIATE.canKillSurvive;
+        if (newBieGuide.guideIsOpen && newBieGuide.curProgress <= newBieGuide.baseGuideNum)
+        {
+            newBieGuide.INSTANCE.ResetGuide();
+        }
     }
 
     void Update()

@@ -10,7 +10,8 @@ using UnityEngine;
 /// Monster rows with Name (a Prefabs_Monster prefab), Path (index into paths), Time (seconds after the
 /// previous monster on that path, counted only while the path is open and the game runs) and Num
 /// (repeats, default 1). The node's Mode, TargetSurvive and CanKillSurvive set up a Survivors level.
-/// The level is won when every path has finished and no monster is left.
+/// The level is won when the last monster on the field goes and every path has ended (brought all its
+/// monsters, or ended by the guide).
 /// </summary>
 public class MonsterManager : MonoBehaviour
 {
@@ -39,6 +40,8 @@ public class MonsterManager : MonoBehaviour
     private List<XmlElement>[] monsterRows;
     private int[] rowIndex;
     private float[] pathTime;
+    private int lastCount;
+    private bool monsterLeft;
 
     void Awake()
     {
@@ -88,11 +91,16 @@ public class MonsterManager : MonoBehaviour
                 monsterRows[int.Parse(row.GetAttribute("Path"))].Add(row);
             }
         }
+        for (int i = 0; i < paths.Length; i++)
+        {
+            paths[i].isEnd = monsterRows[i].Count == 0;
+        }
     }
 
     void Update()
     {
         PlayerPosition = player.transform.position;
+        EndCheck();
         if (GameManager.GAMESTATE != GameState.RUN)
         {
             return;
@@ -109,20 +117,28 @@ public class MonsterManager : MonoBehaviour
                     pathTime[i] -= time;
                     rowIndex[i]++;
                     InstantiateZombie(row.GetAttribute("Name"), i, paths[i].path.path[0].position);
+                    paths[i].isEnd |= rowIndex[i] == monsterRows[i].Count;
                 }
             }
         }
     }
 
-    void LateUpdate()
+    /// <summary>
+    /// At the start of the frame, before the guide (which ends or holds the paths in its Update) looks
+    /// at the field: whether the field was cleared with every path ended.
+    /// </summary>
+    private void EndCheck()
     {
-        if (GameManager.GAMESTATE != GameState.RUN || monsterList.Count > 0)
+        monsterLeft |= lastCount > 0 && monsterList.Count == 0;
+        lastCount = monsterList.Count;
+        if (GameManager.GAMESTATE != GameState.RUN || !monsterLeft || lastCount > 0)
         {
             return;
         }
+        monsterLeft = false;
         for (int i = 0; i < paths.Length; i++)
         {
-            if (!paths[i].isEnd || rowIndex[i] < monsterRows[i].Count)
+            if (!paths[i].isEnd)
             {
                 return;
             }
@@ -155,14 +171,15 @@ public class MonsterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens or closes the path; with _resetTime its next monster waits its full time again.
+    /// Opens or closes the path; with _resetTime its next monster comes as soon as the path is open
+    /// (the guide clears the field, then opens the paths and waits for the next monster).
     /// </summary>
     public void SetPathOpen(int _index, bool _isOpen, bool _resetTime)
     {
         paths[_index].isOpen = _isOpen;
-        if (_resetTime)
+        if (_resetTime && rowIndex[_index] < monsterRows[_index].Count)
         {
-            pathTime[_index] = 0;
+            pathTime[_index] = float.Parse(monsterRows[_index][rowIndex[_index]].GetAttribute("Time"), CultureInfo.InvariantCulture);
         }
     }
 
@@ -175,7 +192,8 @@ public class MonsterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With false no path counts as finished, so the level cannot be won while it holds.
+    /// With false no path counts as finished, so the level cannot be won while it holds; with true every
+    /// path counts as finished, so the level is won when the field is next cleared.
     /// </summary>
     public void SetPathIsEndAll(bool _isEnd)
     {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One of the stage's monster paths: the route its monsters walk, whether monsters come along it now
-/// (isOpen), and whether it may count as finished once its monsters have all come (isEnd).
+/// (isOpen), and whether it has ended (isEnd: MonsterManager sets it once its monsters have all come).
 /// </summary>
 [System.Serializable]
 public class PathNode

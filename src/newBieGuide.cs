@@ -104,6 +104,7 @@ public class newBieGuide:MonoBehaviour
 
     private void Awake()
     {
+        INSTANCE = this;
         // The guide draws through its own camera, which stays off until a step is displayed.
         myCamera = GetComponent<Camera>();
         if (myCamera != null)
@@ -177,8 +178,6 @@ public class newBieGuide:MonoBehaviour
 
     void Start()
     {
-        // INSTANCE is set in Start, so during other objects' Awake it does not yet point here.
-        INSTANCE = this;
         // In "main", a player who left the guide early (guideOpen 0) and has not finished it sees
         // only the nickname panel.
         if (Application.loadedLevelName.Equals("main") && guideIsOpen && GameData.GetInt("guideOpen") == 0 && curProgress < baseGuideNum)
