@@ -35,7 +35,7 @@ namespace Play
                 if (a.Length == 0) continue;
                 try
                 {
-                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object>, pref <key>, scene, battle, quit");
+                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object> [typed], pref <key> [int], scene, battle, quit");
                 }
                 catch (Exception e)
                 {
@@ -70,9 +70,11 @@ namespace Play
                     return true;
                 case "text":
                     UILabel label = Scenes.Find(a[1]).GetComponent<UILabel>();
-                    Console.WriteLine(label != null ? label.text : "(no label)");
+                    if (label != null && a.Length > 2) label.text = string.Join(" ", a, 2, a.Length - 2);
+                    else Console.WriteLine(label != null ? label.text : "(no label)");
                     return true;
                 case "pref":
+                    if (a.Length > 2) { PlayerPrefs.SetInt(a[1], int.Parse(a[2])); return true; }
                     Console.WriteLine(PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1], PlayerPrefs.GetInt(a[1], 0).ToString()) : "(none)");
                     return true;
             }
