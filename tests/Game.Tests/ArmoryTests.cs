@@ -1,10 +1,10 @@
 // The armory (job 7): the main menu's armory page from the scene play/ builds, then clicks and frames.
 using System;
 using System.Linq;
-using IOPath = System.IO.Path;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class ArmoryTests
 {
@@ -14,31 +14,11 @@ public class ArmoryTests
     /// </summary>
     static void Armory(params (string key, object value)[] saved)
     {
-        Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "armory-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetInt("guideCompleteNum", 76);
-        GameData.SetBool("getGuideReward", true);
-        Program.Boot("Login");
-        Program.Frames(1);
-        foreach (var s in saved)
-            if (s.value is string) GameData.SetString(s.key, (string)s.value);
-            else GameData.SetInt(s.key, (int)s.value);
-        Input.SetMouseButton(0, true);
-        Program.Frames(1);
-        Input.SetMouseButton(0, false);
-        Program.Frames(1);
+        NewSave();
+        FromTheTitle(saved);
         Assert.Equal("main", Application.loadedLevelName);
         Click("weaponBtn");
     }
-
-    static void Click(string path)
-    {
-        Assert.True(UICamera.Click(Scenes.Find(path)), path);
-        Program.Frames(1);
-    }
-
-    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
-    static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
 
     [Fact]
     public void ABoughtWeaponIsEquippedAndUpgradedWithGoldAndDiamondsAndKept()

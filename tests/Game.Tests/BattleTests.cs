@@ -7,6 +7,7 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class BattleTests
 {
@@ -15,32 +16,12 @@ public class BattleTests
 
     void Begin(int big = 1, int small = 1, string weapon = "Z1_JQ_LV1", string weaponID = "2001001", string fenceID = "7000001")
     {
-        // The last test's world leaves as at a scene change, so its zombies leave the game's static lists.
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetString("equipBar1Name", weapon);
-        GameData.SetString("equipBar1ID", weaponID);
-        GameData.SetString("equipBar5Name", "Z1_Fence1");
-        GameData.SetString("equipBar5ID", fenceID);
+        NewSave();
+        Stage(big, small, weapon, weaponID, fenceID);
         GameData.SetInt("gold", 1000);
-        GameData.SetInt("BigLevel", big);
-        GameData.SetInt("SmallLevel", small);
-        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
         UnityEngine.Random.seed = 11;
         Program.Boot(LoadingEvent.NextLevel);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
-    }
-
-    static void Seconds(float s) { Program.Frames((int)Math.Round(s / Program.Step)); }
-
-    static void Hold(Vector3 world, int frames)
-    {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-        Input.SetMouseButton(0, true);
-        Program.Frames(frames);
-        Input.SetMouseButton(0, false);
-        Program.Frames(1);
     }
 
     static void Tap(Vector3 world) { Hold(world, 1); }
@@ -50,17 +31,6 @@ public class BattleTests
     static MonsterAI[] Zombies { get { return MonsterManager.monsterList.ToArray(); } }
 
     static Bullet[] Bullets { get { return UnityEngine.Object.FindObjectsOfType<Bullet>(); } }
-
-    static Transform[] Spawned(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name + "(Clone)").ToArray();
-    }
-
-    static void Click(string name)
-    {
-        UICamera.Click(Scenes.Find(name));
-        Program.Frames(1);
-    }
 
     /// <summary>Each frame aims at the first zombie that can be hit, held down; up while there is none.</summary>
     static void FightUntilTheEnd(float maxSeconds)

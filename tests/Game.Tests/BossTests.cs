@@ -9,6 +9,7 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class BossTests
 {
@@ -16,23 +17,12 @@ public class BossTests
 
     void Stage(int big, int small)
     {
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "boss-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetString("equipBar1Name", "Z1_JQ_LV1");
-        GameData.SetString("equipBar1ID", "2001001");
-        GameData.SetString("equipBar5Name", "Z1_Fence1");
-        GameData.SetString("equipBar5ID", "7000001");
-        GameData.SetInt("BigLevel", big);
-        GameData.SetInt("SmallLevel", small);
-        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
+        NewSave();
+        World.Stage(big, small);
         UnityEngine.Random.seed = 13;
-        Player.isStartShoot = false;
         Program.Boot(LoadingEvent.NextLevel);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
     }
-
-    static void Seconds(float s) { Program.Frames((int)Math.Round(s / Program.Step)); }
 
     /// <summary>Frames until the condition holds; false if it did not within the time.</summary>
     static bool Until(Func<bool> done, float seconds)
@@ -62,7 +52,7 @@ public class BossTests
         return MonsterManager.monsterList.First(m => m.name == name + "(Clone)").GetComponent<T>();
     }
 
-    static int Spawned(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)"); }
+    static int Spawned(string name) { return World.Spawned(name).Length; }
 
     /// <summary>What a machine-gun bullet carries, with the given changes (a stronger hit, another kind, a state).</summary>
     Hashtable Shot(params (string key, object value)[] changes)

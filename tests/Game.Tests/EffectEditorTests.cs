@@ -7,31 +7,24 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 using Object = UnityEngine.Object;
 
 public class EffectEditorTests
 {
     /// <summary>A new save with the guide behind the player.</summary>
-    static void Save()
+    static void Returning()
     {
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "effects-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetInt("guideCompleteNum", 76);
-        GameData.SetBool("getGuideReward", true);
+        NewSave();
         newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
     }
 
     /// <summary>The title screen (it equips the default gear), then a tap through Loading to the main menu.</summary>
     static mainEvent MainMenu()
     {
-        Save();
-        Program.Boot("Login");
+        Returning();
+        FromTheTitle();
         Program.Frames(1);
-        Input.SetMouseButton(0, true);
-        Program.Frames(1);
-        Input.SetMouseButton(0, false);
-        Program.Frames(2);
         Assert.Equal("main", Application.loadedLevelName);
         return Object.FindObjectOfType<mainEvent>();
     }
@@ -39,13 +32,8 @@ public class EffectEditorTests
     /// <summary>Stage 1-1 with the default gear equipped, as Begin and Loading start it.</summary>
     static void Battle()
     {
-        Save();
-        GameData.SetString("equipBar1Name", "Z1_JQ_LV1");
-        GameData.SetString("equipBar1ID", "2001001");
-        GameData.SetString("equipBar5Name", "Z1_Fence1");
-        GameData.SetString("equipBar5ID", "7000001");
-        GameData.SetInt("BigLevel", 1);
-        GameData.SetInt("SmallLevel", 1);
+        Returning();
+        Stage(1, 1);
         Program.Boot(LoadingEvent.NextLevel);
         Program.Frames(1);
     }
@@ -55,8 +43,6 @@ public class EffectEditorTests
         Assert.True(UICamera.Click(go), go.name);
         Program.Frames(1);
     }
-
-    static Transform[] Made(string name) { return Object.FindObjectsOfType<Transform>().Where(t => t.name == name + "(Clone)").ToArray(); }
 
     /// <summary>The nuke's blast where a bomb meets a zombie, as BossBomb puts it up.</summary>
     static GameObject Blast()
@@ -108,18 +94,18 @@ public class EffectEditorTests
     {
         GameObject blast = Blast();
         Program.Frames(1);
-        Assert.Equal(new Vector3(0f, 0.4f, 9f), Made("Z1_NBomb_Light").Single().position);
-        Assert.Null(Made("Z1_NBomb_Light").Single().parent);
+        Assert.Equal(new Vector3(0f, 0.4f, 9f), Spawned("Z1_NBomb_Light").Single().position);
+        Assert.Null(Spawned("Z1_NBomb_Light").Single().parent);
         Assert.All(blast.GetComponentsInChildren<ParticleSystem>(), p => Assert.Equal(10f, p.startLifetime));
         Program.Frames(7);
-        Assert.Empty(Made("Z1_NBomb_Ring"));
+        Assert.Empty(Spawned("Z1_NBomb_Ring"));
         Program.Frames(4);   // 0.3 s
-        Assert.Same(blast.transform, Made("Z1_NBomb_Ring").Single().parent);
-        Assert.Empty(Made("Z1_NBomb_Smoke"));
+        Assert.Same(blast.transform, Spawned("Z1_NBomb_Ring").Single().parent);
+        Assert.Empty(Spawned("Z1_NBomb_Smoke"));
         Program.Frames(10);  // 0.6 s
-        Assert.Null(Made("Z1_NBomb_Smoke").Single().parent);
+        Assert.Null(Spawned("Z1_NBomb_Smoke").Single().parent);
         Program.Frames(30);
-        Assert.Equal(new[] { 1, 1, 1 }, new[] { "Z1_NBomb_Light", "Z1_NBomb_Ring", "Z1_NBomb_Smoke" }.Select(n => Made(n).Length));
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { "Z1_NBomb_Light", "Z1_NBomb_Ring", "Z1_NBomb_Smoke" }.Select(n => Spawned(n).Length));
     }
 
     [Fact]

@@ -7,39 +7,25 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class GuideTests
 {
-    static void NewSave(int guideDone = 0, int gold = 0)
+    static void NewSave(int guideDone, int gold = 0)
     {
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guide-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        mainEvent.levelToMain = 0;
+        World.NewSave(false);
         UnityEngine.Random.seed = 10;
         if (guideDone > 0) GameData.SetInt("guideCompleteNum", guideDone);
         if (gold > 0) GameData.SetInt("gold", gold);
     }
 
-    static void Click(string path)
-    {
-        Assert.True(UICamera.Click(Scenes.Find(path)), path);
-        Program.Frames(1);
-    }
-
-    static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
-    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
     static int Step { get { return newBieGuide.curProgress; } }
 
     /// <summary>The title's tap: the guide's first battle (or main) through Loading.</summary>
     static void Start()
     {
-        Program.Boot("Login");
+        FromTheTitle();
         Program.Frames(1);
-        Input.SetMouseButton(0, true);
-        Program.Frames(1);
-        Input.SetMouseButton(0, false);
-        Program.Frames(2);
     }
 
     /// <summary>Plays a guide battle as a player would: reads each dialog line and clicks it, presses what a
@@ -76,7 +62,7 @@ public class GuideTests
     [Fact]
     public void TheGuideLeadsAFirstRunFromTheTitleThroughThreeBattlesAndTheMenusToItsReward()
     {
-        NewSave();
+        NewSave(0);
         Start();
         Assert.Equal("Scene_001_1", Application.loadedLevelName);
         Assert.Equal(1, Step);
@@ -161,7 +147,7 @@ public class GuideTests
     [Fact]
     public void SkippingTheGuideGoesToMainWhereANameEndsItWithTheSkillsLearned()
     {
-        NewSave();
+        NewSave(0);
         Start();
         Click("skipBtn");
         Click("guideTipsQuitBtn");

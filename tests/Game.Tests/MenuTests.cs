@@ -5,35 +5,10 @@ using IOPath = System.IO.Path;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class MenuTests
 {
-    /// <summary>A new save folder; a returning player's has the guide behind them.</summary>
-    static void NewSave(bool guideDone = true)
-    {
-        Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "menus-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        if (guideDone)
-        {
-            GameData.SetInt("guideCompleteNum", 76);
-            GameData.SetBool("getGuideReward", true);
-        }
-    }
-
-    static void MainMenu(params (string key, int value)[] saved)
-    {
-        NewSave();
-        foreach (var s in saved) GameData.SetInt(s.key, s.value);
-        Program.Boot("main");
-        Program.Frames(1);
-    }
-
-    static void Click(string path)
-    {
-        Assert.True(UICamera.Click(Scenes.Find(path)), path);
-        Program.Frames(1);
-    }
-
     static void Key(KeyCode key)
     {
         Input.SetKey(key, true);
@@ -42,14 +17,13 @@ public class MenuTests
         Program.Frames(1);
     }
 
-    static string Text(string name) { return Scenes.Find(name).GetComponent<UILabel>().text; }
     static string Sprite(string path) { return Scenes.Find(path).GetComponent<UISprite>().spriteName; }
     static bool Shown(string name) { return Scenes.Find(name).activeSelf; }
 
     [Fact]
     public void TitleEquipsTheDefaultGearOnAFirstRunAndATapHeadsForTheFirstBattle()
     {
-        NewSave(guideDone: false);
+        NewSave(false);
         Program.Boot("Login");
         Program.Frames(1);
         Assert.Equal("Z1_JQ_LV1", GameData.GetString("equipBar1Name"));

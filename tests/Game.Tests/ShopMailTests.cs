@@ -6,28 +6,10 @@ using IOPath = System.IO.Path;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class ShopMailTests
 {
-    static void MainMenu(params (string key, int value)[] saved)
-    {
-        Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "shopmail-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetInt("guideCompleteNum", 76);
-        GameData.SetBool("getGuideReward", true);
-        foreach (var s in saved) GameData.SetInt(s.key, s.value);
-        Program.Boot("main");
-        Program.Frames(1);
-    }
-
-    static void Click(string path)
-    {
-        Assert.True(UICamera.Click(Scenes.Find(path)), path);
-        Program.Frames(1);
-    }
-
-    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
-    static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
     static string Title(string mail) { return Scenes.Find(mail).transform.FindChild("title").GetComponent<UILabel>().text; }
 
     [Fact]

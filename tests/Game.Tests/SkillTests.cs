@@ -6,6 +6,7 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class SkillTests
 {
@@ -13,9 +14,7 @@ public class SkillTests
 
     void Begin(bool learned = true, int props = 1, string weapon = "Z1_JQ_LV1", string weaponID = "2001001")
     {
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "skill-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
+        NewSave();
         string[] names = { weapon, "Z1_SD_LV1", "Z1_DCP_LV1", "Z1_HP_LV1", "Z1_Fence1" };
         string[] ids = { weaponID, "2021001", "2031001", "2011001", "7000001" };
         for (int i = 0; i < 5; i++)
@@ -29,16 +28,12 @@ public class SkillTests
         GameData.SetInt("Frostbite", learned ? 1 : 0);
         GameData.SetInt("Invincible", learned ? 1 : 0);
         GameData.SetInt("InvinciblePropNum", props);
-        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
-        GameData.SetBool("getGuideReward", true);
         newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
         UnityEngine.Random.seed = 14;
         Program.Boot("Scene_001_1");
         Program.Frames(1);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
     }
-
-    static void Seconds(float s) { Program.Frames((int)Math.Round(s / Program.Step)); }
 
     static bool Click(string name)
     {
@@ -47,7 +42,6 @@ public class SkillTests
         return taken;
     }
 
-    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
 
     /// <summary>A zombie standing at (x, z) (it steps half a metre toward the turret), the stage's own held back.
     /// The dog is one that hits wake.</summary>

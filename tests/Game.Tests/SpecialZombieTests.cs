@@ -7,6 +7,7 @@ using System.Linq;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class SpecialZombieTests : IDisposable
 {
@@ -17,25 +18,14 @@ public class SpecialZombieTests : IDisposable
 
     void Begin(int big, int small, bool ownMonsters = true)
     {
-        Engine.LoadScene("");
-        Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "special-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetString("equipBar1Name", "Z1_JQ_LV1");
-        GameData.SetString("equipBar1ID", "2001001");
-        GameData.SetString("equipBar5Name", "Z1_Fence1");
-        GameData.SetString("equipBar5ID", "7000001");
+        NewSave();
+        Stage(big, small);
         GameData.SetInt("gold", 1000);
-        GameData.SetInt("BigLevel", big);
-        GameData.SetInt("SmallLevel", small);
-        GameData.SetInt("guideCompleteNum", newBieGuide.baseGuideNum);
         UnityEngine.Random.seed = 12;
-        Player.isStartShoot = false;
         Program.Boot(LoadingEvent.NextLevel);
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
         if (ownMonsters) MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
     }
-
-    static void Seconds(float s) { Program.Frames((int)Math.Round(s / Program.Step)); }
 
     /// <summary>A monster of the kind on path 0, the given share of the way along it.</summary>
     static T Spawn<T>(string name, float along = 0f) where T : MonsterAI
@@ -58,20 +48,12 @@ public class SpecialZombieTests : IDisposable
         return data;
     }
 
-    static int Count(string name) { return UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)"); }
+    static int Count(string name) { return Spawned(name).Length; }
 
     static float Health(MonsterAI m) { return m.character.attributes.currectHelth; }
 
     float PlayerHealth { get { return player.character.attributes.currectHelth; } }
 
-    static void Hold(Vector3 world, int frames)
-    {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(world);
-        Input.SetMouseButton(0, true);
-        Program.Frames(frames);
-        Input.SetMouseButton(0, false);
-        Program.Frames(1);
-    }
 
     [Fact]
     public void BrainSingsAtFullRageAndWakesEveryMonster()

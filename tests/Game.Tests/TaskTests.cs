@@ -2,58 +2,27 @@
 // menu's task and achievement pages from the scene play/ builds, then clicks and frames.
 using System;
 using System.Linq;
-using IOPath = System.IO.Path;
 using Play;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class TaskTests
 {
-    /// <summary>A new save with the guide behind the player; its first run in main is a new day.</summary>
-    static void NewSave()
-    {
-        Engine.DataPath = IOPath.Combine(IOPath.GetTempPath(), "tasks-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.Reload();
-        GameData.SetInt("guideCompleteNum", 76);
-        GameData.SetBool("getGuideReward", true);
-    }
-
-    static void MainMenu(params (string key, int value)[] saved)
-    {
-        NewSave();
-        foreach (var s in saved) GameData.SetInt(s.key, s.value);
-        Program.Boot("main");
-        Program.Frames(1);
-    }
-
-    static void Click(string path)
-    {
-        Assert.True(UICamera.Click(Scenes.Find(path)), path);
-        Program.Frames(1);
-    }
-
     static bool Clickable(string path) { return UICamera.Click(Scenes.Find(path)); }
-    static string Text(string path) { return Scenes.Find(path).GetComponent<UILabel>().text; }
-    static bool Shown(string path) { return Scenes.Find(path).activeInHierarchy; }
 
     /// <summary>As a player starts: the title screen (first-run gear), a tap through Loading to the main menu.</summary>
-    static void FromTheTitle(params (string key, int value)[] saved)
+    static void Start(params (string key, object value)[] saved)
     {
         NewSave();
-        Program.Boot("Login");
-        Program.Frames(1);
-        foreach (var s in saved) GameData.SetInt(s.key, s.value);
-        Input.SetMouseButton(0, true);
-        Program.Frames(1);
-        Input.SetMouseButton(0, false);
-        Program.Frames(1);
+        FromTheTitle(saved);
         Assert.Equal("main", Application.loadedLevelName);
     }
 
     [Fact]
     public void ADailyTaskDoneByBuyingIsClaimedOnceAndTheNextTaskComesUp()
     {
-        FromTheTitle(("PlayerLevel", 4), ("gold", 5000));
+        Start(("PlayerLevel", 4), ("gold", 5000));
         GameData.SetInt("dailyTask1", 6);   // today's first task: "Spend 1000 gold"
         Click("weaponBtn");
         Click("equipBar2");
@@ -79,7 +48,7 @@ public class TaskTests
     [Fact]
     public void UpgradesShowOnTheAchievementPageWhereACompleteOneIsClaimed()
     {
-        FromTheTitle(("gold", 3000));
+        Start(("gold", 3000));
         Click("weaponBtn");
         Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
         for (int i = 0; i < 4; i++) Click("weaponDetail/goldUpgradeBtn");
