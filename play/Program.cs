@@ -35,7 +35,7 @@ namespace Play
                 if (a.Length == 0) continue;
                 try
                 {
-                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object> [typed], pref <key> [int], scene, battle, quit");
+                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object> [typed], pref <key>, scene, battle, quit");
                 }
                 catch (Exception e)
                 {
@@ -74,7 +74,6 @@ namespace Play
                     else Console.WriteLine(label != null ? label.text : "(no label)");
                     return true;
                 case "pref":
-                    if (a.Length > 2) { PlayerPrefs.SetInt(a[1], int.Parse(a[2])); return true; }
                     Console.WriteLine(PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1], PlayerPrefs.GetInt(a[1], 0).ToString()) : "(none)");
                     return true;
             }
