@@ -25,7 +25,7 @@ namespace Play
 
     public static class BattleScene
     {
-        static GameObject Obj(string name, Transform parent, Vector3 localPosition, int layer = 0)
+        internal static GameObject Obj(string name, Transform parent, Vector3 localPosition = default(Vector3), int layer = 0)
         {
             GameObject go = new GameObject(name) { layer = layer };
             go.transform.parent = parent;

@@ -2,20 +2,12 @@
 // the hurt flash's edges, main's UI camera, showcase camera and clipped mail list; and the objects the editor
 // tools read (they run in the Unity editor, on the main scene's pages, not in a scene the player loads).
 using UnityEngine;
+using static Play.BattleScene;
 
 namespace Play
 {
     public static class Effects
     {
-        static GameObject Obj(string name, Transform parent, Vector3 localPosition = default(Vector3))
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent;
-            go.transform.localPosition = localPosition;
-            go.transform.localScale = Vector3.one;
-            return go;
-        }
-
         /// <summary>The component on the object at path below parent, each missing part made on the way.</summary>
         static T Part<T>(Transform parent, string path) where T : Component
         {
