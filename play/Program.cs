@@ -42,6 +42,7 @@ namespace Play
                     Console.WriteLine("! " + e.Message);
                 }
             }
+            PlayerPrefs.Save();
             return 0;
         }
 

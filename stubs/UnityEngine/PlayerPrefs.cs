@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: PlayerPrefs (only what the game scripts call).
-// Kept in memory and written to PlayerPrefs.txt in Application.persistentDataPath on every change
-// (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped). Read lazily on first use;
-// host: PlayerPrefs.Reload() drops the cache so the next use reads the file of the current data path;
-// until then writes go back to the file the cache was read from.
+// Kept in memory and written to PlayerPrefs.txt in Application.persistentDataPath on Save, as Unity writes them on
+// Save and on quit (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped). Read lazily;
+// host: PlayerPrefs.Reload() saves what changed to the file the cache was read from, then drops the cache so the
+// next use reads the file of the current data path.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -16,6 +16,7 @@ namespace UnityEngine
         static Dictionary<string, KeyValuePair<char, string>> prefs;
         static readonly object gate = new object();
         static string loadedFrom;
+        static bool dirty;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
@@ -49,7 +50,7 @@ namespace UnityEngine
             return b.ToString();
         }
 
-        static void Set(string key, char type, string value) { lock (gate) { Prefs[key] = new KeyValuePair<char, string>(type, value); Save(); } }
+        static void Set(string key, char type, string value) { lock (gate) { Prefs[key] = new KeyValuePair<char, string>(type, value); dirty = true; } }
         static string Get(string key, char type)
         {
             KeyValuePair<char, string> v;
@@ -71,16 +72,17 @@ namespace UnityEngine
         }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { lock (gate) { Prefs.Clear(); Save(); } }
+        public static void DeleteKey(string key) { lock (gate) dirty |= Prefs.Remove(key); }
+        public static void DeleteAll() { lock (gate) { Prefs.Clear(); dirty = true; } }
         public static void Save()
         {
             lock (gate)
             {
                 var all = Prefs;
+                dirty = false;
                 File.WriteAllLines(loadedFrom, all.Select(p => p.Value.Key + "\t" + Escape(p.Key) + "\t" + Escape(p.Value.Value)));
             }
         }
-        public static void Reload() { lock (gate) prefs = null; }
+        public static void Reload() { lock (gate) { if (dirty) Save(); prefs = null; } }
     }
 }
