@@ -35,7 +35,7 @@ namespace Play
                 if (a.Length == 0) continue;
                 try
                 {
-                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, frames <n>, key <name>, text <object> [typed], pref <key>, scene, battle, quit");
+                    if (!Command(a)) Console.WriteLine("? commands: click <object>, tap <x> <y>, hold <x> <y> <n>, drag <x1> <y1> <x2> <y2> <n>, mail <title> <sender>, frames <n>, key <name>, text <object> [typed], pref <key>, scene, battle, quit");
                 }
                 catch (Exception e)
                 {
@@ -46,7 +46,8 @@ namespace Play
             return 0;
         }
 
-        static bool Command(string[] a)
+        /// <summary>One typed command, split into words; false for one it does not know.</summary>
+        public static bool Command(params string[] a)
         {
             switch (a[0])
             {
@@ -64,6 +65,19 @@ namespace Play
                     Input.SetMouseButton(0, true); Frames(int.Parse(a[3]));
                     Input.SetMouseButton(0, false); Frames(1);
                     return true;
+                case "drag":
+                    Vector3 from = new Vector3(F(a[1]), F(a[2]), 0f), to = new Vector3(F(a[3]), F(a[4]), 0f);
+                    int n = int.Parse(a[5]);
+                    Input.mousePosition = from; Frames(1);
+                    Input.SetMouseButton(0, true);
+                    for (int i = 1; i <= n; i++) { Input.mousePosition = Vector3.Lerp(from, to, (float)i / n); Frames(1); }
+                    Input.SetMouseButton(0, false); Frames(1);
+                    return true;
+                case "mail":
+                    EmailClickEvent mail = Scenes.Find("emailPanel").GetComponent<EmailClickEvent>();
+                    if (EmailClickEvent.Instance != mail) mail.EmailInit();
+                    mail.NewEmailAdd(a[1], a[2]); Frames(1);
+                    return true;
                 case "battle": Console.WriteLine(BattleScene.Status()); return true;
                 case "key":
                     Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true), true); Frames(1);
@@ -75,7 +89,8 @@ namespace Play
                     else Console.WriteLine(label != null ? label.text : "(no label)");
                     return true;
                 case "pref":
-                    Console.WriteLine(PlayerPrefs.HasKey(a[1]) ? PlayerPrefs.GetString(a[1], PlayerPrefs.GetInt(a[1], 0).ToString()) : "(none)");
+                    float f = PlayerPrefs.GetFloat(a[1], float.NaN);
+                    Console.WriteLine(!PlayerPrefs.HasKey(a[1]) ? "(none)" : !float.IsNaN(f) ? f.ToString(CultureInfo.InvariantCulture) : PlayerPrefs.GetString(a[1], PlayerPrefs.GetInt(a[1], 0).ToString()));
                     return true;
             }
             return false;

@@ -12,6 +12,7 @@ namespace Play
             GameObject go = new GameObject(name) { layer = Layers.UI };
             go.transform.parent = parent;
             go.transform.localPosition = new Vector3(x, -200f, 0f);
+            go.transform.localScale = Vector3.one;
             go.AddComponent<BoxCollider>().size = new Vector3(80f, 80f, 1f);
             return go;
         }

@@ -120,6 +120,7 @@ namespace Play
             Camera camera = uiCam.AddComponent<Camera>();
             camera.orthographic = true;
             camera.orthographicSize = 1f;
+            camera.nearClipPlane = -10f;   // NGUI's clip range, -10 to 10, holds the HUD
             uiCam.AddComponent<UICamera>();
             uiCam.AddComponent<BeforeNGUI>().deteclayer = Layers.Mask(Layers.UI);
 

@@ -29,7 +29,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
+        public float progress { get; internal set; }
         public bool allowSceneActivation = true;
     }
     public class TextAsset : Object
@@ -62,7 +62,7 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform
         {
-            get { return OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer; }
+            get { return RuntimePlatform.WindowsPlayer; }
         }
         public static bool isEditor { get { return false; } }
         public static string persistentDataPath { get { Directory.CreateDirectory(Engine.DataPath); return Engine.DataPath; } }
@@ -178,13 +178,14 @@ namespace UnityEngine
             foreach (var d in destroys.ToArray())
                 if (d.Value <= Time.time) { destroys.Remove(d); if (d.Key) DestroyNow(d.Key); }
             Input.EndFrame();
-            if (pendingScene != null)
+            if (pendingLoad != null && pendingLoad.progress < 0.9f) pendingLoad.progress = Math.Min(pendingLoad.progress + 0.3f, 0.9f);
+            else if (pendingScene != null)
             {
                 string s = pendingScene;
                 AsyncOperation op = pendingLoad;
-                pendingScene = null;
+                pendingScene = null; pendingLoad = null;
                 LoadScene(s);
-                if (op != null) op.isDone = true;
+                if (op != null) { op.isDone = true; op.progress = 1f; }
             }
         }
 

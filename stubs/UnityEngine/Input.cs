@@ -2,10 +2,10 @@
 // The host sets the state:
 //   Input.mousePosition = new Vector3(x, y, 0);     (screen pixels, origin bottom left)
 //   Input.SetMouseButton(int button, bool down);     Input.SetKey(KeyCode key, bool down);
-//   Input.SetAxis(string axis, float value);         (kept until set again; GetAxis is 0 unless set)
 //   Input.SetTouches(params Touch[] touches);        (kept until set again)
 // GetMouseButtonDown/Up and GetKeyDown/Up are true from the change until Input.EndFrame(), which the frame loop
-// calls at the end of each frame. Input.Clear() drops all of it (for a fresh world).
+// calls at the end of each frame. The axes "Mouse X"/"Mouse Y" are the mouse's move since the last frame's end,
+// times the default sensitivity 0.1. Input.Clear() drops all of it (for a fresh world).
 using System;
 using System.Collections.Generic;
 
@@ -32,7 +32,7 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static Vector3 lastMouse;
         static Touch[] touchList = new Touch[0];
         const int Mouse = 1000;   // mouse button n is held as Mouse + n, beside the key codes
 
@@ -44,10 +44,9 @@ namespace UnityEngine
         }
         public static void SetMouseButton(int button, bool isDown) { Set(Mouse + button, isDown); }
         public static void SetKey(KeyCode key, bool isDown) { Set((int)key, isDown); }
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
         public static void SetTouches(params Touch[] touches) { touchList = touches; }
-        public static void EndFrame() { down.Clear(); up.Clear(); }
-        public static void Clear() { EndFrame(); held.Clear(); axes.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero; }
+        public static void EndFrame() { down.Clear(); up.Clear(); lastMouse = mousePosition; }
+        public static void Clear() { held.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero; EndFrame(); }
 
         public static bool GetMouseButton(int button) { return held.Contains(Mouse + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(Mouse + button); }
@@ -66,8 +65,8 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            float v;
-            return axes.TryGetValue(axisName, out v) ? v : 0f;
+            Vector3 move = (mousePosition - lastMouse) * 0.1f;
+            return axisName == "Mouse X" ? move.x : axisName == "Mouse Y" ? move.y : 0f;
         }
 
         public static int touchCount { get { return touchList.Length; } }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: physics (only what the game scripts call).
-// Raycasts test the box and sphere colliders of the live scene; no rigid bodies, no forces.
+// Raycasts test the box and sphere colliders of the live scene; no rigid bodies, no forces. RaycastAll gives its
+// hits farthest first: the game's loops walk them from the last, the nearest.
 // Host: the frame loop calls Physics.Step() once a frame after Update, which sends OnTriggerEnter.
 using System;
 using System.Collections.Generic;
@@ -135,7 +136,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Hit(ray, out t, out n) || t > distance) continue;
                 hits.Add(new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = c });
             }
-            return hits.OrderBy(h => h.distance).ToArray();
+            return hits.OrderByDescending(h => h.distance).ToArray();
         }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -144,7 +145,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
-            hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+            hitInfo = hits.Length > 0 ? hits[hits.Length - 1] : default(RaycastHit);
             return hits.Length > 0;
         }
         public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)

@@ -127,17 +127,33 @@ public class BattleTests
     public void ATapOnTheHudOrWithoutGoldDoesNotFire()
     {
         Begin();
-        Vector3 pause = Scenes.Find("Pause").transform.position;
-        Input.mousePosition = Scenes.Find("Camera").GetComponent<Camera>().WorldToScreenPoint(pause);
+        Vector3 button = Scenes.Find("WeaponSkill").transform.position;   // over the path near the turret
+        Input.mousePosition = Scenes.Find("Camera").GetComponent<Camera>().WorldToScreenPoint(button);
+        Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), 20f, player.character.inputLayer.value));
         Input.SetMouseButton(0, true);
         Program.Frames(5);
         Input.SetMouseButton(0, false);
         Assert.Empty(Bullets);
+        Assert.Equal(1000, GameData.GetInt("gold"));
 
         GameData.SetInt("gold", 0);
         Hold(ground, 5);
         Assert.Empty(Bullets);
         Assert.True(Scenes.Find("MoneyEmpty").activeSelf);
+    }
+
+    [Fact]
+    public void OfTwoZombiesInLineTheNearerTakesTheBullet()
+    {
+        Begin();
+        Seconds(3.2f);
+        Tap(ground);   // the first shot: the zombies rage, out of reach, for 2 s
+        Seconds(3.3f);
+        MonsterAI[] inLine = Zombies.OrderBy(z => z.transform.position.z).Take(2).ToArray();
+        Hold(Body(inLine[0]), 10);
+        Seconds(0.5f);
+        Assert.True(inLine[0].character.attributes.currectHelth < 100f);
+        Assert.Equal(100f, inLine[1].character.attributes.currectHelth);
     }
 
     [Theory]

@@ -1,7 +1,6 @@
 // Newbie guide (job 14): a first run from the title through the guide's three battles and the main menu's
 // steps to its end, then the rules it rests on. The guide's dialog advances on a click; steps that point
-// somewhere wait for that button. Money seeds a new save's gold only on Android and Windows, and every
-// shot costs gold: the runs that fight put that seed in the save after the title's wipe.
+// somewhere wait for that button.
 using System;
 using System.Linq;
 using Play;
@@ -29,7 +28,7 @@ public class GuideTests
     }
 
     /// <summary>Plays a guide battle as a player would: reads each dialog line and clicks it, presses what a
-    /// step points at, shoots the zombies, and leaves by Back when the stage is won.</summary>
+    /// step points at, shoots the zombies, and leaves by Back when the stage is won and the guide points there (steps 11, 28, 69).</summary>
     static void Battle()
     {
         for (int i = 0; i < 9000 && Application.loadedLevelName != "main"; i++)
@@ -40,7 +39,7 @@ public class GuideTests
             if (i % 10 == 0 && Shown("dialog")) UICamera.Click(Scenes.Find("dialog"));
             else if (Shown("step10")) UICamera.Click(Scenes.Find("step10"));
             else if (Shown("guideDirect") && (Step == 62 || Step == 66)) UICamera.Click(Scenes.Find(Step == 62 ? "InvincibleSkill" : "FrostbiteSkill"));
-            else if (GameManager.GAMESTATE == GameState.WIN && i % 30 == 0) UICamera.Click(Scenes.Find("Back"));
+            else if (GameManager.GAMESTATE == GameState.WIN && new[] { 11, 28, 69 }.Contains(Step) && i % 30 == 0) UICamera.Click(Scenes.Find("Back"));
             Program.Frames(1);
         }
         Input.SetMouseButton(0, false);
@@ -68,7 +67,6 @@ public class GuideTests
         Assert.Equal(1, Step);
         Assert.Equal(GameState.GUIDE, GameManager.GAMESTATE);
         Assert.Equal("Commander, wake up! The dead have reached our base.", Text("dialogText"));
-        GameData.SetInt("gold", 88888);
         Battle();
 
         Assert.Equal(12, Step);
@@ -116,7 +114,7 @@ public class GuideTests
         GameData.SetString("equipBar1Name", "Z1_JQ_LV2");
         Start();
         Assert.Equal(0, GameData.GetInt("guideCompleteNum"));
-        Assert.Equal(0, GameData.GetInt("gold"));
+        Assert.Equal(88888, GameData.GetInt("gold"));   // the wipe, then Money's seed of a new save
         Assert.False(GameData.HasKey("PlayerName"));
         Assert.Equal("Z1_JQ_LV1", GameData.GetString("equipBar1Name"));
         Assert.Equal("Scene_001_1", Application.loadedLevelName);
@@ -151,7 +149,7 @@ public class GuideTests
         Start();
         Click("skipBtn");
         Click("guideTipsQuitBtn");
-        Program.Frames(3);
+        Program.Frames(6);
         Assert.Equal("main", Application.loadedLevelName);
         Assert.Equal(300, GameData.GetInt("gold"));
         Assert.True(Shown("playerName"));

@@ -45,8 +45,11 @@ public class MenuTests
         Program.Frames(1);
         Input.SetMouseButton(0, false);
         UILabel tip = Scenes.Find("tipsText").GetComponent<UILabel>();
-        Program.Frames(1);
+        UIProgressBar bar = Scenes.Find("progress").GetComponent<UIProgressBar>();
+        Program.Frames(2);
         Assert.NotEmpty(tip.text);
+        Assert.InRange(bar.value, 0.3f, 0.9f);
+        Program.Frames(3);
         Assert.Contains(">" + tip.text + "</", File.ReadAllText(IOPath.Combine(Engine.ResourcesPath, "XmlData/NPCDialog/LoadingTips.xml")));
         Assert.Equal("main", Application.loadedLevelName);
         Assert.Empty(Engine.Errors);

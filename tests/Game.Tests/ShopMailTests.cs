@@ -16,11 +16,10 @@ public class ShopMailTests
     public void AddedMailIsUnreadReadingClearsItAndTheMailboxIsKeptInItsFile()
     {
         MainMenu();
+        Program.Command("mail", "Welcome", "Base");   // before the mail page has been opened
+        Assert.True(Shown("newMail"));
         Click("mailBtn");
-        Assert.True(Shown("emailIsNull"));
-        Assert.Equal("0/0", Text("emailNum"));
-        EmailClickEvent.Instance.NewEmailAdd("Welcome", "Base");
-        EmailClickEvent.Instance.NewEmailAdd("Supplies", "HQ");
+        Program.Command("mail", "Supplies", "HQ");
         Assert.Equal("2/2", Text("emailNum"));
         Assert.False(Shown("emailIsNull"));
         Assert.True(Shown("newMail"));

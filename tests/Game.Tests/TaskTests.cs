@@ -135,7 +135,7 @@ public class TaskTests
         Assert.False(Shown("moneyRefreshBtn"));
 
         Click("moneyGetBtn");
-        Assert.Equal(300, GameData.GetInt("gold"));
+        Assert.Equal(88888 + 300, GameData.GetInt("gold"));
         Assert.Equal("(20/20)", Text("moneyNum"));
         Assert.False(Shown("moneyRefreshBtn"));
         Assert.False(Shown("moneyGetBtn"));
@@ -147,7 +147,7 @@ public class TaskTests
         Click("mainBacfkBtn");
         Click("taskBtn");
         Click("moneyGetBtn");
-        Assert.Equal(600, GameData.GetInt("gold"));
+        Assert.Equal(88888 + 600, GameData.GetInt("gold"));
         Click("mainBacfkBtn");
         Click("taskBtn");
         Assert.True(Shown("moneyComplete"));

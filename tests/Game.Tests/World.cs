@@ -40,7 +40,7 @@ public static class World
         Program.Frames(1);
     }
 
-    /// <summary>The title screen (it equips a first run's gear), the values saved, a tap through Loading.</summary>
+    /// <summary>The title screen (it equips a first run's gear), the values saved, a tap, Loading until its scene is in.</summary>
     public static void FromTheTitle(params (string key, object value)[] saved)
     {
         Program.Boot("Login");
@@ -50,6 +50,7 @@ public static class World
         Program.Frames(1);
         Input.SetMouseButton(0, false);
         Program.Frames(1);
+        while (Application.loadedLevelName == "Loading") Program.Frames(1);
     }
 
     /// <summary>The gear on bars 1 (weapon) and 5 (fence) and the stage, as Begin saves them before Loading
