@@ -97,6 +97,10 @@ public class Player : Character
             defense.maxHealth = float.Parse(row.Attributes["m_hp"].InnerXml);
             attributes.health = defense.maxHealth;
             attributes.missPro = float.Parse(row.Attributes["dodge_rate"].InnerXml);
+            attributes.rDizzyPro = float.Parse(row.Attributes["dizzy_def"].InnerXml);
+            attributes.rFrozenPro = float.Parse(row.Attributes["frozen_def"].InnerXml);
+            attributes.rColdPro = float.Parse(row.Attributes["slow_def"].InnerXml);
+            attributes.rCalcinationPro = float.Parse(row.Attributes["burn_def"].InnerXml);
         }
         defense.health = defense.maxHealth;
     }

@@ -350,6 +350,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void AFencesDefencesTakeOffTheStatesChances()
+    {
+        Begin(1, 1, "Z1_JQ_LV1", "2001001", "7004001");
+        Seconds(1.6f);
+        string[] states = { "Dizzy", "Frozen", "Cold", "Calcination" };
+        Hashtable hit = Zombies[0].GetData();
+        foreach (string state in states) hit[state + "Pro"] = 0.2f;
+        for (int i = 0; i < 10; i++) player.HurtHandle(hit);
+
+        Assert.DoesNotContain(states, player.character.attributesBonus.isExist);
+    }
+
+    [Fact]
     public void DeathComesAfterTheRebirthsAndTheLosePanelRevives()
     {
         Begin();
