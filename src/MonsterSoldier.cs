@@ -204,6 +204,7 @@ public class MonsterSoldier : MonsterAIA
         bulletSC.addEffect.Add("Paralysis_Addition", 0f);
         bulletSC.addEffect.Add("LightningPro", 0f);
         bulletSC.addEffect.Add("attackMonster", this);
+        player.HurtHandle(bulletSC.addEffect);
         bombshell.transform.LookAt(player.transform);
     }
 
@@ -235,6 +236,7 @@ public class MonsterSoldier : MonsterAIA
         bulletSC.addEffect.Add("Paralysis_Addition", 0f);
         bulletSC.addEffect.Add("LightningPro", 0f);
         bulletSC.addEffect.Add("attackMonster", this);
+        player.HurtHandle(bulletSC.addEffect);
         bombshell.transform.LookAt(player.transform);
     }
 
@@ -304,6 +306,7 @@ public class MonsterSoldier : MonsterAIA
         {
             if (player != null)
             {
+                player.HurtHandle(GetData());
                 GameObject bulletObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Bullet/BulletSolider") as GameObject) as GameObject;
                 bulletObject.transform.position = handPos.transform.position;
                 Bullet bullet = bulletObject.GetComponent<Bullet>();
@@ -315,8 +318,8 @@ public class MonsterSoldier : MonsterAIA
         }
         else if (target.CompareTag("Survivors"))
         {
-            // Survivors and barricades take the damage at once; the bullet spawned afterwards also
-            // carries the same data.
+            // Like the player, survivors and barricades take the damage at once; the bullet spawned
+            // afterwards also carries the same data.
             target.GetComponent<MonsterAI>().HurtHandle(GetData());
             GameObject survivorBulletObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Bullet/BulletSolider") as GameObject) as GameObject;
             survivorBulletObject.transform.position = handPos.transform.position;

@@ -297,9 +297,13 @@ public class BossTests
         Bullet bomb = UnityEngine.Object.FindObjectsOfType<Bullet>().First(b => b.name == "BulletIceBomb(Clone)");
         Assert.Equal(1f, (float)bomb.addEffect["FrozenPro"]);
         Assert.True(Vector3.Dot(bomb.moveDir, player.transform.position - bomb.transform.position) > 0f);
+        Assert.Equal(970f, PlayerHealth);
 
         Stage(3, 1);
+        UnityEngine.Object.FindObjectOfType<Barricades>().barState = BarState.Complete;
         soldier = Comes<MonsterSoldier>("Z1_zombie_Soldier");
+        Assert.True(Fighting(() => Spawned("BulletSolider") == 1, 20f));
+        Assert.Equal(990f, PlayerHealth);
         soldier.HurtHandle(Shot(("AttackType", (int)AttackType.BOMB)));
         Assert.True(Until(() => MonsterManager.monsterList.Any(m => m.name == "Z1_zombie_FireBomb(Clone)"), 3f));
         Assert.Empty(Engine.Errors);
