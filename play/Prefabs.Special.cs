@@ -43,7 +43,7 @@ namespace Play
 
         static void Zombies()
         {
-            Z<MonsterAIBrain>("Brain", "3000002").activeMethod = ActiveMethod.None;
+            Z<MonsterAIBrain>("Brain", "3000002", 300f).activeMethod = ActiveMethod.None;
             Clips(Z<MonsterClean>("Clean", "3000003").gameObject, "skill", 1.5f);
             Clips(Z<MonsterCure>("Cure", "3000004").gameObject, "skill", 1.5f);
 

@@ -62,7 +62,7 @@ public class SpecialZombieTests : IDisposable
         MonsterAI brain = Spawn<MonsterAIBrain>("Z1_zombie_Brain");
         MonsterAI common = Spawn<MonsterAIA>("Z1_zombie_Common");
         MonsterAI dog = Spawn<MonsterAIDog>("Z1_zombie_Dog");
-        for (int i = 0; i < 10; i++) brain.HurtHandle(Shot(1f));
+        for (int i = 0; i < 10; i++) brain.HurtHandle(player.GetData());
         Program.Frames(2);
         Assert.Equal(CharacterPosture.Skill, brain.controlState);
         Assert.Equal(ActiveType.UnActive, common.activeState);
