@@ -1,6 +1,5 @@
-// Effects and camera (job 25) and the editor tools' tables (job 26). The effect prefabs the battle instantiates,
-// the hurt flash's edges, main's UI camera, showcase camera and clipped mail list; and the objects the editor
-// tools read (they run in the Unity editor, on the main scene's pages, not in a scene the player loads).
+// Effects and camera (job 25). The effect prefabs the battle instantiates, the hurt flash's edges, main's UI
+// camera, showcase camera and clipped mail list.
 using UnityEngine;
 using static Play.BattleScene;
 
@@ -8,14 +7,6 @@ namespace Play
 {
     public static class Effects
     {
-        /// <summary>The component on the object at path below parent, each missing part made on the way.</summary>
-        static T Part<T>(Transform parent, string path) where T : Component
-        {
-            foreach (string name in path.Split('/')) parent = parent.FindChild(name) ?? Obj(name, parent).transform;
-            T c = parent.GetComponent<T>();
-            return c != null ? c : parent.gameObject.AddComponent<T>();
-        }
-
         /// <summary>
         /// Prefabs_Skill/Z1_Skill_Start, what a weapon skill puts up as it starts (Weapon.SkillOnceOption, in the
         /// skill's slow motion): a particle whose delay and lifetime time the camera's blur.
@@ -94,60 +85,6 @@ namespace Play
             scale.trans = main.emailPanel.transform;
             scale.grid = mail.emailGrid;
             scale.panel_scale = Vector3.one;
-        }
-
-        /// <summary>
-        /// The armory's editor tool over a bar's two pages of slots (grid1 and grid2 under its group, holding
-        /// weapon1, weapon2... with the widgets an ArmoryData keeps), to fill the table of that bar.
-        /// </summary>
-        public static weaponEditorEvent ArmoryTool(ArmoryEvent armory, GameObject group, weaponEditorEvent.DepotType type, int page1, int page2)
-        {
-            weaponEditorEvent tool = Obj("weaponEditor", null).AddComponent<weaponEditorEvent>();
-            tool.armoryEvent = armory;
-            tool.depotType = type;
-            tool.grid1 = Slots(group, "grid1", page1);
-            tool.grid2 = Slots(group, "grid2", page2);
-            tool.num = page1 + page2;
-            return tool;
-        }
-
-        static GameObject Slots(GameObject group, string name, int count)
-        {
-            GameObject page = Obj(name, group.transform);
-            for (int i = 1; i <= count; i++)
-            {
-                Transform slot = Obj("weapon" + i, page.transform).transform;
-                slot.gameObject.AddComponent<BoxCollider>();
-                foreach (string label in new[] { "name", "levelInfo/value", "attack/value", "attackTO/value", "attackTO/valueTo", "buyBtn/value", "upGradeBtn/Label", "lock/Label", "discount/Label" })
-                    Part<UILabel>(slot, label);
-                Part<UISprite>(slot, "buyBtn/moneyIcon");
-                foreach (string part in new[] { "diamondFrame", "cornerMark", "selectLight" }) Obj(part, slot);
-            }
-            return page;
-        }
-
-        /// <summary>
-        /// The achievements' editor tool on a tab's grid of main's achievement page; each item gets the parts the
-        /// tool fills that the page does not read (description, icon, three reward slots).
-        /// </summary>
-        public static achieveEditExecute AchieveTool(achieveEvent achieve, int tab)
-        {
-            foreach (Transform item in achieve.grid[tab])
-            {
-                Part<UILabel>(item, "achieveTitle");
-                Part<UILabel>(item, "achieveDes");
-                Part<UISprite>(item, "achieveIcon");
-                for (int r = 1; r <= 3; r++)
-                {
-                    Part<UISprite>(item, "rightAward/reward" + r + "/Sprite");
-                    Part<UILabel>(item, "rightAward/reward" + r + "/Label");
-                }
-            }
-            achieveEditExecute tool = Obj("achieveEditor", null).AddComponent<achieveEditExecute>();
-            tool.achEvent = achieve;
-            tool.grid = achieve.grid[tab];
-            tool.achieveType = (achieveEditExecute.achieveEventType)tab;
-            return tool;
         }
     }
 }

@@ -1,7 +1,8 @@
 // The main menu's achievement page (achieveEvent): the badge mainEvent refreshes, the four tabs and
-// their grids with the items Init finds ("achieve001"...), titled as the editor tool fills them (the
-// claim matches on the title), the page's bars, scroll bar and tweens.
-using System.Reflection;
+// their grids with the items Init finds ("achieve001"...) and the achievements' editor tool on each grid,
+// run once as the saved scene was left (it titles the items: the claim matches on the title), the page's
+// bars, scroll bar and tweens.
+using System;
 using System.Xml;
 using UnityEngine;
 
@@ -23,7 +24,11 @@ namespace Play
             achieve.achieveStatistics = Obj("achieveStatistics", panel).AddComponent<UIProgressBar>();
             achieve.achievePointLabel = Label("achievePointLabel", panel);
             achieve.tabSelect = new GameObject[4];
-            int[] items = { 41, 39, 42, 44 };
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(((TextAsset)Resources.Load("XmlData/task/taskData")).text);
+            int rows = doc.SelectSingleNode("root/achieveInfo").ChildNodes.Count;
+            Action<string> log = Engine.Log;
+            Engine.Log = null;   // the tool's log went to the editor's console
             for (int t = 0; t < 4; t++)
             {
                 GameObject tab = achieve.tabSelect[t] = Clickable("tabSelect" + (t + 1), panel);
@@ -37,30 +42,42 @@ namespace Play
                 layout.sorting = UIGrid.Sorting.Vertical;
                 layout.cellHeight = 120f;
                 achieve.grid[t] = grid.transform;
-                for (int i = 1; i <= items[t]; i++)
+                // An item a row; each tab's tool fills its tab's in file order and the rest pass on to the next tab.
+                for (int i = 1; t == 0 && i <= rows; i++)
                 {
                     GameObject item = Obj("achieve" + i.ToString("D3"), grid);
                     Label("achieveTitle", item);
+                    Label("achieveDes", item);
+                    Obj("achieveIcon", item).AddComponent<UISprite>();
                     Hidden("achieveLight", item);
                     Obj("progress", item).AddComponent<UIProgressBar>();
                     Label("progressLabel", item);
                     GameObject award = Obj("rightAward", item);
                     Obj("Sprite", Clickable("getRewardBtn", award)).AddComponent<UISprite>();
                     Hidden("complete", award);
+                    for (int r = 1; r <= 3; r++)
+                    {
+                        GameObject reward = Obj("reward" + r, award);
+                        Obj("Sprite", reward).AddComponent<UISprite>();
+                        Label("Label", reward);
+                    }
                 }
+                if (t > 0)
+                    foreach (Transform item in achieve.grid[t - 1])
+                        if (item.FindChild("achieveTitle").GetComponent<UILabel>().text == "")
+                        {
+                            item.parent = grid.transform;
+                            item.name = "achieve" + grid.transform.childCount.ToString("D3");
+                        }
+                achieveEditExecute tool = grid.AddComponent<achieveEditExecute>();
+                tool.achEvent = achieve;
+                tool.grid = grid.transform;
+                tool.achieveType = (achieveEditExecute.achieveEventType)t;
+                tool.isStart = true;
+                tool.SendMessage("Update");
                 if (t > 0) grid.SetActive(false);
             }
-            // Each tab lists its achievements in the data file's order, by the tab of their EventID.
-            int[] tabOf = (int[])typeof(achieveEvent).GetField("achieveTypeNum", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(achieve);
-            int[] count = new int[4];
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(((TextAsset)Resources.Load("XmlData/task/taskData")).text);
-            foreach (XmlNode row in doc.SelectSingleNode("root/achieveInfo").ChildNodes)
-            {
-                int t = tabOf[int.Parse(row.Attributes["EventID"].InnerXml)];
-                Transform item = achieve.grid[t].FindChild("achieve" + (++count[t]).ToString("D3"));
-                item.FindChild("achieveTitle").GetComponent<UILabel>().text = row.Attributes["TaskName"].InnerXml;
-            }
+            Engine.Log = log;
             main.achieveTP = new GameObject[4];
             for (int i = 0; i < 4; i++) main.achieveTP[i] = TweenObj("achieveTP" + (i + 1), panel);
             panel.SetActive(false);

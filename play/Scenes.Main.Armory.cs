@@ -1,5 +1,5 @@
-// The main menu's armory page (ArmoryEvent): the five equip bars, a group per bar with an entry per item
-// (named after the item, e.g. JQGroup/Z1_JQ_LV2/buyBtn), the weapon and fence detail panels and the scroll bar.
+// The main menu's armory page (ArmoryEvent): the five equip bars, a group per bar with the pages of slots
+// its table is filled from (e.g. JQGroup/grid2/weapon3/buyBtn), the weapon and fence detail panels and the scroll bar.
 using UnityEngine;
 
 namespace Play
@@ -23,11 +23,11 @@ namespace Play
                 armory.equipBarBG[i] = Obj("bg", bar);
                 armory.equipBarLight[i] = Hidden("light", bar);
             }
-            armory.JQGroup = ArmoryGroup("JQGroup", panel, "Z1_JQ_LV", 7, out armory.JQInfo);
-            armory.SDGroup = ArmoryGroup("SDGroup", panel, "Z1_SD_LV", 5, out armory.SDInfo);
-            armory.DCPGroup = ArmoryGroup("DCPGroup", panel, "Z1_DCP_LV", 5, out armory.DCPInfo);
-            armory.HPGroup = ArmoryGroup("HPGroup", panel, "Z1_HP_LV", 6, out armory.HPInfo);
-            armory.FenceGroup = ArmoryGroup("FenceGroup", panel, "Z1_Fence", 5, out armory.FenceInfo);
+            armory.JQGroup = ArmoryGroup("JQGroup", armory, weaponEditorEvent.DepotType.JQ, 4, 3);
+            armory.SDGroup = ArmoryGroup("SDGroup", armory, weaponEditorEvent.DepotType.SD, 4, 1);
+            armory.DCPGroup = ArmoryGroup("DCPGroup", armory, weaponEditorEvent.DepotType.DCP, 4, 1);
+            armory.HPGroup = ArmoryGroup("HPGroup", armory, weaponEditorEvent.DepotType.HP, 4, 2);
+            armory.FenceGroup = ArmoryGroup("FenceGroup", armory, weaponEditorEvent.DepotType.Fence, 4, 1);
 
             GameObject sb = Obj("scrollBar", panel);
             armory.scrollBar = sb.AddComponent<UIScrollBar>();
@@ -96,37 +96,51 @@ namespace Play
             panel.SetActive(false);
         }
 
-        /// <summary>A bar's group with an entry per item (item1, item2, ...); only the first group starts shown.</summary>
-        static GameObject ArmoryGroup(string name, GameObject panel, string item, int count, out ArmoryData[] entries)
+        /// <summary>
+        /// A bar's group with its pages of slots (grid1, grid2: weapon1, weapon2... with the widgets an ArmoryData
+        /// keeps; grid2 holds one child after its slots, which the tool leaves out) and the armory's editor tool on
+        /// it, run once (isStart set, a frame) to fill the bar's table, as the saved scene was left. Only the first
+        /// group starts shown.
+        /// </summary>
+        static GameObject ArmoryGroup(string name, ArmoryEvent armory, weaponEditorEvent.DepotType type, int page1, int page2)
         {
-            GameObject group = Obj(name, panel);
-            entries = new ArmoryData[count];
-            for (int i = 0; i < count; i++)
-            {
-                GameObject e = Obj(item + (i + 1), group);
-                ArmoryData d = entries[i] = new ArmoryData();
-                d.weapon = Clickable("weapon", e);
-                d.weaponName = Label("weaponName", e);
-                d.selectLight = Hidden("selectLight", e);
-                d.diamondFrame = Obj("diamondFrame", e);
-                d.equipedMark = Obj("equipedMark", e);
-                d.levelInfo = Obj("levelInfo", e);
-                d.curLevelText = Label("curLevelText", d.levelInfo);
-                d.attackAbility = Obj("attackAbility", e);
-                d.curAttackText = Label("curAttackText", d.attackAbility);
-                d.attackTo = Obj("attackTo", e);
-                d.attackCur = Label("attackCur", d.attackTo);
-                d.attackMax = Label("attackMax", d.attackTo);
-                d.buyBtn = Clickable("buyBtn", e);
-                d.buyBtnType = Obj("type", d.buyBtn).AddComponent<UISprite>();
-                d.buyBtnCost = Label("cost", d.buyBtn);
-                d.upgradeBtn = Clickable("upgradeBtn", e);
-                d.upgradeBtnLabel = Label("label", d.upgradeBtn, "Upgrade");
-                d.lockObj = Obj("lockObj", e);
-                d.lockObjDes = Label("lockDes", d.lockObj);
-            }
+            GameObject group = Obj(name, armory.gameObject);
+            weaponEditorEvent tool = group.AddComponent<weaponEditorEvent>();
+            tool.armoryEvent = armory;
+            tool.depotType = type;
+            tool.grid1 = Slots(group, "grid1", page1);
+            tool.grid2 = Slots(group, "grid2", page2);
+            Obj("blank", tool.grid2);
+            tool.num = page1 + page2;
+            tool.isStart = true;
+            tool.SendMessage("Update");
             if (name != "JQGroup") group.SetActive(false);
             return group;
+        }
+
+        static GameObject Slots(GameObject group, string name, int count)
+        {
+            GameObject page = Obj(name, group);
+            for (int i = 1; i <= count; i++)
+            {
+                GameObject slot = Clickable("weapon" + i, page);
+                Label("name", slot);
+                Label("value", Obj("levelInfo", slot));
+                Label("value", Obj("attack", slot));
+                GameObject attackTo = Obj("attackTO", slot);
+                Label("value", attackTo);
+                Label("valueTo", attackTo);
+                GameObject buy = Clickable("buyBtn", slot);
+                Obj("moneyIcon", buy).AddComponent<UISprite>();
+                Label("value", buy);
+                Label("Label", Clickable("upGradeBtn", slot), "Upgrade");
+                Label("Label", Obj("lock", slot));
+                Label("Label", Obj("discount", slot));
+                Obj("diamondFrame", slot);
+                Obj("cornerMark", slot);
+                Hidden("selectLight", slot);
+            }
+            return page;
         }
 
         /// <summary>The level-up effect of a detail panel: its fade ends with ArmoryEvent.UpTweenOver, which hides it.</summary>

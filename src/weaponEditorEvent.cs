@@ -111,7 +111,7 @@ public class weaponEditorEvent : MonoBehaviour {
 
                 // Second-page slots continue the table right after the first page, so the first
                 // grid2 slot lands at index grid1.childCount.
-                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount; i++)
+                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount-1; i++)
                 {
                     armoryEvent.JQInfo[i] = new ArmoryData();
                     // This converts the table index back to a 1-based name within grid2. For
@@ -177,7 +177,7 @@ public class weaponEditorEvent : MonoBehaviour {
 
                 // The HP page two slots follow page one in the table with the same offset as in
                 // the JQ branch.
-                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount; i++)
+                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount - 1; i++)
                 {
                     armoryEvent.HPInfo[i] = new ArmoryData();
                     armoryEvent.HPInfo[i].weapon = grid2.transform.FindChild("weapon" + (i - grid1.transform.childCount + 1)).gameObject;
@@ -240,7 +240,7 @@ public class weaponEditorEvent : MonoBehaviour {
 
                 // The SD page two slots follow page one in the table with the same offset as in
                 // the JQ branch.
-                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount; i++)
+                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount - 1; i++)
                 {
                     armoryEvent.SDInfo[i] = new ArmoryData();
                     armoryEvent.SDInfo[i].weapon = grid2.transform.FindChild("weapon" + (i - grid1.transform.childCount + 1)).gameObject;
@@ -304,7 +304,7 @@ public class weaponEditorEvent : MonoBehaviour {
 
                 // The DCP page two slots follow page one in the table with the same offset as in
                 // the JQ branch.
-                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount; i++)
+                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount - 1; i++)
                 {
                     armoryEvent.DCPInfo[i] = new ArmoryData();
                     armoryEvent.DCPInfo[i].weapon = grid2.transform.FindChild("weapon" + (i - grid1.transform.childCount + 1)).gameObject;
@@ -367,7 +367,7 @@ public class weaponEditorEvent : MonoBehaviour {
 
                 // The Fence page two slots follow page one in the table with the same offset as in
                 // the JQ branch.
-                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount; i++)
+                for (int i = grid1.transform.childCount; i < grid2.transform.childCount + grid1.transform.childCount - 1; i++)
                 {
                     armoryEvent.FenceInfo[i] = new ArmoryData();
                     armoryEvent.FenceInfo[i].weapon = grid2.transform.FindChild("weapon" + (i - grid1.transform.childCount + 1)).gameObject;

@@ -29,14 +29,14 @@ public class ArmoryTests
 
         Click("equipBar2");
         Assert.False(Shown("JQGroup"));
-        Assert.Equal("4000", Text("SDGroup/Z1_SD_LV2/buyBtn/cost"));
-        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Assert.Equal("4000", Text("SDGroup/grid1/weapon2/buyBtn/value"));
+        Click("SDGroup/grid1/weapon2/buyBtn");
         Assert.Equal(1000, GameData.GetInt("gold"));
-        Click("SDGroup/Z1_SD_LV2/weapon");
+        Click("SDGroup/grid1/weapon2");
         Assert.Equal("Z1_SD_LV2", GameData.GetString("equipBar2Name"));
         Assert.Equal(1, GameData.GetInt("Z1_SD_LV1State"));
 
-        Click("SDGroup/Z1_SD_LV2/upgradeBtn");
+        Click("SDGroup/grid1/weapon2/upGradeBtn");
         Click("weaponDetail/goldUpgradeBtn");
         Click("weaponDetail/diamondUpgradeBtn");
         Assert.Equal(800, GameData.GetInt("gold"));
@@ -47,7 +47,7 @@ public class ArmoryTests
         Click("weaponDetail/closeBtn");
 
         Click("equipBar5");
-        Click("FenceGroup/Z1_Fence1/upgradeBtn");
+        Click("FenceGroup/grid1/weapon1/upGradeBtn");
         Click("fenceDetail/coinUpgradeBtn");
         Assert.Equal("2", Text("fenceDetail/curLevel"));
         Assert.Equal("7000002", GameData.GetString("equipBar5ID"));
@@ -57,9 +57,9 @@ public class ArmoryTests
         Program.Frames(1);
         Click("weaponBtn");
         Click("equipBar2");
-        Assert.Equal("3", Text("SDGroup/Z1_SD_LV2/levelInfo/curLevelText"));
-        Assert.True(Shown("SDGroup/Z1_SD_LV2/equipedMark"));
-        Assert.False(Shown("SDGroup/Z1_SD_LV1/equipedMark"));
+        Assert.Equal("3", Text("SDGroup/grid1/weapon2/levelInfo/value"));
+        Assert.True(Shown("SDGroup/grid1/weapon2/cornerMark"));
+        Assert.False(Shown("SDGroup/grid1/weapon1/cornerMark"));
     }
 
     // ---- the rules the armory rests on ----
@@ -68,14 +68,14 @@ public class ArmoryTests
     public void AShortBalanceRefusesABuyOrAnUpgradeAndOpensTheShop()
     {
         Armory(("PlayerLevel", 3), ("gold", 3000));
-        Assert.Equal(Color.red, Scenes.Find("JQGroup/Z1_JQ_LV2/buyBtn/cost").GetComponent<UILabel>().color);
-        Click("JQGroup/Z1_JQ_LV2/buyBtn");
+        Assert.Equal(Color.red, Scenes.Find("JQGroup/grid1/weapon2/buyBtn/value").GetComponent<UILabel>().color);
+        Click("JQGroup/grid1/weapon2/buyBtn");
         Assert.Equal(0, GameData.GetInt("Z1_JQ_LV2State"));
         Assert.Equal(3000, GameData.GetInt("gold"));
         Assert.True(Shown("shopPanel"));
         Click("shopCloseBtn");
 
-        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Click("JQGroup/grid1/weapon1/upGradeBtn");
         Click("weaponDetail/diamondUpgradeBtn");
         Assert.Equal(1, GameData.GetInt("Z1_JQ_LV1Level"));
         Assert.True(Shown("shopPanel"));
@@ -85,13 +85,13 @@ public class ArmoryTests
     public void AWeaponStaysLockedUntilThePlayerLevelAllowsIt()
     {
         Armory();
-        Assert.Equal("Unlock at level 3", Text("JQGroup/Z1_JQ_LV2/lockObj/lockDes"));
-        Assert.False(Shown("JQGroup/Z1_JQ_LV2/buyBtn"));
+        Assert.Equal("Unlock at level 3", Text("JQGroup/grid1/weapon2/lock/Label"));
+        Assert.False(Shown("JQGroup/grid1/weapon2/buyBtn"));
         GameData.SetInt("PlayerLevel", 3);
         Click("mainBacfkBtn");
         Click("weaponBtn");
-        Assert.False(Shown("JQGroup/Z1_JQ_LV2/lockObj"));
-        Assert.True(Shown("JQGroup/Z1_JQ_LV2/buyBtn"));
+        Assert.False(Shown("JQGroup/grid1/weapon2/lock"));
+        Assert.True(Shown("JQGroup/grid1/weapon2/buyBtn"));
         Assert.Equal(-1, GameData.GetInt("Z1_JQ_LV3State"));
     }
 
@@ -99,8 +99,8 @@ public class ArmoryTests
     public void AWeaponAtTheTopLevelOffersNoUpgrade()
     {
         Armory(("Z1_JQ_LV1Level", 15), ("gold", 5000));
-        Assert.Equal("View", Text("JQGroup/Z1_JQ_LV1/upgradeBtn/label"));
-        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Assert.Equal("View", Text("JQGroup/grid1/weapon1/upGradeBtn/Label"));
+        Click("JQGroup/grid1/weapon1/upGradeBtn");
         Assert.True(Shown("weaponDetail/levelFull"));
         Assert.False(UICamera.Click(Scenes.Find("weaponDetail/goldUpgradeBtn")));
         Assert.Equal(15, GameData.GetInt("Z1_JQ_LV1Level"));
@@ -111,10 +111,10 @@ public class ArmoryTests
     {
         Armory(("PlayerLevel", 4), ("gold", 5000), ("equipBar2Name", ""), ("Z1_SD_LV1State", 1));
         Click("equipBar2");
-        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Click("SDGroup/grid1/weapon2/buyBtn");
         Assert.Equal("Z1_SD_LV2", GameData.GetString("equipBar2Name"));
         Assert.Equal("2022001", GameData.GetString("equipBar2ID"));
         Assert.Equal(2, GameData.GetInt("Z1_SD_LV2State"));
-        Assert.True(Shown("SDGroup/Z1_SD_LV2/equipedMark"));
+        Assert.True(Shown("SDGroup/grid1/weapon2/cornerMark"));
     }
 }

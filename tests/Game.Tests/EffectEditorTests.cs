@@ -214,36 +214,23 @@ public class EffectEditorTests
     // ---- editor tools ----
 
     [Fact]
-    public void TheArmoryToolFillsABarsTableFromBothPagesOfSlotsAndTheArmoryShowsTheDataInThem()
+    public void MainsArmoryTablesAndAchievementItemsAreAsTheToolsFilledThemFromTheSlotsAndTheTaskData()
     {
         mainEvent main = MainMenu();
+        ArmoryEvent armory = main.weapEvent;
+        Assert.All(new[] { armory.JQInfo, armory.HPInfo, armory.SDInfo, armory.DCPInfo, armory.FenceInfo }, t => Assert.DoesNotContain(null, t));
+        Assert.Same(Scenes.Find("JQGroup/grid2/weapon3/lock/Label").GetComponent<UILabel>(), armory.JQInfo[6].lockObjDes);
         Click(Scenes.Find("weaponBtn"));
-        weaponEditorEvent tool = Effects.ArmoryTool(main.weapEvent, main.weapEvent.JQGroup, weaponEditorEvent.DepotType.JQ, 4, 3);
-        tool.isStart = true;
-        Program.Frames(1);
-        ArmoryData[] table = main.weapEvent.JQInfo;
-        Assert.False(tool.isStart);
-        Assert.Equal(7, table.Length);
-        Assert.Same(tool.grid2.transform.FindChild("weapon3/lock/Label").GetComponent<UILabel>(), table[6].lockObjDes);
-        Click(main.weapEvent.equipBar[0]);
-        Assert.Equal(new[] { "Z1_JQ_LV1", "Z1_JQ_LV5", "Z1_JQ_LV7" }, new[] { 0, 4, 6 }.Select(i => table[i].weaponName.text));
-        Assert.Equal("Unlock at level 18", table[6].lockObjDes.text);
-    }
+        Assert.Equal(new[] { "Z1_JQ_LV1", "Z1_JQ_LV5", "Z1_JQ_LV7" }, new[] { "grid1/weapon1", "grid2/weapon1", "grid2/weapon3" }.Select(s => Text("JQGroup/" + s + "/name")));
+        Assert.Equal("Unlock at level 18", Text("JQGroup/grid2/weapon3/lock/Label"));
 
-    [Fact]
-    public void TheAchievementToolFillsATabsItemsFromTheTaskDataOfItsKindInFileOrder()
-    {
-        achieveEvent achieve = MainMenu().achiEvent;
-        achieveEditExecute tool = Effects.AchieveTool(achieve, 1);
-        tool.isStart = true;
-        Program.Frames(1);
-        Func<int, string, string> text = (i, part) => achieve.grid[1].FindChild("achieve" + i.ToString("D3") + "/" + part).GetComponent<UILabel>().text;
-        Func<int, string, string> sprite = (i, part) => achieve.grid[1].FindChild("achieve" + i.ToString("D3") + "/" + part).GetComponent<UISprite>().spriteName;
-        Assert.Equal(new[] { "Victor 1", "Win 1 stages", "achieveIcon2" }, new[] { text(1, "achieveTitle"), text(1, "achieveDes"), sprite(1, "achieveIcon") });
-        Assert.Equal(new[] { "award2", "x5", "award3", "x300" }, new[] { sprite(1, "rightAward/reward1/Sprite"), text(1, "rightAward/reward1/Label"), sprite(1, "rightAward/reward2/Sprite"), text(1, "rightAward/reward2/Label") });
-        Assert.False(achieve.grid[1].FindChild("achieve001/rightAward/reward3").gameObject.activeSelf);
-        Assert.Equal(new[] { "Free Win 50", "token", "x10" }, new[] { text(39, "achieveTitle"), sprite(39, "rightAward/reward3/Sprite"), text(39, "rightAward/reward3/Label") });
-        Assert.True(achieve.grid[1].FindChild("achieve039/rightAward/reward3").gameObject.activeSelf);
+        Assert.Equal(new[] { 41, 39, 42, 44 }, main.achiEvent.grid.Select(g => g.childCount));
+        Func<int, string, string> sprite = (i, part) => Scenes.Find("grid2/achieve" + i.ToString("D3") + "/" + part).GetComponent<UISprite>().spriteName;
+        Assert.Equal(new[] { "Victor 1", "Win 1 stages", "achieveIcon2" }, new[] { Text("grid2/achieve001/achieveTitle"), Text("grid2/achieve001/achieveDes"), sprite(1, "achieveIcon") });
+        Assert.Equal(new[] { "award2", "x5", "award3", "x300" }, new[] { sprite(1, "rightAward/reward1/Sprite"), Text("grid2/achieve001/rightAward/reward1/Label"), sprite(1, "rightAward/reward2/Sprite"), Text("grid2/achieve001/rightAward/reward2/Label") });
+        Assert.False(Scenes.Find("grid2/achieve001/rightAward/reward3").activeSelf);
+        Assert.Equal(new[] { "Free Win 50", "token", "x10" }, new[] { Text("grid2/achieve039/achieveTitle"), sprite(39, "rightAward/reward3/Sprite"), Text("grid2/achieve039/rightAward/reward3/Label") });
+        Assert.True(Scenes.Find("grid2/achieve039/rightAward/reward3").activeSelf);
         Assert.Empty(Engine.Errors);
     }
 }

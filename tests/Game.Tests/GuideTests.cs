@@ -83,10 +83,10 @@ public class GuideTests
         Battle();
 
         Assert.Equal(29, Step);
-        Follow("skillBtn", "mainBacfkBtn", "weaponBtn", "JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Follow("skillBtn", "mainBacfkBtn", "weaponBtn", "JQGroup/grid1/weapon1/upGradeBtn");
         Program.Frames(5);
-        Follow("weaponDetail/goldUpgradeBtn", "weaponDetail/goldUpgradeBtn", "weaponDetail/closeBtn", "JQGroup/Z1_JQ_LV2/buyBtn",
-            "JQGroup/Z1_JQ_LV2/weapon", "mainBacfkBtn", "taskBtn", "dailyGetBtn", "mainBacfkBtn", "battleBtn", "level1-1/pass", "beginBtn");
+        Follow("weaponDetail/goldUpgradeBtn", "weaponDetail/goldUpgradeBtn", "weaponDetail/closeBtn", "JQGroup/grid1/weapon2/buyBtn",
+            "JQGroup/grid1/weapon2", "mainBacfkBtn", "taskBtn", "dailyGetBtn", "mainBacfkBtn", "battleBtn", "level1-1/pass", "beginBtn");
         Assert.Equal(1, GameData.GetInt("Frostbite"));
         Assert.Equal(3, GameData.GetInt("Z1_JQ_LV1Level"));
         Assert.Equal("Z1_JQ_LV2", GameData.GetString("equipBar1Name"));

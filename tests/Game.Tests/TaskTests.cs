@@ -26,7 +26,7 @@ public class TaskTests
         GameData.SetInt("dailyTask1", 6);   // today's first task: "Spend 1000 gold"
         Click("weaponBtn");
         Click("equipBar2");
-        Click("SDGroup/Z1_SD_LV2/buyBtn");
+        Click("SDGroup/grid1/weapon2/buyBtn");
         Click("mainBacfkBtn");
 
         Click("taskBtn");
@@ -50,7 +50,7 @@ public class TaskTests
     {
         Start(("gold", 3000));
         Click("weaponBtn");
-        Click("JQGroup/Z1_JQ_LV1/upgradeBtn");
+        Click("JQGroup/grid1/weapon1/upGradeBtn");
         for (int i = 0; i < 4; i++) Click("weaponDetail/goldUpgradeBtn");
         Click("weaponDetail/closeBtn");
         Click("mainBacfkBtn");
