@@ -46,8 +46,15 @@ public class MonsterManager : MonoBehaviour
     void Awake()
     {
         INSTANTIATE = this;
-        monsterList.RemoveAll(monster => monster == null);
-        otherTargetList.RemoveAll(target => target == null);
+        // A scene change leaves destroyed monsters and targets of the last scene in the lists.
+        for (int i = monsterList.Count - 1; i >= 0; i--)
+        {
+            if (monsterList[i] == null) monsterList.RemoveAt(i);
+        }
+        for (int i = otherTargetList.Count - 1; i >= 0; i--)
+        {
+            if (otherTargetList[i] == null) otherTargetList.RemoveAt(i);
+        }
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAI>();
         PlayerPosition = player.transform.position;
         LoadStage();

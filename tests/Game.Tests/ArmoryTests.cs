@@ -14,9 +14,7 @@ public class ArmoryTests
     /// </summary>
     static void Armory(params (string key, object value)[] saved)
     {
-        NewSave();
-        FromTheTitle(saved);
-        Assert.Equal("main", Application.loadedLevelName);
+        TitleToMain(saved);
         Click("weaponBtn");
     }
 

@@ -16,12 +16,7 @@ public class BattleTests
 
     void Begin(int big = 1, int small = 1, string weapon = "Z1_JQ_LV1", string weaponID = "2001001", string fenceID = "7000001")
     {
-        NewSave();
-        Stage(big, small, weapon, weaponID, fenceID);
-        GameData.SetInt("gold", 1000);
-        UnityEngine.Random.seed = 11;
-        Program.Boot(LoadingEvent.NextLevel);
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
+        player = Battle(big, small, 11, ("gold", 1000), ("equipBar1Name", weapon), ("equipBar1ID", weaponID), ("equipBar5ID", fenceID));
     }
 
     static void Tap(Vector3 world) { Hold(world, 1); }
@@ -310,10 +305,12 @@ public class BattleTests
 
         Assert.True(zombie.character.attributesBonus.isExist(state));
         Assert.Single(Spawned("e_State_" + (state == "Frozen" ? "Cold" : state == "Cold" ? "Slow" : state == "Calcination" ? "Burn" : state)));
-        // A bullet still hurts it (a hit on a lightning-struck zombie reads the Lightning skill's data from main).
-        float health = zombie.character.attributes.currectHelth;
-        if (state != "Lightning") zombie.HurtHandle(player.GetData());
-        Assert.True(state == "Lightning" || zombie.character.attributes.currectHelth < health);
+        if (state != "Lightning")   // a hit on a lightning-struck zombie reads the Lightning skill's data from main
+        {
+            float health = zombie.character.attributes.currectHelth;
+            zombie.HurtHandle(player.GetData());
+            Assert.True(zombie.character.attributes.currectHelth < health);   // a bullet still hurts it
+        }
         Seconds(2f);
         Assert.False(zombie.character.attributesBonus.isExist(state));
     }

@@ -17,11 +17,7 @@ public class BossTests
 
     void Stage(int big, int small)
     {
-        NewSave();
-        World.Stage(big, small);
-        UnityEngine.Random.seed = 13;
-        Program.Boot(LoadingEvent.NextLevel);
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
+        player = Battle(big, small, 13);
     }
 
     /// <summary>Frames until the condition holds; false if it did not within the time.</summary>

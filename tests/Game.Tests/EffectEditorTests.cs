@@ -12,29 +12,18 @@ using Object = UnityEngine.Object;
 
 public class EffectEditorTests
 {
-    /// <summary>A new save with the guide behind the player.</summary>
-    static void Returning()
-    {
-        NewSave();
-        newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
-    }
-
     /// <summary>The title screen (it equips the default gear), then a tap through Loading to the main menu.</summary>
     static mainEvent MainMenu()
     {
-        Returning();
-        FromTheTitle();
+        TitleToMain();
         Program.Frames(1);
-        Assert.Equal("main", Application.loadedLevelName);
         return Object.FindObjectOfType<mainEvent>();
     }
 
     /// <summary>Stage 1-1 with the default gear equipped, as Begin and Loading start it.</summary>
     static void Battle()
     {
-        Returning();
-        Stage(1, 1);
-        Program.Boot(LoadingEvent.NextLevel);
+        World.Battle(1, 1, 15);
         Program.Frames(1);
     }
 

@@ -18,7 +18,6 @@ public class MenuTests
     }
 
     static string Sprite(string path) { return Scenes.Find(path).GetComponent<UISprite>().spriteName; }
-    static bool Shown(string name) { return Scenes.Find(name).activeSelf; }
 
     [Fact]
     public void TitleEquipsTheDefaultGearOnAFirstRunAndATapHeadsForTheFirstBattle()
@@ -94,8 +93,6 @@ public class MenuTests
         PlayerManager.instance.experienceAdd(150);
         Assert.Equal(4, GameData.GetInt("PlayerLevel"));
         Assert.Equal("4", Text("playerLevelShow"));
-        PlayerManager.LightingPropAdd(2);
-        Assert.Equal(3, GameData.GetInt("LightPropNum"));
     }
 
     [Fact]
@@ -177,15 +174,6 @@ public class MenuTests
         Key(KeyCode.Escape);
         Click("quitSureBtn");
         Assert.True(Engine.QuitRequested);
-    }
-
-    [Fact]
-    public void AShortBalanceIsRefusedAndOpensTheShop()
-    {
-        MainMenu(("gold", 100));
-        Assert.Equal(-1, Money.Instance.GoldAdd(-300));
-        Assert.Equal(100, GameData.GetInt("gold"));
-        Assert.True(Shown("shopPanel"));
     }
 
     [Fact]

@@ -14,25 +14,10 @@ public class SkillTests
 
     void Begin(bool learned = true, int props = 1, string weapon = "Z1_JQ_LV1", string weaponID = "2001001")
     {
-        NewSave();
-        string[] names = { weapon, "Z1_SD_LV1", "Z1_DCP_LV1", "Z1_HP_LV1", "Z1_Fence1" };
-        string[] ids = { weaponID, "2021001", "2031001", "2011001", "7000001" };
-        for (int i = 0; i < 5; i++)
-        {
-            GameData.SetString("equipBar" + (i + 1) + "Name", names[i]);
-            GameData.SetString("equipBar" + (i + 1) + "ID", ids[i]);
-        }
-        GameData.SetInt("gold", 10000);
-        GameData.SetInt("BigLevel", 1);
-        GameData.SetInt("SmallLevel", 1);
-        GameData.SetInt("Frostbite", learned ? 1 : 0);
-        GameData.SetInt("Invincible", learned ? 1 : 0);
-        GameData.SetInt("InvinciblePropNum", props);
-        newBieGuide.curProgress = newBieGuide.baseGuideNum + 1;
-        UnityEngine.Random.seed = 14;
-        Program.Boot("Scene_001_1");
+        player = Battle(1, 1, 14, ("equipBar1Name", weapon), ("equipBar1ID", weaponID), ("equipBar2Name", "Z1_SD_LV1"), ("equipBar2ID", "2021001"),
+            ("equipBar3Name", "Z1_DCP_LV1"), ("equipBar3ID", "2031001"), ("equipBar4Name", "Z1_HP_LV1"), ("equipBar4ID", "2011001"), ("gold", 10000),
+            ("Frostbite", learned ? 1 : 0), ("Invincible", learned ? 1 : 0), ("InvinciblePropNum", props)).GetComponent<Player>();
         Program.Frames(1);
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
     }
 
     static bool Click(string name)

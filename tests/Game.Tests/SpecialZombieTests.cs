@@ -18,12 +18,7 @@ public class SpecialZombieTests : IDisposable
 
     void Begin(int big, int small, bool ownMonsters = true)
     {
-        NewSave();
-        Stage(big, small);
-        GameData.SetInt("gold", 1000);
-        UnityEngine.Random.seed = 12;
-        Program.Boot(LoadingEvent.NextLevel);
-        player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
+        player = Battle(big, small, 12, ("gold", 1000));
         if (ownMonsters) MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
     }
 

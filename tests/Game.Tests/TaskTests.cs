@@ -11,18 +11,10 @@ public class TaskTests
 {
     static bool Clickable(string path) { return UICamera.Click(Scenes.Find(path)); }
 
-    /// <summary>As a player starts: the title screen (first-run gear), a tap through Loading to the main menu.</summary>
-    static void Start(params (string key, object value)[] saved)
-    {
-        NewSave();
-        FromTheTitle(saved);
-        Assert.Equal("main", Application.loadedLevelName);
-    }
-
     [Fact]
     public void ADailyTaskDoneByBuyingIsClaimedOnceAndTheNextTaskComesUp()
     {
-        Start(("PlayerLevel", 4), ("gold", 5000));
+        TitleToMain(("PlayerLevel", 4), ("gold", 5000));
         GameData.SetInt("dailyTask1", 6);   // today's first task: "Spend 1000 gold"
         Click("weaponBtn");
         Click("equipBar2");
@@ -48,7 +40,7 @@ public class TaskTests
     [Fact]
     public void UpgradesShowOnTheAchievementPageWhereACompleteOneIsClaimed()
     {
-        Start(("gold", 3000));
+        TitleToMain(("gold", 3000));
         Click("weaponBtn");
         Click("JQGroup/grid1/weapon1/upGradeBtn");
         for (int i = 0; i < 4; i++) Click("weaponDetail/goldUpgradeBtn");

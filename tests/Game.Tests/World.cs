@@ -53,12 +53,26 @@ public static class World
         while (Application.loadedLevelName == "Loading") Program.Frames(1);
     }
 
-    /// <summary>The gear on bars 1 (weapon) and 5 (fence) and the stage, as Begin saves them before Loading
-    /// names the stage's scene (LoadingEvent.NextLevel).</summary>
-    public static void Stage(int big, int small, string weapon = "Z1_JQ_LV1", string weaponID = "2001001", string fenceID = "7000001")
+    /// <summary>A returning player's way in: the title, a tap, Loading, main.</summary>
+    public static void TitleToMain(params (string key, object value)[] saved)
     {
-        Save(("equipBar1Name", weapon), ("equipBar1ID", weaponID), ("equipBar5Name", "Z1_Fence1"), ("equipBar5ID", fenceID),
+        NewSave();
+        FromTheTitle(saved);
+        Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    /// <summary>A stage as Begin starts it for a returning player: the gear on bars 1 (weapon) and 5 (fence) and
+    /// the stage saved, then the values saved, Random seeded, the scene that Loading names (LoadingEvent.NextLevel).
+    /// Gives the player.</summary>
+    public static PlayerAIA Battle(int big, int small, int seed, params (string key, object value)[] saved)
+    {
+        NewSave();
+        Save(("equipBar1Name", "Z1_JQ_LV1"), ("equipBar1ID", "2001001"), ("equipBar5Name", "Z1_Fence1"), ("equipBar5ID", "7000001"),
             ("BigLevel", big), ("SmallLevel", small));
+        Save(saved);
+        UnityEngine.Random.seed = seed;
+        Program.Boot(LoadingEvent.NextLevel);
+        return GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerAIA>();
     }
 
     public static void Click(string path)
