@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIPanel : UIRect
 {
     [HideInInspector][SerializeField] protected float mAlpha = 1f;
-    [HideInInspector][SerializeField] protected Vector4 mClipRange = Vector4.zero;
+    [HideInInspector][SerializeField] protected Vector4 mClipRange;
 
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
     public Vector4 baseClipRegion { get { return mClipRange; } set { mClipRange = value; } }

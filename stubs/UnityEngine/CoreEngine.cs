@@ -19,8 +19,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string method;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal float waitUntil;
         internal object waitFor;
@@ -30,20 +28,16 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
     }
     public class TextAsset : Object
     {
         public string text { get; private set; }
         public TextAsset(string text) { this.text = text; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     public static class Time
     {
@@ -51,9 +45,7 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float timeScale = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime = 0.02f;
     }
 
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -98,8 +90,6 @@ namespace UnityEngine
             if (path.StartsWith("texture_")) return new Texture { name = last };
             return null;
         }
-        public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 
     public static class Engine
@@ -134,7 +124,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             objects.Clear(); prefabs.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); Errors.Clear();
             deferred = null; pendingScene = null; pendingLoad = null; QuitRequested = false;
-            Time.deltaTime = Time.time = Time.realtimeSinceStartup = Time.unscaledDeltaTime = 0f;
+            Time.deltaTime = Time.time = Time.unscaledDeltaTime = 0f;
             Time.frameCount = 0; Time.timeScale = 1f;
             Application.loadedLevelName = "";
             PlayerPrefs.Reload();
@@ -167,7 +157,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += dt;
             Time.frameCount++;
             Physics.Step();
             foreach (Behaviour b in Live()) if (!b.started) { b.started = true; Dispatch(b, "Start", null); }
@@ -275,15 +264,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-                if (t != null) return t;
-            }
-            return null;
-        }
         static MethodInfo Method(Type type, string name)
         {
             MethodInfo m;
@@ -297,10 +277,10 @@ namespace UnityEngine
         internal static bool HasMethod(Component c, string name) { return Method(c.GetType(), name) != null; }
 
         /// <summary>Calls a message by name on the most-derived declaration; an exception is logged, as Unity does.</summary>
-        internal static object Call(Component c, string name, object arg, bool noCoroutine)
+        internal static void Dispatch(Component c, string name, object arg)
         {
             MethodInfo m = Method(c.GetType(), name);
-            if (m == null) return null;
+            if (m == null) return;
             object r;
             try
             {
@@ -311,29 +291,19 @@ namespace UnityEngine
                 string msg = e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + c.GetType().Name + "." + name + "\n" + e.InnerException.StackTrace;
                 Errors.Add(msg);
                 Log(msg);
-                return null;
+                return;
             }
-            if (!noCoroutine && r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
-            return r;
+            if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
         }
-        internal static void Dispatch(Component c, string name, object arg) { Call(c, name, arg, false); }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, method = method, root = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
-        }
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
-        {
-            foreach (Coroutine co in coroutines.Where(r => r.owner == owner && (which == null || Equals(r.method, which) || r.root == which)).ToArray())
-            {
-                co.done = true;
-                coroutines.Remove(co);
-            }
         }
         static bool Waiting(Coroutine co)
         {
@@ -386,11 +356,7 @@ namespace UnityEngine
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
         }
         static void RunInvokes()
         {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
@@ -19,25 +17,20 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTr; }
-            set { SetParent(value, true); }
-        }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
-            bool before = gameObject.activeInHierarchy;
-            if (parentTr != null) parentTr.children.Remove(this);
-            parentTr = p;
-            if (p != null) p.children.Add(this);
-            if (worldPositionStays)
+            set
             {
+                Vector3 pos = position, scale = lossyScale;
+                Quaternion rot = rotation;
+                bool before = gameObject.activeInHierarchy;
+                if (parentTr != null) parentTr.children.Remove(this);
+                parentTr = value;
+                if (value != null) value.children.Add(this);
                 position = pos;
                 rotation = rot;
-                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+                Vector3 ps = value != null ? value.lossyScale : Vector3.one;
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                if (before != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
             }
-            if (before != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
         }
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
@@ -45,8 +38,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public bool IsChildOf(Transform p) { return this == p || (parentTr != null && parentTr.IsChildOf(p)); }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
         public Transform Find(string path)
         {
@@ -94,29 +85,8 @@ namespace UnityEngine
             return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-        public void Translate(Vector3 v, Space relativeTo)
-        {
-            position += relativeTo == Space.Self ? rotation * v : v;
-        }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(Vector3 euler, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (relativeTo == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
+        public void Translate(Vector3 v) { position += rotation * v; }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion q = Quaternion.AngleAxis(angle, axis);
@@ -124,7 +94,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
         public void LookAt(Vector3 target, Vector3 worldUp)
         {

@@ -145,7 +145,7 @@ public class EffectEditorTests
     public void ADragTurnsTheShowcaseCameraAroundTheWeaponsUnlessItStartsOnAButton()
     {
         MainMenu();
-        Transform cam = GameObject.Find("ShowCamera").transform, show = GameObject.Find("WeaponShow").transform;
+        Transform cam = Scenes.Find("ShowCamera").transform, show = Scenes.Find("WeaponShow").transform;
         Vector3 start = cam.position;
         Drag(400f, 240f, 3);   // on the menu's buttons: the UI camera's ray hits their colliders
         Program.Frames(30);
