@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: legacy animation (only what the game scripts call).
 // No sampling: named clips with lengths, whose states' time advances with Time.deltaTime.
-// Host: Animation.AddClip(string name, float length) adds a named clip (returns it, e.g. to set its wrapMode);
-// Animation.clip (with playAutomatically) is played when the component starts.
+// Host: Animation.AddClip(string name, float length) adds a named clip (returns it, e.g. to set its wrapMode).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
     public class TrackedReference
     {
@@ -30,9 +28,7 @@ namespace UnityEngine
         public string name { get; set; }
         public float length { get { return clip.length; } }
         public float time { get; set; }
-        public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
         public bool enabled { get; set; }
     }
@@ -43,9 +39,6 @@ namespace UnityEngine
         class States { public Animation owner; public List<AnimationState> list = new List<AnimationState>(); public Queue<string> queued = new Queue<string>(); }
         States set;
         WrapMode mode;
-
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
 
         List<AnimationState> List
         {
@@ -84,26 +77,20 @@ namespace UnityEngine
             return c;
         }
 
-        public bool Play()
-        {
-            return clip != null && Play(clip.name);
-        }
         public bool Play(string animation)
         {
-            if (this[animation] == null && clip != null && clip.name == animation) AddClip(clip, animation);
             AnimationState st = this[animation];
             if (st == null) return false;
             foreach (AnimationState s in List) if (s != st) Rewind(s);
             st.enabled = true;
-            st.weight = 1f;
             return true;
         }
         public void CrossFade(string animation, float fadeLength = 0.3f) { Play(animation); }
-        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers)
+        public AnimationState PlayQueued(string animation)
         {
             AnimationState st = this[animation];
             if (st == null) return null;
-            if (queue == QueueMode.PlayNow || !isPlaying) { Rewind(st); Play(animation); }
+            if (!isPlaying) { Rewind(st); Play(animation); }
             else queued.Enqueue(animation);
             return st;
         }
@@ -117,12 +104,7 @@ namespace UnityEngine
             AnimationState st = this[name];
             if (st != null) Rewind(st);
         }
-        static void Rewind(AnimationState s) { s.enabled = false; s.time = 0f; s.weight = 0f; }
-
-        void Start()
-        {
-            if (playAutomatically && clip != null) Play();
-        }
+        static void Rewind(AnimationState s) { s.enabled = false; s.time = 0f; }
 
         void Update()
         {

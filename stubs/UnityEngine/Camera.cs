@@ -9,11 +9,8 @@ namespace UnityEngine
     {
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // The enabled camera on an object tagged "MainCamera", else the first enabled camera.

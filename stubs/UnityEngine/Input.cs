@@ -2,10 +2,9 @@
 // The host sets the state:
 //   Input.mousePosition = new Vector3(x, y, 0);     (screen pixels, origin bottom left)
 //   Input.SetMouseButton(int button, bool down);     Input.SetKey(KeyCode key, bool down);
-//   Input.SetTouches(params Touch[] touches);        (kept until set again)
-// GetMouseButtonDown/Up and GetKeyDown/Up are true from the change until Input.EndFrame(), which the frame loop
+// GetMouseButtonDown/Up and GetKeyDown are true from the change until Input.EndFrame(), which the frame loop
 // calls at the end of each frame. The axes "Mouse X"/"Mouse Y" are the mouse's move since the last frame's end,
-// times the default sensitivity 0.1. Input.Clear() drops all of it (for a fresh world).
+// times the default sensitivity 0.1. Input.Clear() drops all of it (for a fresh world). There are no touches.
 using System;
 using System.Collections.Generic;
 
@@ -21,11 +20,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -33,7 +27,7 @@ namespace UnityEngine
     {
         static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
         static Vector3 lastMouse;
-        static Touch[] touchList = new Touch[0];
+        static readonly Touch[] touchList = new Touch[0];
         const int Mouse = 1000;   // mouse button n is held as Mouse + n, beside the key codes
 
         public static Vector3 mousePosition { get; set; }
@@ -44,9 +38,8 @@ namespace UnityEngine
         }
         public static void SetMouseButton(int button, bool isDown) { Set(Mouse + button, isDown); }
         public static void SetKey(KeyCode key, bool isDown) { Set((int)key, isDown); }
-        public static void SetTouches(params Touch[] touches) { touchList = touches; }
         public static void EndFrame() { down.Clear(); up.Clear(); lastMouse = mousePosition; }
-        public static void Clear() { held.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero; EndFrame(); }
+        public static void Clear() { held.Clear(); mousePosition = Vector3.zero; EndFrame(); }
 
         public static bool GetMouseButton(int button) { return held.Contains(Mouse + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(Mouse + button); }
@@ -57,11 +50,8 @@ namespace UnityEngine
             KeyCode k;
             return Enum.TryParse(name, true, out k) ? (int)k : -1;
         }
-        public static bool GetKey(KeyCode key) { return held.Contains((int)key); }
-        public static bool GetKey(string name) { return held.Contains(Code(name)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains((int)key); }
         public static bool GetKeyDown(string name) { return down.Contains(Code(name)); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains((int)key); }
 
         public static float GetAxis(string axisName)
         {
@@ -70,7 +60,6 @@ namespace UnityEngine
         }
 
         public static int touchCount { get { return touchList.Length; } }
-        public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
     }
 }

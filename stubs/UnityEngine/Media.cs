@@ -18,27 +18,22 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get { return playing && !paused && clip != null; } }
         public void Play() { playing = true; paused = false; }
         public void Stop() { playing = paused = false; }
         public void Pause() { paused = true; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
         void OnEnable() { if (playOnAwake && clip != null) Play(); }
     }
 
     public class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
-        public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material((Shader)null)); } set { sharedMaterial = value; } }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
@@ -56,10 +51,7 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
         public Shader shader { get; set; }
-        public Color color { get; set; } = new Color(1, 1, 1, 1);
-        public Texture mainTexture { get; set; }
     }
 
     public class Texture : Object
@@ -91,17 +83,9 @@ namespace UnityEngine
         public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
         public float startSize { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
-    public class GUIElement : Behaviour { }
-    public class GUITexture : GUIElement
-    {
-        public Texture texture { get; set; }
-        public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-    }
+    public class GUITexture : Behaviour { }
 
     public class Font : Object { }
 
@@ -122,7 +106,6 @@ namespace UnityEngine
     {
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { Engine.Log?.Invoke(Text(message)); }
-        public static void LogWarning(object message) { Engine.Log?.Invoke("Warning: " + Text(message)); }
         // Errors are also kept in Engine.Errors.
         public static void LogError(object message)
         {

@@ -11,16 +11,13 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct LayerMask
     {
         public int value { get; set; }
-        public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
 
@@ -30,7 +27,7 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
 
         // Distance along the (normalized) ray to the surface; the ray must start outside.
-        internal virtual bool Hit(Ray ray, out float t, out Vector3 normal) { t = 0; normal = Vector3.zero; return false; }
+        internal virtual bool Hit(Ray ray, out float t) { t = 0; return false; }
         internal virtual bool Contains(Vector3 worldPoint, float radius) { return false; }
         internal virtual void WorldBox(out Vector3 min, out Vector3 max) { min = max = transform.position; }
     }
@@ -47,13 +44,13 @@ namespace UnityEngine
             return new Vector3(Mathf.Clamp(p.x, center.x - h.x, center.x + h.x), Mathf.Clamp(p.y, center.y - h.y, center.y + h.y),
                 Mathf.Clamp(p.z, center.z - h.z, center.z + h.z));
         }
-        internal override bool Hit(Ray ray, out float t, out Vector3 normal)
+        internal override bool Hit(Ray ray, out float t)
         {
             Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 h = size * 0.5f;
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             int axis = -1;
-            t = 0; normal = Vector3.zero;
+            t = 0;
             for (int i = 0; i < 3; i++)
             {
                 float oi = At(o, i), di = At(d, i), lo = At(center, i) - At(h, i), hi = At(center, i) + At(h, i);
@@ -65,8 +62,6 @@ namespace UnityEngine
                 if (near > far) return false;
             }
             if (axis < 0 || near < 0) return false;
-            float sign = At(d, axis) > 0 ? -1 : 1;
-            normal = transform.TransformDirection(axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign));
             t = near;
             return true;
         }
@@ -91,22 +86,20 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
-        internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+        internal Vector3 WorldCenter { get { return transform.position; } }
         internal float WorldRadius
         {
             get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
         }
-        internal override bool Hit(Ray ray, out float t, out Vector3 normal)
+        internal override bool Hit(Ray ray, out float t)
         {
-            Vector3 c = WorldCenter, oc = ray.origin - c;
+            Vector3 oc = ray.origin - WorldCenter;
             float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
-            t = 0; normal = Vector3.zero;
+            t = 0;
             if (q <= 0 || disc < 0 || b > 0) return false;
             t = -b - (float)Math.Sqrt(disc);
-            normal = (ray.GetPoint(t) - c).normalized;
             return true;
         }
         internal override bool Contains(Vector3 p, float radius) { return (p - WorldCenter).magnitude <= WorldRadius + radius; }
@@ -119,7 +112,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = ~0;
+        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = ~IgnoreRaycastLayer;
         static HashSet<long> touching = new HashSet<long>();
 
         static IEnumerable<Collider> Live()
@@ -132,15 +125,11 @@ namespace UnityEngine
             var hits = new List<RaycastHit>();
             foreach (Collider c in Live())
             {
-                float t; Vector3 n;
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Hit(ray, out t, out n) || t > distance) continue;
-                hits.Add(new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, collider = c });
+                float t;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || !c.Hit(ray, out t) || t > distance) continue;
+                hits.Add(new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c });
             }
             return hits.OrderByDescending(h => h.distance).ToArray();
-        }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(new Ray(origin, direction), distance, layerMask);
         }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -152,10 +141,6 @@ namespace UnityEngine
         {
             RaycastHit h;
             return Raycast(ray, out h, distance, layerMask);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
         }
 
         static bool Overlap(Collider a, Collider b)

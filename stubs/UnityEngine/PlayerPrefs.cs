@@ -72,7 +72,6 @@ namespace UnityEngine
         }
         public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (gate) dirty |= Prefs.Remove(key); }
         public static void DeleteAll() { lock (gate) { Prefs.Clear(); dirty = true; } }
         public static void Save()
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Random (seedable with Random.seed or InitState, backed by System.Random)
+// Stand-in for the Unity engine: Random (seedable with Random.seed, backed by System.Random)
 namespace UnityEngine
 {
 	public static class Random
@@ -7,7 +7,6 @@ namespace UnityEngine
 		static System.Random rng = new System.Random(s);
 
 		public static int seed { get { return s; } set { s = value; rng = new System.Random(value); } }
-		public static void InitState(int seed) { Random.seed = seed; }
 
 		public static float value { get { return (float)rng.NextDouble(); } }
 
