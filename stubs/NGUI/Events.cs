@@ -4,26 +4,18 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-/// <summary>An inspector-bound call: a method (no parameters) by name on a target script, or a callback.</summary>
+/// <summary>An inspector-bound call: a method (no parameters) by name on a target script.</summary>
 [Serializable]
 public class EventDelegate
 {
-    public delegate void Callback();
-
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
-    Callback mCallback;
 
     public EventDelegate() { }
-    public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-    public MonoBehaviour target { get { return mTarget; } }
-    public string methodName { get { return mMethodName; } }
 
     public bool Execute()
     {
-        if (mCallback != null) { mCallback(); return true; }
         if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
         MethodInfo m = null;
         for (Type t = mTarget.GetType(); t != null && m == null; t = t.BaseType)
@@ -40,7 +32,7 @@ public class EventDelegate
     }
 }
 
-/// <summary>Turns the OnClick/OnPress/OnDrag messages on its object into delegate calls.</summary>
+/// <summary>Turns the OnClick message on its object into an onClick call (nothing here sends OnPress or OnDrag).</summary>
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
@@ -52,8 +44,6 @@ public class UIEventListener : MonoBehaviour
     public VectorDelegate onDrag;
 
     void OnClick() { if (onClick != null) onClick(gameObject); }
-    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
     public static UIEventListener Get(GameObject go)
     {
@@ -70,11 +60,7 @@ public class UIButton : MonoBehaviour
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     /// <summary>As NGUI: a button is enabled while its script and its collider (if any) are.</summary>
-    public bool isEnabled
-    {
-        get { Collider c = collider; return enabled && (c == null || c.enabled); }
-        set { Collider c = collider; if (c != null) c.enabled = value; else enabled = value; }
-    }
+    public bool isEnabled { get { Collider c = collider; return enabled && (c == null || c.enabled); } }
 
     protected virtual void OnClick()
     {
@@ -102,8 +88,8 @@ public class UIEventTrigger : MonoBehaviour
 }
 
 /// <summary>
-/// The UI camera. There is no touch input here: the host and the tests deliver the events a touch would
-/// (Press, then Click), as NGUI's UICamera sends them to the object under the touch.
+/// The UI camera. There is no touch input here: the host and the tests deliver the click a touch would,
+/// as NGUI's UICamera sends it to the object under the touch.
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -128,20 +114,6 @@ public class UICamera : MonoBehaviour
         UIEventTrigger.current = go.GetComponent<UIEventTrigger>();
         try { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
         finally { UIButton.current = null; UIEventTrigger.current = null; }
-        return true;
-    }
-
-    public static bool Press(GameObject go, bool pressed)
-    {
-        if (!Touchable(go)) return false;
-        go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
-        return true;
-    }
-
-    public static bool Drag(GameObject go, Vector2 delta)
-    {
-        if (!Touchable(go)) return false;
-        go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
         return true;
     }
 }

@@ -22,11 +22,10 @@ public class UIScrollView : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
+    public enum Sorting { None, Vertical }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     public Sorting sorting = Sorting.None;
-    public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
 
@@ -34,7 +33,7 @@ public class UIGrid : MonoBehaviour
     protected virtual void Start() { Reposition(); enabled = false; }
     protected virtual void Update() { Reposition(); enabled = false; }
 
-    /// <summary>Places the active children in cells, in child order or sorted, from the top left.</summary>
+    /// <summary>Places the active children in a row or a column of cells from the top left, in child order or highest first.</summary>
     public void Reposition()
     {
         List<Transform> list = new List<Transform>();
@@ -43,18 +42,11 @@ public class UIGrid : MonoBehaviour
             Transform t = transform.GetChild(i);
             if (t.gameObject.activeSelf) list.Add(t);
         }
-        System.Comparison<Transform> cmp = null;
-        if (sorting == Sorting.Alphabetic) cmp = (a, b) => string.CompareOrdinal(a.name, b.name);
-        else if (sorting == Sorting.Horizontal) cmp = (a, b) => a.localPosition.x.CompareTo(b.localPosition.x);
-        else if (sorting == Sorting.Vertical) cmp = (a, b) => b.localPosition.y.CompareTo(a.localPosition.y);
-        if (cmp != null) list = list.OrderBy(t => t, Comparer<Transform>.Create(cmp)).ToList();
-        int x = 0, y = 0;
-        foreach (Transform t in list)
+        if (sorting == Sorting.Vertical) list = list.OrderByDescending(t => t.localPosition.y).ToList();
+        for (int x = 0; x < list.Count; x++)
         {
-            float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal ?
-                new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+            float z = list[x].localPosition.z;
+            list[x].localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, 0f, z) : new Vector3(0f, -cellHeight * x, z);
         }
     }
 }

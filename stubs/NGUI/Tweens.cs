@@ -5,30 +5,18 @@ using AnimationOrTween;
 
 namespace AnimationOrTween
 {
-    public enum Trigger { OnClick, OnHover, OnPress, OnHoverTrue, OnHoverFalse, OnPressTrue, OnPressFalse }
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-    public enum EnableCondition { DoNothing, EnableThenPlay, IgnoreDisabledState }
-    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0, DisableAfterForward = 1 }
+    public enum Direction { Reverse = -1, Forward = 1 }
+    public enum DisableCondition { DisableAfterReverse = -1, DoNotDisable = 0 }
 }
 
-/// <summary>Moves its value from 'from' to 'to' over 'duration' seconds, frame by frame, as NGUI's does.</summary>
+/// <summary>Moves its value from 'from' to 'to' over 'duration' seconds of unscaled time, frame by frame, as NGUI's does.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
-    public enum Style { Once, Loop, PingPong }
-
     public static UITweener current;
 
-    public Method method = Method.Linear;
-    public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
-    public float delay = 0f;
     public float duration = 1f;
-    public int tweenGroup = 0;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-    bool mStarted;
-    float mWait;
     float mDuration;
     float mAmountPerDelta = 1000f;
     float mFactor;
@@ -46,26 +34,14 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
     public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
     protected virtual void Start() { Update(); }
 
     void Update()
     {
-        float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        if (!mStarted) { mStarted = true; mWait = delay; if (mWait > 0f) return; }
-        else if (mWait > 0f) { mWait -= delta; if (mWait > 0f) return; }
-
-        mFactor += amountPerDelta * delta;
-        if (style == Style.Loop) { if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor); }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
-            else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
-        }
-
-        if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+        mFactor += amountPerDelta * Time.unscaledDeltaTime;
+        if (duration == 0f || mFactor > 1f || mFactor < 0f)
         {
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
@@ -84,14 +60,7 @@ public abstract class UITweener : MonoBehaviour
         else Sample(mFactor, false);
     }
 
-    public void Sample(float factor, bool isFinished)
-    {
-        float val = Mathf.Clamp01(factor);
-        if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
-        else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-        else if (method == Method.EaseInOut) val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
-        OnUpdate(val, isFinished);
-    }
+    public void Sample(float factor, bool isFinished) { OnUpdate(Mathf.Clamp01(factor), isFinished); }
 
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
@@ -107,7 +76,6 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>Back to the start of the current direction (from, or to when reversed); the next play starts over.</summary>
     public void ResetToBeginning()
     {
-        mStarted = false;
         mFactor = amountPerDelta < 0f ? 1f : 0f;
         Sample(mFactor, false);
     }
@@ -155,28 +123,17 @@ public class TweenAlpha : UITweener
     }
 }
 
-/// <summary>Plays every tween (of its tweenGroup) on tweenTarget, or on its own object when tweenTarget is null.</summary>
+/// <summary>Plays every tween on tweenTarget, or on its own object when tweenTarget is null.</summary>
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public int tweenGroup = 0;
-    public Trigger trigger = Trigger.OnClick;
     public Direction playDirection = Direction.Forward;
-    public bool resetOnPlay = false;
-    public bool includeChildren = false;
-    public EnableCondition ifDisabledOnPlay = EnableCondition.DoNothing;
     public DisableCondition disableWhenFinished = DisableCondition.DoNotDisable;
 
     UITweener[] mTweens;
     GameObject mTarget;
 
-    void OnClick() { if (enabled && trigger == Trigger.OnClick) Play(true); }
-
-    void OnPress(bool isPressed)
-    {
-        if (!enabled) return;
-        if (trigger == Trigger.OnPress || trigger == (isPressed ? Trigger.OnPressTrue : Trigger.OnPressFalse)) Play(isPressed);
-    }
+    void OnClick() { if (enabled) Play(true); }
 
     void Update()
     {
@@ -184,7 +141,6 @@ public class UIPlayTween : MonoBehaviour
         bool properDirection = true;
         foreach (UITweener tw in mTweens)
         {
-            if (tw.tweenGroup != tweenGroup) continue;
             if (tw.enabled) return;
             if ((int)tw.direction != (int)disableWhenFinished) properDirection = false;
         }
@@ -195,20 +151,10 @@ public class UIPlayTween : MonoBehaviour
     public void Play(bool forward)
     {
         GameObject go = tweenTarget == null ? gameObject : tweenTarget;
-        if (!go.activeInHierarchy)
-        {
-            if (ifDisabledOnPlay != EnableCondition.EnableThenPlay) return;
-            go.SetActive(true);
-        }
+        if (!go.activeInHierarchy) return;
         mTarget = go;
-        mTweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+        mTweens = go.GetComponents<UITweener>();
         if (playDirection == Direction.Reverse) forward = !forward;
-        foreach (UITweener tw in mTweens)
-        {
-            if (tw.tweenGroup != tweenGroup) continue;
-            if (playDirection == Direction.Toggle) { tw.Toggle(); continue; }
-            if (resetOnPlay) { tw.Play(forward); tw.ResetToBeginning(); }
-            tw.Play(forward);
-        }
+        foreach (UITweener tw in mTweens) tw.Play(forward);
     }
 }

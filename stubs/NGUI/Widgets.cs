@@ -11,13 +11,9 @@ public class UIWidget : UIRect
     [HideInInspector][SerializeField] protected Color mColor = Color.white;
     [HideInInspector][SerializeField] protected int mWidth = 100;
     [HideInInspector][SerializeField] protected int mHeight = 100;
-    [HideInInspector][SerializeField] protected int mDepth = 0;
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-    public int width { get { return mWidth; } set { mWidth = value; } }
-    public int height { get { return mHeight; } set { mHeight = value; } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
 
     public void SetDimensions(int w, int h) { mWidth = w; mHeight = h; }
 }
@@ -33,11 +29,9 @@ public class UIAtlas : MonoBehaviour { }
 
 public class UISprite : UIWidget
 {
-    [HideInInspector][SerializeField] protected UIAtlas mAtlas;
     [HideInInspector][SerializeField] protected string mSpriteName = "";
     [HideInInspector][SerializeField] protected float mFillAmount = 1f;
 
-    public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
     public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }
