@@ -1,13 +1,12 @@
 // Stand-in for the Unity engine: legacy animation (only what the game scripts call).
 // No sampling: named clips with lengths, whose states' time advances with Time.deltaTime.
 // Host: Animation.AddClip(string name, float length) adds a named clip (returns it, e.g. to set its wrapMode).
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
 
     public class TrackedReference
     {

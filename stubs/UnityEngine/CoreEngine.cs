@@ -48,7 +48,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, Android }
 
     public static class Application
     {

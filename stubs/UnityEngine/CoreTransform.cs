@@ -69,7 +69,7 @@ namespace UnityEngine
         {
             get { return parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale); }
         }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
