@@ -62,14 +62,7 @@ public class UIButton : MonoBehaviour
     /// <summary>As NGUI: a button is enabled while its script and its collider (if any) are.</summary>
     public bool isEnabled { get { Collider c = collider; return enabled && (c == null || c.enabled); } }
 
-    protected virtual void OnClick()
-    {
-        if (!isEnabled) return;
-        UIButton before = current;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = before;
-    }
+    protected virtual void OnClick() { if (isEnabled) EventDelegate.Execute(onClick); }
 }
 
 public class UIEventTrigger : MonoBehaviour
@@ -78,13 +71,7 @@ public class UIEventTrigger : MonoBehaviour
 
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
-    void OnClick()
-    {
-        UIEventTrigger before = current;
-        current = this;
-        EventDelegate.Execute(onClick);
-        current = before;
-    }
+    void OnClick() { EventDelegate.Execute(onClick); }
 }
 
 /// <summary>
