@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: PlayerPrefs (only what the game scripts call).
 // Kept in memory and written to PlayerPrefs.txt in Application.persistentDataPath on Save, as Unity writes them on
-// Save and on quit (written beside and moved over, so that a write cut off leaves the last whole file) (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped). Read lazily;
+// Save and on quit (one "type<TAB>key<TAB>value" line per key, tabs/newlines/backslashes escaped), written beside
+// and moved over, so that a write cut off leaves the last whole file. Read lazily;
 // host: PlayerPrefs.Reload() saves what changed to the file the cache was read from, then drops the cache so the
 // next use reads the file of the current data path.
 using System.Collections.Generic;

@@ -117,29 +117,16 @@ public class EffectEditorTests
 
     // ---- main menu: camera and panels ----
 
-    static void Drag(float x, float y, int frames)
-    {
-        Input.mousePosition = new Vector3(x, y, 0f);
-        Program.Frames(1);
-        Input.SetMouseButton(0, true);
-        for (int i = 1; i <= frames; i++)
-        {
-            Input.mousePosition = new Vector3(x + 10f * i, y, 0f);
-            Program.Frames(1);
-        }
-        Input.SetMouseButton(0, false);
-    }
-
     [Fact]
     public void ADragTurnsTheShowcaseCameraAroundTheWeaponsUnlessItStartsOnAButton()
     {
         MainMenu();
         Transform cam = Scenes.Find("ShowCamera").transform, show = Scenes.Find("WeaponShow").transform;
         Vector3 start = cam.position;
-        Drag(400f, 240f, 3);   // on the menu's buttons: the UI camera's ray hits their colliders
+        Program.Command("drag", "400", "240", "430", "240", "3");   // on the menu's buttons: the UI camera's ray hits their colliders
         Program.Frames(30);
         Assert.Equal(start, cam.position);
-        Drag(700f, 400f, 3);   // 3 frames of 10 pixels (Mouse X 1) at 300 degrees a second, eased in 10% a frame
+        Program.Command("drag", "700", "400", "730", "400", "3");   // 3 frames of 10 pixels (Mouse X 1) at 300 degrees a second, eased in 10% a frame
         Program.Frames(5);
         Vector3 end = show.position + Quaternion.AngleAxis(30f, Vector3.up) * (start - show.position);
         Assert.InRange(Vector3.Distance(cam.position, end), 0.1f, 3f);
