@@ -194,7 +194,8 @@ namespace Play
             foreach (MonsterAI m in MonsterManager.monsterList)
             {
                 Vector3 at = Camera.main.WorldToScreenPoint(m.transform.position + Vector3.up);
-                s.AppendFormat("\n  {0} health {1} at {2} {3}", m.name, m.character.attributes.currectHelth, (int)at.x, (int)at.y);
+                if (m.character == null) s.AppendFormat("\n  {0} at {1} {2}", m.name, (int)at.x, (int)at.y);
+                else s.AppendFormat("\n  {0} health {1} at {2} {3}", m.name, m.character.attributes.currectHelth, (int)at.x, (int)at.y);
             }
             return s.ToString();
         }
