@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -127,20 +128,20 @@ public class weaponDataInterface : MonoBehaviour {
 			Type = int.Parse(nodeTemp.Attributes["type"].InnerXml);
 			
 			Attack = int.Parse(nodeTemp.Attributes["attack"].InnerXml);//基础攻击
-			AttackFrequency = float.Parse(nodeTemp.Attributes["attack_frequency"].InnerXml);//攻击频率
-			PenetranceRate = float.Parse(nodeTemp.Attributes["penetrance_rate"].InnerXml);//暴击率
-			CritRate = float.Parse(nodeTemp.Attributes["crit_rate"].InnerXml);//破盾率     （暴击率）
-			SplashRate = float.Parse(nodeTemp.Attributes["splash_rate"].InnerXml);//溅射面积      
+			AttackFrequency = float.Parse(nodeTemp.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);//攻击频率
+			PenetranceRate = float.Parse(nodeTemp.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);//暴击率
+			CritRate = float.Parse(nodeTemp.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);//破盾率     （暴击率）
+			SplashRate = float.Parse(nodeTemp.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);//溅射面积      
 			
 			MaxLevel = int.Parse(nodeTemp.Attributes["maxlevel"].InnerXml);//基础攻击力上限倍率
-			WHurtJc = float.Parse(nodeTemp.Attributes["w_hurt_jc"].InnerXml);//武器当前伤害的  0.51伤害的关键数 （例如420本技能 伤害0.51 就可以发挥）
+			WHurtJc = float.Parse(nodeTemp.Attributes["w_hurt_jc"].InnerXml, CultureInfo.InvariantCulture);//武器当前伤害的  0.51伤害的关键数 （例如420本技能 伤害0.51 就可以发挥）
 			PowerAdd = int.Parse(nodeTemp.Attributes["power_add"].InnerXml);//每次调用的打印基础增长
-			OtherAddRate = float.Parse(nodeTemp.Attributes["other_add_rate"].InnerXml);//除了伤害以外的加成万分比
+			OtherAddRate = float.Parse(nodeTemp.Attributes["other_add_rate"].InnerXml, CultureInfo.InvariantCulture);//除了伤害以外的加成万分比
 			OtherAdd = int.Parse(nodeTemp.Attributes["other_add"].InnerXml);//除了伤害以外的加成绝对值 
 			
 			MPower = int.Parse(nodeTemp.Attributes["m_power"].InnerXml);//电量上限 （其他值读取本技能的 减cost）
 			shoot_cost = int.Parse(nodeTemp.Attributes["shoot_cost"].InnerXml);
-			enrage_rate = float.Parse(nodeTemp.Attributes["enrage_rate"].InnerXml);//狂暴加成
+			enrage_rate = float.Parse(nodeTemp.Attributes["enrage_rate"].InnerXml, CultureInfo.InvariantCulture);//狂暴加成
 			//技能
 
 			//passivitySkillInfo
@@ -153,18 +154,18 @@ public class weaponDataInterface : MonoBehaviour {
 			
 			weaponSkill.ID = nodeTempS.Attributes["ID"].InnerXml;
 			weaponSkill.mName = nodeTempS.Attributes["name"].InnerXml;
-			weaponSkill.damageFactor = float.Parse (nodeTempS.Attributes ["w_skill_modules"].InnerXml);
-			weaponSkill.range = float.Parse (nodeTempS.Attributes ["range"].InnerXml);
-			weaponSkill.dizzyPro = float.Parse (nodeTempS.Attributes ["dizzy_rate"].InnerXml);
-			weaponSkill.dizzyTime = float.Parse (nodeTempS.Attributes ["dizzy_time"].InnerXml);
-			weaponSkill.frozenPro = float.Parse (nodeTempS.Attributes ["frozen_rate"].InnerXml);
-			weaponSkill.frozenTime = float.Parse (nodeTempS.Attributes ["frozen_time"].InnerXml);
-			weaponSkill.slowPro = float.Parse (nodeTempS.Attributes ["slow_rate"].InnerXml);
-			weaponSkill.slowTime = float.Parse (nodeTempS.Attributes ["slow_time"].InnerXml);
-			weaponSkill.slowValue = float.Parse (nodeTempS.Attributes ["slow_value"].InnerXml);
-			weaponSkill.burnPro = float.Parse (nodeTempS.Attributes ["burn_rate"].InnerXml);
-			weaponSkill.burnTime = float.Parse (nodeTempS.Attributes ["burn_time"].InnerXml);
-			weaponSkill.burnValue = float.Parse (nodeTempS.Attributes ["burn_value"].InnerXml);
+			weaponSkill.damageFactor = float.Parse (nodeTempS.Attributes ["w_skill_modules"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.range = float.Parse (nodeTempS.Attributes ["range"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.dizzyPro = float.Parse (nodeTempS.Attributes ["dizzy_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.dizzyTime = float.Parse (nodeTempS.Attributes ["dizzy_time"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.frozenPro = float.Parse (nodeTempS.Attributes ["frozen_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.frozenTime = float.Parse (nodeTempS.Attributes ["frozen_time"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.slowPro = float.Parse (nodeTempS.Attributes ["slow_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.slowTime = float.Parse (nodeTempS.Attributes ["slow_time"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.slowValue = float.Parse (nodeTempS.Attributes ["slow_value"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.burnPro = float.Parse (nodeTempS.Attributes ["burn_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.burnTime = float.Parse (nodeTempS.Attributes ["burn_time"].InnerXml, CultureInfo.InvariantCulture);
+			weaponSkill.burnValue = float.Parse (nodeTempS.Attributes ["burn_value"].InnerXml, CultureInfo.InvariantCulture);
 			weaponSkill.powerCost = int.Parse (nodeTempS.Attributes ["power_cost"].InnerXml);
 			
 			
@@ -184,13 +185,13 @@ public class weaponDataInterface : MonoBehaviour {
 
 			// Fence rows reuse the weapon rate fields for their defence values, so these fields
 			// mean different things depending on which type was loaded last.
-			PenetranceRate = float.Parse(nodeTemp.Attributes["penetrance_def"].InnerXml);//被击概率
-			CritRate = float.Parse(nodeTemp.Attributes["crit_def"].InnerXml);//暴击率
-			SplashRate = float.Parse(nodeTemp.Attributes["splash_def"].InnerXml);//溅射率
-			SlowRate = float.Parse(nodeTemp.Attributes["slow_def"].InnerXml);
-			FrozenRate = float.Parse(nodeTemp.Attributes["frozen_def"].InnerXml);
-			BurnRate = float.Parse(nodeTemp.Attributes["burn_def"].InnerXml);
-			DodgeRate = float.Parse(nodeTemp.Attributes["dodge_rate"].InnerXml);
+			PenetranceRate = float.Parse(nodeTemp.Attributes["penetrance_def"].InnerXml, CultureInfo.InvariantCulture);//被击概率
+			CritRate = float.Parse(nodeTemp.Attributes["crit_def"].InnerXml, CultureInfo.InvariantCulture);//暴击率
+			SplashRate = float.Parse(nodeTemp.Attributes["splash_def"].InnerXml, CultureInfo.InvariantCulture);//溅射率
+			SlowRate = float.Parse(nodeTemp.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
+			FrozenRate = float.Parse(nodeTemp.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
+			BurnRate = float.Parse(nodeTemp.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
+			DodgeRate = float.Parse(nodeTemp.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
 		}
 		
 		

@@ -1,5 +1,6 @@
 // The armory (job 7): the main menu's armory page from the scene play/ builds, then clicks and frames.
 using System;
+using System.Globalization;
 using System.Linq;
 using Play;
 using UnityEngine;
@@ -114,5 +115,19 @@ public class ArmoryTests
         Assert.Equal("2022001", GameData.GetString("equipBar2ID"));
         Assert.Equal(2, GameData.GetInt("Z1_SD_LV2State"));
         Assert.True(Shown("SDGroup/grid1/weapon2/cornerMark"));
+    }
+
+    [Fact]
+    public void ADeviceThatWritesDecimalsWithACommaReadsTheDataFilesDecimalsAsWritten()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Armory();
+            Click("JQGroup/grid1/weapon1/upGradeBtn");
+            Assert.Equal("0,1", Text("weaponDetail/fireSpeed"));   // attack_frequency 0.1
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }
