@@ -502,6 +502,7 @@ public class weaponEvent : MonoBehaviour
         for (int i = 2; i < fenceNum + 1; i++)
         {
             s = "fence" + i + "State";
+            getWeaponXMLData(equipType.fence, GameData.GetInt("fence" + i + "Level") + fenceStartNum[i - 1] - 1);
             if (GameData.GetInt(s) == -1 && GameData.GetInt("PlayerLevel")>=fenceUnclock_level)
             {
                 GameData.SetInt(s, 0);
@@ -1081,6 +1082,7 @@ public class weaponEvent : MonoBehaviour
                 }
                 // The click reloads the new level's row, so fenceID below is the upgraded ID.
                 // Characters 6 and 7 of the ID are passed as the level number.
+                fenceIsBuyNow = true;
                 fenceClick(fence[selectFence - 1]);
 
                 taskInterface.DepotUpgrageTask(fenceID.Substring(0, 5) + "00", int.Parse(fenceID.Substring(5, 2)));
@@ -1096,6 +1098,7 @@ public class weaponEvent : MonoBehaviour
                 {
                     GameData.SetString("equipBar5ID", fenceID);
                 }
+                fenceIsBuyNow = true;
                 fenceClick(fence[selectFence - 1]);
 
                 taskInterface.DepotUpgrageTask(fenceID.Substring(0, 5) + "00", int.Parse(fenceID.Substring(5, 2)));
@@ -1259,7 +1262,7 @@ public class weaponEvent : MonoBehaviour
                 GameData.SetString("equipBar5Name", fenceToName[selectFence - 1]);
                 GameData.SetString("equipBar5ID", fenceID);
                 equipBarLight[4].SetActive(false);
-                equipBarAdd[num - 1].spriteName = "equipBar1";
+                equipBarAdd[4].spriteName = "equipBar1";
                 equipBarAdd[4].gameObject.SetActive(false);
                 selectEquipBar = 0;
                 fenceEquipLight[selectFence - 1].SetActive(false);
@@ -1424,7 +1427,7 @@ public class weaponEvent : MonoBehaviour
             fenceDodgeRate = float.Parse(item.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
             fenceUnclock_level = int.Parse(item.Attributes["unclock_level"].InnerXml);
             fencePurchase_type = int.Parse(item.Attributes["purchase_type"].InnerXml);
-            fencePurchase_cost = int.Parse(item.Attributes["purchase_type"].InnerXml);
+            fencePurchase_cost = int.Parse(item.Attributes["purchase_cost"].InnerXml);
         }
 
     }
@@ -1539,17 +1542,16 @@ public class weaponEvent : MonoBehaviour
 
             detailProperty[2].transform.FindChild("property").GetComponent<UILabel>().text = "回血";
             detailProperty[2].transform.FindChild("value").GetComponent<UILabel>().text = fenceMHP.ToString();
-            detailProperty[2].transform.FindChild("progress").GetComponent<UISlider>().value = fenceMHP / 100;
+            detailProperty[2].transform.FindChild("progress").GetComponent<UISlider>().value = fenceMHP / 100f;
 
 
             detailProperty[3].transform.FindChild("property").GetComponent<UILabel>().text = "闪避抗性";
             detailProperty[3].transform.FindChild("value").GetComponent<UILabel>().text = fenceDodgeRate.ToString();
             detailProperty[3].transform.FindChild("progress").GetComponent<UISlider>().value = fenceDodgeRate / 100;
 
-            // The health bar is filled after this reload of row 15, so it shows the health stored
-            // in that row.
-            getWeaponXMLData(equipType.fence, 15);
-            detailProperty[1].transform.FindChild("progress").GetComponent<UISlider>().value = fenceHP / 10;
+            // The health bar is filled after this reload of the wall's row at the shown level.
+            getWeaponXMLData(equipType.fence, curLevel - 1 + fenceStartNum[selectFence - 1]);
+            detailProperty[1].transform.FindChild("progress").GetComponent<UISlider>().value = fenceHP / 10f;
 
             getSkillXMLData(equipType.fence, selectFence);
             levelSkill[0].FindChild("skillName").gameObject.SetActive(false);
