@@ -58,7 +58,7 @@ public class weaponDataInterface : MonoBehaviour {
 	/// Each item owns 15 consecutive rows in the table, so item 3 at level 4 reads row 4-1+30 = 33;
 	/// levels above 15 spill into the next item.
 	/// </summary>
-	int[] startNum = {0,15,30,45,60,75,90,105,120,135,150,165,180};
+	int[] startNum = {0,15,30,45,60,75,90,105,120,135,150,165,180,195};
 
 	// Use this for initialization
 	void Start () {
