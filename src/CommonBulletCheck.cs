@@ -136,6 +136,7 @@ public class CommonBulletCheck : MonoBehaviour {
                                                                                      hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
                                 }
                                 Destroy(gameObject);
+                                break;
                             }
                             else if (hits[i].collider.CompareTag("Dun"))
                             {//击中防护墙
@@ -155,6 +156,7 @@ public class CommonBulletCheck : MonoBehaviour {
                                                                                      hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
                                 }
                                 Destroy(gameObject);
+                                break;
                             }
 
                         }

@@ -221,6 +221,28 @@ public class BattleTests
     }
 
     [Theory]
+    [InlineData("GroundLife")]
+    [InlineData("Dun")]
+    public void AWallJustBeforeAZombieTakesTheWholeBullet(string tag)
+    {
+        Begin();
+        Seconds(3.2f);
+        Tap(ground);   // the first shot: the zombies rage, out of reach, for 2 s
+        Seconds(3.3f);
+        MonsterAI zombie = Zombies.OrderBy(z => z.transform.position.z).First();
+        GameObject wall = new GameObject("Wall") { tag = tag, layer = tag == "Dun" ? Layers.Dun : Layers.GroundLife };
+        wall.transform.position = zombie.transform.position + new Vector3(0f, 1f, -0.45f);
+        wall.transform.parent = zombie.transform;
+        wall.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.1f);
+        if (tag == "GroundLife") wall.AddComponent<GroundLife>();
+        Hold(Body(zombie), 10);
+        Seconds(0.5f);
+
+        Assert.Equal(100f, zombie.character.attributes.currectHelth);
+        if (wall.GetComponent<GroundLife>()) Assert.True(wall.GetComponent<GroundLife>().health < 100f);
+    }
+
+    [Theory]
     [InlineData("crit", 85f, 1, 1000f)]
     [InlineData("pierce", 90f, 2, 1000f)]
     [InlineData("splash", 80f, 1, 1000f)]
