@@ -92,9 +92,9 @@ public class SinglePath
 
                         moveDir = (stopRandomPos - nextPos).normalized;
                         randomPathLength = Vector3.Distance(stopRandomPos, nextPos);
-                        // Retries until the point is more than 0.2 away; with a stop node range of
-                        // 0.1 or less this loop never exits.
-                        if (randomPathLength > 0.2f)
+                        // Retries until the point is more than 0.2 away, or at least the range
+                        // away, as the far side of a smaller circle always is.
+                        if (randomPathLength > 0.2f || randomPathLength >= path[stopNode].range)
                         {
                             isGet = false;
                         }
@@ -143,8 +143,6 @@ public class SinglePath
                         }
                         break;
                     case PathType.Circle:
-                        // Circle advances twice per call, once before and once after picking the
-                        // segment speed.
                         precent += pathSpeed[cSpeedIndex] * moveSpeed * pathLength;
                         cSpeedIndex = (int)(precent * speedCount);
                         if (cSpeedIndex >= speedCount)
@@ -152,7 +150,6 @@ public class SinglePath
                             cSpeedIndex = speedCount - 1;
                         }
 
-                        precent += pathSpeed[cSpeedIndex] * moveSpeed * pathLength;
                         if (precent >= 1)
                         {
                             // Wraps back by one so the loop keeps going; a step past 2 in one call
@@ -343,11 +340,12 @@ public class SinglePath
         // Stored as the inverse; zero total length gives infinity.
         pathLength = 1 / pathLength;
 
-        // Speeds are appended, so calling this again without clearing adds duplicate entries.
+        // Speeds are rebuilt from the nodes, replacing any held before.
         if (pathSpeed == null)
         {
             pathSpeed = new List<float>();
         }
+        pathSpeed.Clear();
 
         for (int i = 0; i < path.Count - 1; i++)
         {

@@ -290,6 +290,37 @@ public class BattleTests
         Assert.Equal(990f, player.character.attributes.currectHelth);
     }
 
+    /// <summary>A common zombie on a path through the nodes (range 0, as SetPath gives them), the stage's own held back.</summary>
+    static MonsterAI Walker(PathType type, int stopNode, params Vector3[] nodes)
+    {
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        MonsterAI zombie = MonsterManager.INSTANTIATE.InstantiateZombie("Z1_zombie_Common", -1, nodes[0]).GetComponent<MonsterAI>();
+        SinglePath path = new SinglePath { moveType = MoveType.Move_Path, pathType = type, stopNode = stopNode };
+        path.SetPath(nodes);
+        zombie.SetPath(path, MonsterManager.PlayerPosition);
+        return zombie;
+    }
+
+    [Fact]
+    public void AZombieWaitsAtTheStopNodeOfItsPath()
+    {
+        Begin();
+        MonsterAI zombie = Walker(PathType.Single, 1, new Vector3(-5f, 0f, 18f), new Vector3(-5f, 0f, 16f), new Vector3(-5f, 0f, 14f));
+        Assert.True(System.Threading.Tasks.Task.Run(() => Seconds(5f)).Wait(60000), "a frame never ends");
+        Assert.True((zombie.transform.position - new Vector3(-5f, 0f, 16f)).magnitude < 0.1f);
+    }
+
+    [Fact]
+    public void AZombieGoesRoundACircularPathAtItsWalkingPace()
+    {
+        Begin();
+        Vector3[] loop = { new Vector3(0f, 0f, 18f), new Vector3(2f, 0f, 16f), new Vector3(0f, 0f, 14f), new Vector3(-2f, 0f, 16f), new Vector3(0f, 0f, 18f) };
+        MonsterAI round = Walker(PathType.Circle, -1, loop.Select(p => p - 4f * Vector3.right).ToArray());
+        MonsterAI once = Walker(PathType.Single, -1, loop.Select(p => p + 4f * Vector3.right).ToArray());
+        Seconds(3f);
+        Assert.True((round.transform.position + 8f * Vector3.right - once.transform.position).magnitude < 0.01f);
+    }
+
     [Fact]
     public void TheFirstShotEnragesTheZombies()
     {
