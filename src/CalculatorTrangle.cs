@@ -13,13 +13,13 @@ public class CalculatorTrangle {
 		float cAngle = Mathf.Atan(_cRadius / distance) * 57.29578f * 2;
 		int parnum = (int)((_angle + cAngle)/14) + 1;
 		Vector3[] all = new Vector3[parnum * 2 + 1];
-		float pangle = _angle / parnum;
+		float pangle = (_angle + cAngle) / parnum;
 		
 		for (int i = 0; i < all.Length; i++) {
 			all[i] = _point + Quaternion.Euler
 					(_rotation.eulerAngles.x,
-					 _rotation.eulerAngles.y - _angle + i*pangle,
-					 _rotation.eulerAngles.z) * Vector3.forward * _radius;
+					 _rotation.eulerAngles.y - _angle - cAngle + i*pangle,
+					 _rotation.eulerAngles.z) * Vector3.forward * (_radius + _cRadius);
 		}
 		
 		for (int i = 0; i < all.Length - 1;i++) {
@@ -113,6 +113,7 @@ public class CalculatorTrangle {
 		leftDown.y=0;
 		rightDown.y=0;
 		rightUp.y=0;
+		detecPoint.y=0;
 		float totalAngle=0;
 		totalAngle+=Vector3.Angle((detecPoint-leftUp),(detecPoint-leftDown));
 		totalAngle+=Vector3.Angle((detecPoint-leftDown),(detecPoint-rightDown));
@@ -166,9 +167,13 @@ public class CalculatorTrangle {
 	{
 		float totalAngle=0;
 		detecPoint.y=0;
+		points=(Vector3[])points.Clone();
 		for(int i=0;i<points.Length;i++)
 		{
 			points[i].y=0;
+		}
+		for(int i=0;i<points.Length;i++)
+		{
 			if(i==points.Length-1)
 			{
 				totalAngle+=Vector3.Angle((detecPoint-points[i]),(detecPoint-points[0]));
@@ -190,19 +195,20 @@ public class CalculatorTrangle {
 	{
 		float totalAngle=0;
 		detecPoint.y=0;
+		Vector3[] positions=new Vector3[points.Length];
 		for(int i=0;i<points.Length;i++)
 		{
-			points[i].position=new Vector3(points[i].position.x,0,points[i].position.z);
+			positions[i]=new Vector3(points[i].position.x,0,points[i].position.z);
 		}
 		for(int i=0;i<points.Length;i++)
 		{
 			if(i==points.Length-1)
 			{
-				totalAngle+=Vector3.Angle((detecPoint-points[i].position),(detecPoint-points[0].position));
+				totalAngle+=Vector3.Angle((detecPoint-positions[i]),(detecPoint-positions[0]));
 			}
 			else
 			{
-				totalAngle+=Vector3.Angle((detecPoint-points[i].position),(detecPoint-points[i+1].position));
+				totalAngle+=Vector3.Angle((detecPoint-positions[i]),(detecPoint-positions[i+1]));
 			}
 		}
 		if(totalAngle.ToString("G7")=="360")
@@ -216,9 +222,13 @@ public class CalculatorTrangle {
 	{
 		float totalAngle=0;
 		detecPoint.y=0;
+		points=(Vector3[])points.Clone();
 		for(int i=0;i<points.Length;i++)
 		{
 			points[i].y=0;
+		}
+		for(int i=0;i<points.Length;i++)
+		{
 			if(i==points.Length-1)
 			{
 				totalAngle+=Vector3.Angle((detecPoint-points[i]),(detecPoint-points[0]));
