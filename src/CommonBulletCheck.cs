@@ -68,8 +68,11 @@ public class CommonBulletCheck : MonoBehaviour {
                                     {
                                         if (hits[i].collider.GetComponent<MonsterAIBossShooter>().isSkillOne)
                                         {
-                                            GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                            if (bulletData.e_GroundName != string.Empty)
+                                            {
+                                                GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                         hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                            }
                                         } 
                                         else
                                         {

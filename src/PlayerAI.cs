@@ -154,8 +154,8 @@ public class PlayerAI : ControlManager
 	//动作限制 最终决定操作人物的动作
 	public override void PostureLimit()
 	{
-		// Later checks override earlier ones, so priority runs low to high: idle, walk, attack,
-		// skill, then the control states, and finally die and rebirth above all.
+		// Later checks override earlier ones, so priority runs low to high: idle, walk, hurt,
+		// attack, skill, then the control states, and finally die and rebirth above all.
 		controlState = CharacterPosture.None;
 
 		if (controlPosture.isIdle)
@@ -165,6 +165,10 @@ public class PlayerAI : ControlManager
 		if (controlPosture.isWalk)
 		{
 			controlState = CharacterPosture.Walk;
+		}
+		if (controlPosture.isHurt)
+		{
+			controlState = CharacterPosture.Hurt;
 		}
 		if (controlPosture.isAttack)
 		{
