@@ -221,6 +221,28 @@ public class BattleTests
     }
 
     [Theory]
+    [InlineData("GroundLife")]
+    [InlineData("Dun")]
+    public void AWallJustBeforeAZombieTakesTheWholeBullet(string tag)
+    {
+        Begin();
+        Seconds(3.2f);
+        Tap(ground);   // the first shot: the zombies rage, out of reach, for 2 s
+        Seconds(3.3f);
+        MonsterAI zombie = Zombies.OrderBy(z => z.transform.position.z).First();
+        GameObject wall = new GameObject("Wall") { tag = tag, layer = tag == "Dun" ? Layers.Dun : Layers.GroundLife };
+        wall.transform.position = zombie.transform.position + new Vector3(0f, 1f, -0.45f);
+        wall.transform.parent = zombie.transform;
+        wall.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.1f);
+        if (tag == "GroundLife") wall.AddComponent<GroundLife>();
+        Hold(Body(zombie), 10);
+        Seconds(0.5f);
+
+        Assert.Equal(100f, zombie.character.attributes.currectHelth);
+        if (wall.GetComponent<GroundLife>()) Assert.True(wall.GetComponent<GroundLife>().health < 100f);
+    }
+
+    [Theory]
     [InlineData("crit", 85f, 1, 1000f)]
     [InlineData("pierce", 90f, 2, 1000f)]
     [InlineData("splash", 80f, 1, 1000f)]
@@ -266,6 +288,37 @@ public class BattleTests
         Assert.Equal(BarState.Complete, UnityEngine.Object.FindObjectOfType<Barricades>().barState);
         Assert.Equal(player.transform, Zombies[0].target);
         Assert.Equal(990f, player.character.attributes.currectHelth);
+    }
+
+    /// <summary>A common zombie on a path through the nodes (range 0, as SetPath gives them), the stage's own held back.</summary>
+    static MonsterAI Walker(PathType type, int stopNode, params Vector3[] nodes)
+    {
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        MonsterAI zombie = MonsterManager.INSTANTIATE.InstantiateZombie("Z1_zombie_Common", -1, nodes[0]).GetComponent<MonsterAI>();
+        SinglePath path = new SinglePath { moveType = MoveType.Move_Path, pathType = type, stopNode = stopNode };
+        path.SetPath(nodes);
+        zombie.SetPath(path, MonsterManager.PlayerPosition);
+        return zombie;
+    }
+
+    [Fact]
+    public void AZombieWaitsAtTheStopNodeOfItsPath()
+    {
+        Begin();
+        MonsterAI zombie = Walker(PathType.Single, 1, new Vector3(-5f, 0f, 18f), new Vector3(-5f, 0f, 16f), new Vector3(-5f, 0f, 14f));
+        Assert.True(System.Threading.Tasks.Task.Run(() => Seconds(5f)).Wait(60000), "a frame never ends");
+        Assert.True((zombie.transform.position - new Vector3(-5f, 0f, 16f)).magnitude < 0.1f);
+    }
+
+    [Fact]
+    public void AZombieGoesRoundACircularPathAtItsWalkingPace()
+    {
+        Begin();
+        Vector3[] loop = { new Vector3(0f, 0f, 18f), new Vector3(2f, 0f, 16f), new Vector3(0f, 0f, 14f), new Vector3(-2f, 0f, 16f), new Vector3(0f, 0f, 18f) };
+        MonsterAI round = Walker(PathType.Circle, -1, loop.Select(p => p - 4f * Vector3.right).ToArray());
+        MonsterAI once = Walker(PathType.Single, -1, loop.Select(p => p + 4f * Vector3.right).ToArray());
+        Seconds(3f);
+        Assert.True((round.transform.position + 8f * Vector3.right - once.transform.position).magnitude < 0.01f);
     }
 
     [Fact]
