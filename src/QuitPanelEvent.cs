@@ -34,15 +34,8 @@ public class QuitPanelEvent : MonoBehaviour {
 
     public void QuitPanelSure()
     {
-        // Falls back to a synchronous flush when the threaded save has failed.
-        if (!MutilThread.isThreadException)
-        {
-            MutilThread.InitThreadFlush();
-        }
-        else
-        {
-            GameData.Flush();
-        }
+        // Saved on this thread, so the save is whole before the app quits.
+        GameData.Flush();
 
         Application.Quit();
     }

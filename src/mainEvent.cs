@@ -643,16 +643,8 @@ public class mainEvent : MonoBehaviour {
 
     public void QuitSureBtn()
     {
-        if (!MutilThread.isThreadException)
-        {
-            MutilThread.InitThreadFlush();
-        }
-        else
-        {
-            GameData.Flush();
-        }
-        // Saving starts before Application.Quit, so a flush on the background thread may still be
-        // running when the app quits.
+        // Saved on this thread, so the save is whole before the app quits.
+        GameData.Flush();
         Application.Quit();
         AudioManager.PlaySoundName("Z1_Bnt_com_02");
     }
