@@ -31,7 +31,7 @@ public class rechargeEvent : MonoBehaviour {
 		get{ return rechargeEvent.instance; }
 	}
 
-	private void Awake()
+	private void OnEnable()
 	{
 		// Last enabled instance wins; OnDisable clears it, so callers must expect Instance to be
 		// null while the panel is inactive.
@@ -81,7 +81,7 @@ public class rechargeEvent : MonoBehaviour {
 	public void TokenEmptyTask()
 	{
 		// The hide, back navigation and tweens run first; the task list opens only after the 0.4 s
-		// delay in OpenTask.
+		// delay in OpenTask, run on mainEvent since hiding the panel can deactivate this object.
 		rechargePanel.SetActive(false);
 
 		mainEvent.backBtnClick2();
@@ -98,7 +98,7 @@ public class rechargeEvent : MonoBehaviour {
 			uips[i].Play(true);
 		}
 
-		StartCoroutine(OpenTask(0.4f));
+		mainEvent.StartCoroutine(OpenTask(0.4f));
 	}
 
 	public void RechargePanelShow(string payStyle)

@@ -299,6 +299,14 @@ namespace UnityEngine
         // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                // Unity refuses it with an error.
+                string msg = "Coroutine couldn't be started because the game object '" + owner.gameObject.name + "' is inactive";
+                Errors.Add(msg);
+                Log(msg);
+                return null;
+            }
             var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);

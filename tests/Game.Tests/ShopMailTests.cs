@@ -85,6 +85,22 @@ public class ShopMailTests
     }
 
     [Fact]
+    public void ThePromptOnThePanelItHidesStillOpensTheTasksAndIsFoundAgainWhenShownAgain()
+    {
+        MainMenu();
+        rechargeEvent recharge = rechargeEvent.Instance;
+        recharge.RechargePanelShow("token");
+        recharge.rechargePanel = recharge.gameObject;   // the script on the panel it hides, as its header has it
+        Click("tokenTaskBtn");
+        Program.Frames(15);
+        Assert.Equal("Task", Text("pageLabel"));
+        Assert.True(Shown("taskPanel"));
+        recharge.RechargePanelShow("gold");
+        Assert.Same(recharge, rechargeEvent.Instance);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void GiftPacksShowTheirPricesAndABuyTapAloneGivesNothing()
     {
         MainMenu(("gold", 100));
