@@ -259,7 +259,8 @@ public class newBieGuide:MonoBehaviour
         else if (curProgress == 18)
         {
             // Steps 18, 21 and 24 follow one pattern: after the tip time, stop the paths, wait for
-            // an empty field, reopen the paths, then call ResetGuide 0.5 s later.
+            // an empty field, reopen the paths, then call ResetGuide 0.5 s later (a wait already
+            // running is not restarted).
             tipsTime[0] -= Time.deltaTime;
             if (tipsTime[0] < 0f)
             {
@@ -268,7 +269,10 @@ public class newBieGuide:MonoBehaviour
                if (MonsterManager.monsterList.Count == 0)
                {
                    MonsterManager.INSTANTIATE.SetPathOpenAll(true, true);
-                   WaitReset(0.5f);
+                   if (!isReset)
+                   {
+                       WaitReset(0.5f);
+                   }
                    
                }
             }
@@ -282,7 +286,10 @@ public class newBieGuide:MonoBehaviour
                 if (MonsterManager.monsterList.Count == 0)
                 {
                     MonsterManager.INSTANTIATE.SetPathOpenAll(true, true);
-                    WaitReset(0.5f);
+                    if (!isReset)
+                    {
+                        WaitReset(0.5f);
+                    }
                 }
             }
         }
@@ -296,7 +303,10 @@ public class newBieGuide:MonoBehaviour
                 {
                     MonsterManager.INSTANTIATE.SetPathIsEndAll(true);
                     MonsterManager.INSTANTIATE.SetPathOpenAll(true, true);
-                    WaitReset(0.5f);
+                    if (!isReset)
+                    {
+                        WaitReset(0.5f);
+                    }
                 }
             }
         }
