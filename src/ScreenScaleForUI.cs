@@ -17,10 +17,9 @@ public class ScreenScaleForUI : MonoBehaviour
 
     private Vector3 init_scale; //Confirm the original size
     /// <summary>
-    /// Last applied parent scale; starting at zero forces the first pass, but Init then divides by
-    /// zero.
+    /// Last applied parent scale; it starts at one, the scale the panel's own values are for.
     /// </summary>
-    public Vector3 panel_scale = new Vector3(0, 0, 0);
+    public Vector3 panel_scale = new Vector3(1, 1, 1);
 
     void Awake()
     {
