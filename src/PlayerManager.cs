@@ -160,12 +160,12 @@ public class PlayerManager : MonoBehaviour {
         {
             // The loop can raise several levels in one call; for example 0 plus 200 experience
             // goes from level 1 to 4 (thresholds 50, 102, 160).
-            if (GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1] && GameData.GetInt("PlayerLevel")<45)
+            if (GameData.GetInt("PlayerLevel")<45 && GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1])
             {
                 AddPlayerLevel();
             }
        }
-        while (GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1] && GameData.GetInt("PlayerLevel") < 45);
+        while (GameData.GetInt("PlayerLevel") < 45 && GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1]);
     }
     /// <summary>
     /// Raises the level by one with no cap; the editor "a" key also calls this directly.

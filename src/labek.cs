@@ -16,8 +16,7 @@ public class labek : MonoBehaviour {
         {
             for (int i = 0; i < transform.childCount; i++)
             {
-                // Substring(0, 5) throws for any child whose name is shorter than five characters.
-                if (transform.GetChild(i).gameObject.name.Substring(0, 5).Equals("level"))
+                if (transform.GetChild(i).gameObject.name.StartsWith("level"))
                 {
                 }
             }

@@ -60,8 +60,8 @@ public class mainEvent : MonoBehaviour {
     public GameObject tipsTitle1;
     public GameObject tipsTitle2;
     string unlockLevel = string.Empty;
-    string unlockWeapon = string.Empty;
-    string unlockSkill = string.Empty;
+    string unlockWeapon = "无";
+    string unlockSkill = "无";
 
     public UITweener quitTween;
     public UIPlayTween quitCancelTween;
@@ -124,6 +124,11 @@ public class mainEvent : MonoBehaviour {
         if (emailPanel.activeSelf)
         {
             emailPanel.SetActive(false);
+        }
+
+        if (taskPanel.activeSelf)
+        {
+            taskPanel.SetActive(false);
         }
 
         if (AudioManager.Instance && !AudioManager.Instance.IsPlayingName("Z1_Main_bgmusic_01"))
@@ -696,8 +701,8 @@ public class mainEvent : MonoBehaviour {
         xmlDoc.LoadXml(levelUnlockData.text);
         XmlNode objectNode = xmlDoc.SelectSingleNode("root").SelectSingleNode("LevelUnLockInfo");
         int node = GameData.GetInt("PlayerLevel");
-        // Child n-1 holds player level n; a level past the last child gives null, and the previous
-        // tip text is kept.
+        // Child n-1 holds player level n; a level past the last child gives null, and nothing is
+        // unlocked ("无").
         XmlNode unLockNode = objectNode.ChildNodes.Item(node - 1);
         if (unLockNode != null)
         {

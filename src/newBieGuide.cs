@@ -180,7 +180,7 @@ public class newBieGuide:MonoBehaviour
     {
         // In "main", a player who left the guide early (guideOpen 0) and has not finished it sees
         // only the nickname panel.
-        if (Application.loadedLevelName.Equals("main") && guideIsOpen && GameData.GetInt("guideOpen") == 0 && curProgress < baseGuideNum)
+        if (Application.loadedLevelName.Equals("main") && guideIsOpen && GameData.GetInt("guideOpen") == 0 && curProgress <= baseGuideNum)
         {
             myCamera.enabled = true;
             playerName.SetActive(true);
