@@ -58,9 +58,7 @@ public class Money : MonoBehaviour {
         int hasGold = GameData.GetInt("gold");
         if (gold < 0)
         {
-            // Strict comparison: spending the exact remaining gold fails, unlike DiamondAdd, which
-            // uses >=.
-            if (hasGold > (-gold))
+            if (hasGold >= (-gold))
             {
                 // Credits are not checked for int overflow.
                 GameData.SetInt("gold", hasGold + gold);
@@ -140,8 +138,7 @@ public class Money : MonoBehaviour {
         int hasToken = GameData.GetInt("token");
         if (tokenNum < 0)
         {
-            // Strict comparison, so the token balance can never be spent down to 0.
-            if (hasToken > (-tokenNum))
+            if (hasToken >= (-tokenNum))
             {
                 GameData.SetInt("token", hasToken + tokenNum);
 
@@ -169,8 +166,7 @@ public class Money : MonoBehaviour {
         int hasAchievePoint = GameData.GetInt("achievePoint");
         if (achievePointNum < 0)
         {
-            // Strict comparison, as with gold and tokens.
-            if (hasAchievePoint > (-achievePointNum))
+            if (hasAchievePoint >= (-achievePointNum))
             {
                 GameData.SetInt("achievePoint", hasAchievePoint + achievePointNum);
 
