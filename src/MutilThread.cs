@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Threading;
 
 /// <summary>
-/// Saves GameData on a background thread so a tap does not wait for the write. A failed save sets
-/// isThreadException, and callers then flush on the main thread instead.
+/// Saves GameData on another thread so a tap does not wait for the write; the program does not end before
+/// the write does. A failed save sets isThreadException, and callers then flush on the main thread instead.
 /// </summary>
 public static class MutilThread
 {
@@ -12,7 +12,7 @@ public static class MutilThread
     public static void InitThreadFlush()
     {
         Thread flushThread = new Thread(ThreadFlush);
-        flushThread.IsBackground = true;
+        flushThread.IsBackground = false;
         flushThread.Start();
     }
 

@@ -34,8 +34,15 @@ public class QuitPanelEvent : MonoBehaviour {
 
     public void QuitPanelSure()
     {
-        // Saved on this thread, so the save is whole before the app quits.
-        GameData.Flush();
+        // Falls back to a synchronous flush when the threaded save has failed.
+        if (!MutilThread.isThreadException)
+        {
+            MutilThread.InitThreadFlush();
+        }
+        else
+        {
+            GameData.Flush();
+        }
 
         Application.Quit();
     }

@@ -648,8 +648,15 @@ public class mainEvent : MonoBehaviour {
 
     public void QuitSureBtn()
     {
-        // Saved on this thread, so the save is whole before the app quits.
-        GameData.Flush();
+        if (!MutilThread.isThreadException)
+        {
+            MutilThread.InitThreadFlush();
+        }
+        else
+        {
+            GameData.Flush();
+        }
+        // Saving starts before Application.Quit; the app ends once the flush thread is done.
         Application.Quit();
         AudioManager.PlaySoundName("Z1_Bnt_com_02");
     }
