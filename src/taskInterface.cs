@@ -332,24 +332,23 @@ public class taskInterface : MonoBehaviour {
             if (GameData.GetInt("LTask26ID0") > bloodPercent) {
                 GameData.SetInt("LTask26ID0", bloodPercent);
             }
-            // Per-scene blood counters are also seeded at 100, and then raised with a less-than
-            // comparison.
+            // Per-scene lowest blood, seeded at 100 in the same way.
             if (!GameData.HasKey("ATask26ID" + ScenceID)) {
                 GameData.SetInt("ATask26ID" + ScenceID, 100);
                 GameData.SetInt("MTask26ID" + ScenceID, 100);
                 GameData.SetInt("DTask26ID" + ScenceID, 100);
                 GameData.SetInt("LTask26ID" + ScenceID, 100);
             }
-            if (GameData.GetInt("ATask26ID" + ScenceID) < bloodPercent) {
+            if (GameData.GetInt("ATask26ID" + ScenceID) > bloodPercent) {
                 GameData.SetInt("ATask26ID" + ScenceID, bloodPercent);
             }
-            if (GameData.GetInt("MTask26ID" + ScenceID) < bloodPercent) {
+            if (GameData.GetInt("MTask26ID" + ScenceID) > bloodPercent) {
                 GameData.SetInt("MTask26ID" + ScenceID, bloodPercent);
             }
-            if (GameData.GetInt("DTask26ID" + ScenceID) < bloodPercent) {
+            if (GameData.GetInt("DTask26ID" + ScenceID) > bloodPercent) {
                 GameData.SetInt("DTask26ID" + ScenceID, bloodPercent);
             }
-            if (GameData.GetInt("LTask26ID" + ScenceID) < bloodPercent) {
+            if (GameData.GetInt("LTask26ID" + ScenceID) > bloodPercent) {
                 GameData.SetInt("LTask26ID" + ScenceID, bloodPercent);
             }
 

@@ -150,6 +150,17 @@ public class TaskTests
     }
 
     [Fact]
+    public void AWinKeepsTheLowestBloodLeftOverallAndInItsScene()
+    {
+        MainMenu();
+        foreach (int blood in new[] { 60, 40, 90 })
+            taskInterface.PassLevelTask("5000001", true, "-1", "7000001", 1, blood, 0, 0, 50f);
+        Assert.Equal(40, GameData.GetInt("ATask26ID0"));
+        foreach (string p in new[] { "A", "M", "D", "L" }) Assert.Equal(40, GameData.GetInt(p + "Task26ID5000001"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void AnAchievementBecomesClaimableWhenItsStatisticReachesItsTarget()
     {
         MainMenu(("ATask3ID0", 99));
