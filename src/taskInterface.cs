@@ -622,6 +622,7 @@ public class taskInterface : MonoBehaviour {
         GameData.SetInt("MTask32ID0", GameData.GetInt("MTask32ID0") + 1);
         GameData.SetInt("DTask32ID0", GameData.GetInt("DTask32ID0") + 1);
         GameData.SetInt("LTask32ID0", GameData.GetInt("LTask32ID0") + 1);
+        newAchieve(32);
     }
 
     public static void ZombieNoHitTask(string zombieID) {
