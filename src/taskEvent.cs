@@ -202,7 +202,7 @@ public class taskEvent : TaskSystem {
 		moneySlider.value = (float)num/(float)TaskTargetTotal;
 		
 		moneyCur.text = num+"/"+TaskTargetTotal;
-		// The price grows by 50 per refresh today: dayReflashNum 1 -> 100, 3 -> 200.
+		// The price grows by 50 per paid refresh today: dayReflashNum 1 -> 100, 3 -> 200.
 		moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 		if(50+50*GameData.GetInt("dayReflashNum") > GameData.GetInt("gold")){
 			moneyReflahText.color = Color.red;
@@ -304,7 +304,9 @@ public class taskEvent : TaskSystem {
 			moneyNum.text = "("+temTaskLoop+"/20)";
 			
 			GameData.SetInt("moneyTaskLoop",temTaskLoop);
-			GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
+			if(isRefresh){
+				GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
+			}
 			
 			// The history is cleared just before being read, so taskNum[0] is empty and hasNum
 			// stays empty.
