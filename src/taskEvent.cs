@@ -118,9 +118,8 @@ public class taskEvent : TaskSystem {
 			
 			getTaskXMLData(TaskType.dailyTask,GameData.GetInt("dailyTask1"));
 			taskProgressInit(TaskType.dailyTask);
-			// Set to 0 on a new day; moneyTaskInit only writes 1 when the key is missing, so the
-			// label can read (0/20).
-			GameData.SetInt("moneyTaskLoop",0);
+			// A new day starts the chain again at round 1.
+			GameData.SetInt("moneyTaskLoop",1);
 		}
 	}
 

@@ -89,7 +89,7 @@ public class TaskTests
             Assert.Equal(DateTime.Today.ToString(), GameData.GetString("lastDate"));
             Assert.Equal("(1/4)", Text("dailyNum"));
             Assert.StartsWith("0/", Text("dailyCur"));
-            Assert.Equal("(0/20)", Text("moneyNum"));
+            Assert.Equal("(1/20)", Text("moneyNum"));
             Assert.Equal("100", Text("moneyReflahText"));
         }
         Assert.Empty(Engine.Errors);
@@ -104,14 +104,14 @@ public class TaskTests
 
         Click("moneyRefreshBtn");
         Assert.Equal(50, GameData.GetInt("gold"));
-        Assert.Equal("(1/20)", Text("moneyNum"));
+        Assert.Equal("(2/20)", Text("moneyNum"));
         Assert.StartsWith("0/", Text("moneyCur"));
         Assert.Equal("150", Text("moneyReflahText"));
 
         Click("moneyRefreshBtn");
         Assert.Equal(50, GameData.GetInt("gold"));
-        Assert.Equal(1, GameData.GetInt("moneyTaskLoop"));
-        Assert.Equal("(1/20)", Text("moneyNum"));
+        Assert.Equal(2, GameData.GetInt("moneyTaskLoop"));
+        Assert.Equal("(2/20)", Text("moneyNum"));
         Assert.True(Shown("shopPanel"));
         Assert.Empty(Engine.Errors);
     }
