@@ -118,8 +118,9 @@ public class taskEvent : TaskSystem {
 			
 			getTaskXMLData(TaskType.dailyTask,GameData.GetInt("dailyTask1"));
 			taskProgressInit(TaskType.dailyTask);
-			// A new day starts the chain again at round 1.
+			// A new day starts the chain again at round 1, its history holding the current task.
 			GameData.SetInt("moneyTaskLoop",1);
+			GameData.SetString("moneyReflashTask",GameData.GetInt("moneyTaskID").ToString());
 		}
 	}
 
@@ -307,9 +308,6 @@ public class taskEvent : TaskSystem {
 				GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
 			}
 			
-			// The history is cleared just before being read, so taskNum[0] is empty and hasNum
-			// stays empty.
-			GameData.SetString("moneyReflashTask",string.Empty);
 			int randNum = 0;
 			string[] taskNum = GameData.GetString("moneyReflashTask").Split(new char[]{','});
 			
@@ -334,13 +332,12 @@ public class taskEvent : TaskSystem {
 					}
 				}
 			}
-			// Redraws until the task's levelUnlock is reachable; if no task meets that, this never
-			// ends.
+			// Redraws until a task outside the history has a reachable levelUnlock; if no task meets
+			// that, this never ends.
 			do{
 				randNum = UnityEngine.Random.Range(0,68);
 				getTaskXMLData(TaskType.moneyTask,randNum);
 			}while(hasNum.ContainsKey(randNum)||pastlevelMax<levelUnlock);
-			// Appending to the empty history leaves a leading comma.
 			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+randNum.ToString());
 			GameData.SetInt("moneyTaskID",randNum);
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
@@ -411,7 +408,7 @@ public class taskEvent : TaskSystem {
 				getTaskXMLData(TaskType.moneyTask,i);
 				GameData.SetInt(keyName+"Complete",0);
 			}
-			GameData.SetString("moneyReflashTask",string.Empty);
+			GameData.SetString("moneyReflashTask",GameData.GetInt("moneyTaskID").ToString());
 		}
 	}
 	// 设置每日任务奖励
