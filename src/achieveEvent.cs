@@ -334,8 +334,7 @@ public class achieveEvent : TaskSystem
                 taskProgressCorrect(ref curTaskAmount, ref TaskTargetTotal);
                 //成就文本矫正
                 achieveProgressLabel[type][num].text = curTaskAmount.ToString() +"/"+ TaskTargetTotal.ToString();
-                // Progress is not clamped here, unlike in initData. An amount above the target
-                // produces a value above 1, and the == 1 check below then fails.
+                // taskProgressCorrect has kept the amount within the target, so a full bar is 1.
                 achieveProgress[type][num].value = (float)curTaskAmount / (float)TaskTargetTotal;
 
                 if (achieveProgress[type][num].value == 1)
