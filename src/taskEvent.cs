@@ -118,9 +118,9 @@ public class taskEvent : TaskSystem {
 			
 			getTaskXMLData(TaskType.dailyTask,GameData.GetInt("dailyTask1"));
 			taskProgressInit(TaskType.dailyTask);
-			// Set to 0 on a new day; moneyTaskInit only writes 1 when the key is missing, so the
-			// label can read (0/20).
-			GameData.SetInt("moneyTaskLoop",0);
+			// A new day starts the chain again at round 1, its history holding the current task.
+			GameData.SetInt("moneyTaskLoop",1);
+			GameData.SetString("moneyReflashTask",GameData.GetInt("moneyTaskID").ToString());
 		}
 	}
 
@@ -202,7 +202,7 @@ public class taskEvent : TaskSystem {
 		moneySlider.value = (float)num/(float)TaskTargetTotal;
 		
 		moneyCur.text = num+"/"+TaskTargetTotal;
-		// The price grows by 50 per refresh today: dayReflashNum 1 -> 100, 3 -> 200.
+		// The price grows by 50 per paid refresh today: dayReflashNum 1 -> 100, 3 -> 200.
 		moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 		if(50+50*GameData.GetInt("dayReflashNum") > GameData.GetInt("gold")){
 			moneyReflahText.color = Color.red;
@@ -304,11 +304,10 @@ public class taskEvent : TaskSystem {
 			moneyNum.text = "("+temTaskLoop+"/20)";
 			
 			GameData.SetInt("moneyTaskLoop",temTaskLoop);
-			GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
+			if(isRefresh){
+				GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
+			}
 			
-			// The history is cleared just before being read, so taskNum[0] is empty and hasNum
-			// stays empty.
-			GameData.SetString("moneyReflashTask",string.Empty);
 			int randNum = 0;
 			string[] taskNum = GameData.GetString("moneyReflashTask").Split(new char[]{','});
 			
@@ -333,13 +332,12 @@ public class taskEvent : TaskSystem {
 					}
 				}
 			}
-			// Redraws until the task's levelUnlock is reachable; if no task meets that, this never
-			// ends.
+			// Redraws until a task outside the history has a reachable levelUnlock; if no task meets
+			// that, this never ends.
 			do{
 				randNum = UnityEngine.Random.Range(0,68);
 				getTaskXMLData(TaskType.moneyTask,randNum);
 			}while(hasNum.ContainsKey(randNum)||pastlevelMax<levelUnlock);
-			// Appending to the empty history leaves a leading comma.
 			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+randNum.ToString());
 			GameData.SetInt("moneyTaskID",randNum);
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
@@ -410,7 +408,7 @@ public class taskEvent : TaskSystem {
 				getTaskXMLData(TaskType.moneyTask,i);
 				GameData.SetInt(keyName+"Complete",0);
 			}
-			GameData.SetString("moneyReflashTask",string.Empty);
+			GameData.SetString("moneyReflashTask",GameData.GetInt("moneyTaskID").ToString());
 		}
 	}
 	// 设置每日任务奖励

@@ -89,7 +89,7 @@ public class TaskTests
             Assert.Equal(DateTime.Today.ToString(), GameData.GetString("lastDate"));
             Assert.Equal("(1/4)", Text("dailyNum"));
             Assert.StartsWith("0/", Text("dailyCur"));
-            Assert.Equal("(0/20)", Text("moneyNum"));
+            Assert.Equal("(1/20)", Text("moneyNum"));
             Assert.Equal("100", Text("moneyReflahText"));
         }
         Assert.Empty(Engine.Errors);
@@ -104,14 +104,14 @@ public class TaskTests
 
         Click("moneyRefreshBtn");
         Assert.Equal(50, GameData.GetInt("gold"));
-        Assert.Equal("(1/20)", Text("moneyNum"));
+        Assert.Equal("(2/20)", Text("moneyNum"));
         Assert.StartsWith("0/", Text("moneyCur"));
         Assert.Equal("150", Text("moneyReflahText"));
 
         Click("moneyRefreshBtn");
         Assert.Equal(50, GameData.GetInt("gold"));
-        Assert.Equal(1, GameData.GetInt("moneyTaskLoop"));
-        Assert.Equal("(1/20)", Text("moneyNum"));
+        Assert.Equal(2, GameData.GetInt("moneyTaskLoop"));
+        Assert.Equal("(2/20)", Text("moneyNum"));
         Assert.True(Shown("shopPanel"));
         Assert.Empty(Engine.Errors);
     }
@@ -146,6 +146,17 @@ public class TaskTests
         Assert.False(Shown("moneyGetBtn"));
         Assert.False(Shown("moneyRefreshBtn"));
         Assert.Equal(20, GameData.GetInt("moneyTaskLoop"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AWinKeepsTheLowestBloodLeftOverallAndInItsScene()
+    {
+        MainMenu();
+        foreach (int blood in new[] { 60, 40, 90 })
+            taskInterface.PassLevelTask("5000001", true, "-1", "7000001", 1, blood, 0, 0, 50f);
+        Assert.Equal(40, GameData.GetInt("ATask26ID0"));
+        foreach (string p in new[] { "A", "M", "D", "L" }) Assert.Equal(40, GameData.GetInt(p + "Task26ID5000001"));
         Assert.Empty(Engine.Errors);
     }
 
