@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// The player's turret: the weapons of equip bars 1-4 (one in use) and the fence of bar 5, each with the
@@ -63,12 +64,12 @@ public class Player : Character
                 weapons[index].ID = row.Attributes["ID"].InnerXml;
                 weapons[index].mName = row.Attributes["name"].InnerXml;
                 weapons[index].damage = int.Parse(row.Attributes["attack"].InnerXml);
-                weapons[index].shootRate = float.Parse(row.Attributes["attack_frequency"].InnerXml);
-                weapons[index].shootCost = (int)float.Parse(row.Attributes["shoot_cost"].InnerXml);
-                weapons[index].critPro = float.Parse(row.Attributes["crit_rate"].InnerXml);
-                weapons[index].strikePro = float.Parse(row.Attributes["penetrance_rate"].InnerXml);
-                weapons[index].splashPro = float.Parse(row.Attributes["splash_rate"].InnerXml);
-                weapons[index].maxEnergy = (int)float.Parse(row.Attributes["m_power"].InnerXml);
+                weapons[index].shootRate = float.Parse(row.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);
+                weapons[index].shootCost = (int)float.Parse(row.Attributes["shoot_cost"].InnerXml, CultureInfo.InvariantCulture);
+                weapons[index].critPro = float.Parse(row.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);
+                weapons[index].strikePro = float.Parse(row.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);
+                weapons[index].splashPro = float.Parse(row.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);
+                weapons[index].maxEnergy = (int)float.Parse(row.Attributes["m_power"].InnerXml, CultureInfo.InvariantCulture);
             }
         }
         weapon = weapons[index];
@@ -94,13 +95,13 @@ public class Player : Character
         XmlNode row = GetRow("fenceInfo", defense.ID);
         if (row != null)
         {
-            defense.maxHealth = float.Parse(row.Attributes["m_hp"].InnerXml);
+            defense.maxHealth = float.Parse(row.Attributes["m_hp"].InnerXml, CultureInfo.InvariantCulture);
             attributes.health = defense.maxHealth;
-            attributes.missPro = float.Parse(row.Attributes["dodge_rate"].InnerXml);
-            attributes.rDizzyPro = float.Parse(row.Attributes["dizzy_def"].InnerXml);
-            attributes.rFrozenPro = float.Parse(row.Attributes["frozen_def"].InnerXml);
-            attributes.rColdPro = float.Parse(row.Attributes["slow_def"].InnerXml);
-            attributes.rCalcinationPro = float.Parse(row.Attributes["burn_def"].InnerXml);
+            attributes.missPro = float.Parse(row.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
+            attributes.rDizzyPro = float.Parse(row.Attributes["dizzy_def"].InnerXml, CultureInfo.InvariantCulture);
+            attributes.rFrozenPro = float.Parse(row.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
+            attributes.rColdPro = float.Parse(row.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
+            attributes.rCalcinationPro = float.Parse(row.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
         }
         defense.health = defense.maxHealth;
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// The skill page of the main menu. It keeps the records of the four base skills, read from
@@ -61,30 +62,30 @@ public class SkillEventManage : MonoBehaviour
         skill.level = level;
         skill.id = int.Parse(node.Attributes["id"].InnerXml);
         skill.name = node.Attributes["name"].InnerXml;
-        skill.c_skill_value = float.Parse(node.Attributes["c_skill_value"].InnerXml);
-        skill.c_skill_modules = float.Parse(node.Attributes["c_skill_modules"].InnerXml);
+        skill.c_skill_value = float.Parse(node.Attributes["c_skill_value"].InnerXml, CultureInfo.InvariantCulture);
+        skill.c_skill_modules = float.Parse(node.Attributes["c_skill_modules"].InnerXml, CultureInfo.InvariantCulture);
         skill.cold_time = int.Parse(node.Attributes["cold_time"].InnerXml);
         skill.range = int.Parse(node.Attributes["range"].InnerXml);
-        skill.dizzy_rate = float.Parse(node.Attributes["dizzy_rate"].InnerXml);
-        skill.dizzy_time = float.Parse(node.Attributes["dizzy_time"].InnerXml);
-        skill.frozen_rate = float.Parse(node.Attributes["frozen_rate"].InnerXml);
-        skill.frozen_time = float.Parse(node.Attributes["frozen_time"].InnerXml);
-        skill.slow_rate = float.Parse(node.Attributes["slow_rate"].InnerXml);
-        skill.slow_time = float.Parse(node.Attributes["slow_time"].InnerXml);
-        skill.slow_value = float.Parse(node.Attributes["slow_value"].InnerXml);
-        skill.burn_rate = float.Parse(node.Attributes["burn_rate"].InnerXml);
-        skill.burn_time = float.Parse(node.Attributes["burn_time"].InnerXml);
-        skill.burn_value = float.Parse(node.Attributes["burn_value"].InnerXml);
-        skill.current_rate = float.Parse(node.Attributes["current_rate"].InnerXml);
-        skill.current_time = float.Parse(node.Attributes["current_time"].InnerXml);
-        skill.current_value = float.Parse(node.Attributes["current_value"].InnerXml);
-        skill.invincible_time = float.Parse(node.Attributes["invincible_time"].InnerXml);
-        skill.hp_add_rate = float.Parse(node.Attributes["hp_add_rate"].InnerXml);
+        skill.dizzy_rate = float.Parse(node.Attributes["dizzy_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.dizzy_time = float.Parse(node.Attributes["dizzy_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.frozen_rate = float.Parse(node.Attributes["frozen_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.frozen_time = float.Parse(node.Attributes["frozen_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.slow_rate = float.Parse(node.Attributes["slow_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.slow_time = float.Parse(node.Attributes["slow_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.slow_value = float.Parse(node.Attributes["slow_value"].InnerXml, CultureInfo.InvariantCulture);
+        skill.burn_rate = float.Parse(node.Attributes["burn_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.burn_time = float.Parse(node.Attributes["burn_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.burn_value = float.Parse(node.Attributes["burn_value"].InnerXml, CultureInfo.InvariantCulture);
+        skill.current_rate = float.Parse(node.Attributes["current_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.current_time = float.Parse(node.Attributes["current_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.current_value = float.Parse(node.Attributes["current_value"].InnerXml, CultureInfo.InvariantCulture);
+        skill.invincible_time = float.Parse(node.Attributes["invincible_time"].InnerXml, CultureInfo.InvariantCulture);
+        skill.hp_add_rate = float.Parse(node.Attributes["hp_add_rate"].InnerXml, CultureInfo.InvariantCulture);
         skill.hp_add_value = int.Parse(node.Attributes["hp_add_value"].InnerXml);
-        skill.rebound_rate = float.Parse(node.Attributes["rebound_rate"].InnerXml);
+        skill.rebound_rate = float.Parse(node.Attributes["rebound_rate"].InnerXml, CultureInfo.InvariantCulture);
         skill.rebound_value = int.Parse(node.Attributes["rebound_value"].InnerXml);
-        skill.refresh_rate = float.Parse(node.Attributes["refresh_rate"].InnerXml);
-        skill.refresh_limit_time = float.Parse(node.Attributes["refresh_limit_time"].InnerXml);
+        skill.refresh_rate = float.Parse(node.Attributes["refresh_rate"].InnerXml, CultureInfo.InvariantCulture);
+        skill.refresh_limit_time = float.Parse(node.Attributes["refresh_limit_time"].InnerXml, CultureInfo.InvariantCulture);
         return skill;
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// 新手引导
@@ -478,40 +479,40 @@ public class newBieGuide:MonoBehaviour
 
         guideData.guideAim = int.Parse(xmlguide.Attributes["guideAim"].InnerXml);
         string[] guideAimPosStrlist = xmlguide.Attributes["guideAimPos"].InnerXml.Split(',');
-        guideData.guideAimPos = new Vector3(float.Parse(guideAimPosStrlist[0]),
-                                            float.Parse(guideAimPosStrlist[1]),
-                                            float.Parse(guideAimPosStrlist[2]));
+        guideData.guideAimPos = new Vector3(float.Parse(guideAimPosStrlist[0], CultureInfo.InvariantCulture),
+                                            float.Parse(guideAimPosStrlist[1], CultureInfo.InvariantCulture),
+                                            float.Parse(guideAimPosStrlist[2], CultureInfo.InvariantCulture));
 
         guideData.guideDirect = int.Parse(xmlguide.Attributes["guideDirect"].InnerXml);
         string[] guideDirectPosStrlist = xmlguide.Attributes["guideDirectPos"].InnerXml.Split(',');
-        guideData.guideDirectPos = new Vector3(float.Parse(guideDirectPosStrlist[0]),
-                                                float.Parse(guideDirectPosStrlist[1]),
-                                                float.Parse(guideDirectPosStrlist[2]));
+        guideData.guideDirectPos = new Vector3(float.Parse(guideDirectPosStrlist[0], CultureInfo.InvariantCulture),
+                                                float.Parse(guideDirectPosStrlist[1], CultureInfo.InvariantCulture),
+                                                float.Parse(guideDirectPosStrlist[2], CultureInfo.InvariantCulture));
         string[] guideDirectRotationStrlist = xmlguide.Attributes["guideDirectRotation"].InnerXml.Split(',');
-        guideData.guideDirectRotation = new Vector3(float.Parse(guideDirectRotationStrlist[0]),
-                                                 float.Parse(guideDirectRotationStrlist[1]),
-                                                 float.Parse(guideDirectRotationStrlist[2]));
+        guideData.guideDirectRotation = new Vector3(float.Parse(guideDirectRotationStrlist[0], CultureInfo.InvariantCulture),
+                                                 float.Parse(guideDirectRotationStrlist[1], CultureInfo.InvariantCulture),
+                                                 float.Parse(guideDirectRotationStrlist[2], CultureInfo.InvariantCulture));
 
 
         guideData.mask1Show = int.Parse(xmlguide.Attributes["mask1Show"].InnerXml);
         string[] mask1PosPosStrlist = xmlguide.Attributes["mask1Pos"].InnerXml.Split(',');
-        guideData.mask1Pos = new Vector3(float.Parse(mask1PosPosStrlist[0]),
-                                         float.Parse(mask1PosPosStrlist[1]),
-                                         float.Parse(mask1PosPosStrlist[2]));
+        guideData.mask1Pos = new Vector3(float.Parse(mask1PosPosStrlist[0], CultureInfo.InvariantCulture),
+                                         float.Parse(mask1PosPosStrlist[1], CultureInfo.InvariantCulture),
+                                         float.Parse(mask1PosPosStrlist[2], CultureInfo.InvariantCulture));
         string[] mask1ScaleScaleStrlist = xmlguide.Attributes["mask1Scale"].InnerXml.Split(',');
-        guideData.mask1Scale = new Vector3(float.Parse(mask1ScaleScaleStrlist[0]),
-                                 float.Parse(mask1ScaleScaleStrlist[1]),
-                                 float.Parse(mask1ScaleScaleStrlist[2]));
+        guideData.mask1Scale = new Vector3(float.Parse(mask1ScaleScaleStrlist[0], CultureInfo.InvariantCulture),
+                                 float.Parse(mask1ScaleScaleStrlist[1], CultureInfo.InvariantCulture),
+                                 float.Parse(mask1ScaleScaleStrlist[2], CultureInfo.InvariantCulture));
 
         guideData.mask2Show = int.Parse(xmlguide.Attributes["mask2Show"].InnerXml);
         string[] mask2PosPosStrlist = xmlguide.Attributes["mask2Pos"].InnerXml.Split(',');
-        guideData.mask2Pos = new Vector3(float.Parse(mask2PosPosStrlist[0]),
-                                         float.Parse(mask2PosPosStrlist[1]),
-                                         float.Parse(mask2PosPosStrlist[2]));
+        guideData.mask2Pos = new Vector3(float.Parse(mask2PosPosStrlist[0], CultureInfo.InvariantCulture),
+                                         float.Parse(mask2PosPosStrlist[1], CultureInfo.InvariantCulture),
+                                         float.Parse(mask2PosPosStrlist[2], CultureInfo.InvariantCulture));
         string[] mask2ScaleScaleStrlist = xmlguide.Attributes["mask2Scale"].InnerXml.Split(',');
-        guideData.mask2Scale = new Vector3(float.Parse(mask2ScaleScaleStrlist[0]),
-                                 float.Parse(mask2ScaleScaleStrlist[1]),
-                                 float.Parse(mask2ScaleScaleStrlist[2]));
+        guideData.mask2Scale = new Vector3(float.Parse(mask2ScaleScaleStrlist[0], CultureInfo.InvariantCulture),
+                                 float.Parse(mask2ScaleScaleStrlist[1], CultureInfo.InvariantCulture),
+                                 float.Parse(mask2ScaleScaleStrlist[2], CultureInfo.InvariantCulture));
 
         
 

@@ -121,7 +121,7 @@ public class ArmoryTests
     public void ADeviceThatWritesDecimalsWithACommaReadsTheDataFilesDecimalsAsWritten()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
         try
         {
             Armory();
