@@ -109,7 +109,7 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 		{
 			if (this.ownAttack)
 			{
-				this.controlPosture.isIdle = true;
+				this.controlPosture.isAttack = true;
 			}
 			else
 			{
@@ -237,9 +237,18 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 			if (this.controlPosture.skillTime > 0f)
 			{
 				this.controlPosture.skillTime -= Time.deltaTime;
-				this.cSkillStartTime -= Time.deltaTime;
-				this.cSkillingTime -= Time.deltaTime;
-				this.cSkillEndTime -= Time.deltaTime;
+				if (this.cSkillStartTime > 0f)
+				{
+					this.cSkillStartTime -= Time.deltaTime;
+				}
+				else if (this.cSkillingTime > 0f)
+				{
+					this.cSkillingTime -= Time.deltaTime;
+				}
+				else
+				{
+					this.cSkillEndTime -= Time.deltaTime;
+				}
 				if (this.cSkillStartTime > 0f)
 				{
 					this.mAnim.CrossFade("skill01_01");

@@ -65,9 +65,10 @@ public class MonsterAIBossFat : MonsterMidBoss
         }
 		
 		base.AIAchieve();
-        // This runs every tick after the first, so a zero z_skill_cd here overwrites the default
-        // and later cooldowns become zero.
-        fixedSkillTime = character.z_skill_cd;
+        if(character.z_skill_cd != 0)
+        {
+            fixedSkillTime = character.z_skill_cd;
+        }
         // The skill countdown only runs while the boss is still walking and out of reach of its
         // target, so a boss standing at the path end never starts a skill.
         if(movePath.path[movePath.cPath].isEnd||(mTran.position-target.position).magnitude <= effectRange+targetRadius)
@@ -269,7 +270,6 @@ public class MonsterAIBossFat : MonsterMidBoss
             controlPosture.isWalk = true;
             collider.enabled = true;
             currentSkillTime = fixedSkillTime;
-            isSkill = false;
             
         }
         // This runs even on the frame the skill ends, so AIAchieve stops the "skill" animation

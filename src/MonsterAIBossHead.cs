@@ -121,8 +121,7 @@ public class MonsterAIBossHead : MonsterMidBoss
             }
         }else
         {
-            // Reaching the path end or the target range ends the speed boost and its effect. Both
-            // branches idle, so this boss never starts a normal attack here.
+            // Reaching the path end or the target range ends the speed boost and its effect.
             if(movePath.path[movePath.cPath].isEnd||(mTran.position-target.position).magnitude <= effectRange+targetRadius)
             {
                 if (isSpeedAdd && addspeedEffect != null)
@@ -132,7 +131,7 @@ public class MonsterAIBossHead : MonsterMidBoss
                 }
                 if(ownAttack)
                 {
-                    controlPosture.isIdle = true;
+                    controlPosture.isAttack = true;
                 }else
                 {
                     controlPosture.isIdle = true;
@@ -297,8 +296,6 @@ public class MonsterAIBossHead : MonsterMidBoss
 		{
 			if(controlPosture.skillTime>0)
 			{
-                // skillTime is reduced twice per frame (here and at the end of the block), so
-                // skill 1 can time out before its end phase finishes.
                 controlPosture.skillTime -= Time.deltaTime;
 				if(cSkillStartTime>0)
 				{
@@ -389,10 +386,9 @@ public class MonsterAIBossHead : MonsterMidBoss
 						controlPosture.isSkill = false;
 						controlPosture.isWalk = true;
 						isSkillOne = false;
+						currentSkillTime = fixedSkillTime;
 					}
 				}
-				
-				controlPosture.skillTime -= Time.deltaTime;
 				
 				
 			}else{
@@ -433,6 +429,10 @@ public class MonsterAIBossHead : MonsterMidBoss
 				controlPosture.isSkill = false;
 				isSkillTwo = false;
 				currentSkillTime = fixedSkillTime;
+                if(xuli)
+                {
+                    Destroy(xuli);
+                }
                 // Skill 2 damages the player only when its timer runs out.
                 player.HurtHandle(GetData());
 			}

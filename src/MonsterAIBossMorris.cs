@@ -117,7 +117,7 @@ public class MonsterAIBossMorris : MonsterMidBoss
                 }
                 if(ownAttack)
                 {
-                    controlPosture.isIdle = true;
+                    controlPosture.isAttack = true;
                 }else
                 {
                     controlPosture.isIdle = true;

@@ -243,7 +243,7 @@ public class MonsterAIBossShooter : MonsterMidBoss
             }
             else
             {
-                if ((int)param["AttackType"] == 4) //冰冻
+                if (param.Contains("AttackType") && (int)param["AttackType"] == 4) //冰冻
                 {
                     if (character.attributesBonus.attributesSummary.isCold)
                     {

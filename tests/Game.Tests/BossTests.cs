@@ -175,6 +175,7 @@ public class BossTests
         head.HurtHandle(Shot(("CalcinationPro", 1f), ("CalcinationTime", 3f)));
         Assert.False(States(head).isBurn);
         Assert.True(Fighting(() => Spawned("Z1_MidBoss01_bug") == 1, 60f));
+        Assert.True(Until(() => head.mAnim.IsPlaying("skill01_03"), 3f));
         Assert.True(Until(() => States(player).isBurn, 10f));
         Assert.Equal(0, Spawned("Z1_MidBoss01_bug"));
         int blasts = Spawned("Z1_MidBoss001_action06 1 1");
@@ -182,6 +183,7 @@ public class BossTests
         float health = PlayerHealth;
         Assert.True(Until(() => !head.controlPosture.isSkill, 2f));
         Assert.True(PlayerHealth < health);
+        Assert.Equal(0, Spawned("Z1_Boss003_skill02_Xuli"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -193,6 +195,7 @@ public class BossTests
         buggers.HurtHandle(Shot(("FrozenPro", 1f), ("FrozenTime", 3f)));
         Assert.False(States(buggers).isFrozen);
         Assert.True(Fighting(() => States(player).isFrozen, 60f));
+        Assert.True(Until(() => buggers.mAnim.IsPlaying("skill01_03"), 3f));
         Assert.True(Fighting(() => Spawned("Z1_boss007_skill02_a") == 1, 60f));
         float health = PlayerHealth;
         Assert.True(Until(() => PlayerHealth < health, 2f));
@@ -216,6 +219,10 @@ public class BossTests
         morris.HurtHandle(Shot());
         Assert.False(morris.controlPosture.isSkill);
         Assert.True(Until(() => morris.controlPosture.isSkill, 10f));
+
+        BarricadesSingle bar = UnityEngine.Object.FindObjectsOfType<BarricadesSingle>().First(b => b.transform.position.x == 0f);
+        Assert.True(Fighting(() => morris.controlState == CharacterPosture.Attack, 30f));
+        Assert.True(Fighting(() => bar.health < 200f, 5f));
         Assert.Empty(Engine.Errors);
     }
 
@@ -227,9 +234,13 @@ public class BossTests
         fat.HurtHandle(Shot(("DizzyPro", 1f), ("DizzyTime", 2f)));
         Assert.False(States(fat).isDizzy);
         Assert.True(Until(() => fat.controlPosture.isSkill, 5f));
+        fat.character.z_skill_cd = 0f;
         float health = PlayerHealth;
         Assert.True(Until(() => Spawned("Z1_MidBoss03_skill_end") == 1, 6f));
         Assert.Equal(health - 20f, PlayerHealth);
+        Assert.True(Until(() => !fat.controlPosture.isSkill, 1f));
+        Program.Frames(1);
+        Assert.Equal(0, Spawned("Z1_MidBoss03_skill_start"));
 
         Assert.True(Until(() => fat.controlPosture.isSkill, 10f));
         fat.HurtHandle(Shot(("Damage", 1000f)));
@@ -265,6 +276,10 @@ public class BossTests
         Assert.True(Until(() => shooter.isSkillOne, 10f));
         float health = shooter.character.attributes.currectHelth;
         shooter.HurtHandle(Shot());
+        Assert.Equal(health, shooter.character.attributes.currectHelth);
+        Hashtable untyped = Shot();
+        untyped.Remove("AttackType");
+        Assert.Equal(1, shooter.HurtHandle(untyped) & 1);
         Assert.Equal(health, shooter.character.attributes.currectHelth);
         shooter.HurtHandle(Shot(("AttackType", (int)AttackType.SHAKE)));
         Assert.True(shooter.character.attributes.currectHelth < health);
