@@ -496,8 +496,9 @@ public class MonsterBoss : MonsterAI
 				hurtValue = (float)param["poisoningValue"];
 				
 				// Poison and drunk share hurtTime and hurtValue. When both are present, the later
-				// one overwrites the values, and each call adds another repeating ContinueHurt.
-				InvokeRepeating( "ContinueHurt", 0f, 1f);
+				// one overwrites the values; the one repeating ContinueHurt goes on with them.
+				if (!IsInvoking("ContinueHurt"))
+					InvokeRepeating( "ContinueHurt", 0f, 1f);
 			}
 		}
 		
@@ -509,7 +510,8 @@ public class MonsterBoss : MonsterAI
 				hurtTime = (float)param["drunkTime"];
 				hurtValue = (float)param["drunkValue"];
 
-                InvokeRepeating("ContinueHurt", 0f, 1f);
+                if (!IsInvoking("ContinueHurt"))
+                    InvokeRepeating("ContinueHurt", 0f, 1f);
 			}
 		}
 		
@@ -606,9 +608,7 @@ public class MonsterBoss : MonsterAI
 		{
 			ShowAddMoney.Instance.HitEnemyShow(transform.position , (int)damageScale , isCrit);
 
-		    // The test reads the character's hurt sound, but the sound that plays is this boss's
-		    // own a_HurtAudio.
-		    if(character.a_hurt != string.Empty)
+		    if(a_HurtAudio != string.Empty)
 		    {
 				AudioManager.PlaySoundName(a_HurtAudio);
 		    }
@@ -742,10 +742,7 @@ public class MonsterBoss : MonsterAI
                     if (_event.animName[_event.currectAnimIndex] != "null")
                     {
                         _event.animTime += Time.deltaTime;
-                        // The animation's length multiplied by its speed is compared against the
-                        // time. DiePosture divides length by speed instead, so the two timings
-                        // differ whenever speed is not 1.
-                        if (_event.animTime >= mAnim[_event.animName[_event.currectAnimIndex]].length * mAnim[_event.animName[_event.currectAnimIndex]].speed)
+                        if (_event.animTime >= mAnim[_event.animName[_event.currectAnimIndex]].length / mAnim[_event.animName[_event.currectAnimIndex]].speed)
                         {
                             if (_event.currectAnimIndex < _event.animName.Length - 1)
                             {

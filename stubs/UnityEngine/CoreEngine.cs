@@ -358,6 +358,10 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.owner == owner && i.method == method);
         }
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(i => i.owner == owner && i.method == method);
+        }
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.OrderBy(x => x.at).ToArray())

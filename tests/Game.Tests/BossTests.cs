@@ -150,6 +150,25 @@ public class BossTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void StageBossWaitsOutASlowedClipAndTakesOnePoisonTickASecondHoweverOftenPoisoned()
+    {
+        MonsterBoss boss = StageBoss();
+        boss.mAnim["idle"].speed = 0.5f;
+        Seconds(1.6f);
+        Assert.True(Running(boss, "Opening"));
+        Seconds(1.5f);
+        Assert.True(Stopped(boss, "Opening"));
+        Assert.True(Running(boss, "Walk", "PhaseOne"));
+
+        Hashtable poison = Shot(("Damage", 0f), ("poisoningValue", 10f), ("poisoningTime", 3f));
+        boss.HurtHandle(poison);
+        boss.HurtHandle(poison);
+        Seconds(0.5f);
+        Assert.Equal(1490f, boss.character.attributes.currectHelth);
+        Assert.Empty(Engine.Errors);
+    }
+
     // ---- the mid-bosses ----
 
     [Fact]
