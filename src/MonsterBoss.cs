@@ -127,8 +127,11 @@ public class MonsterBoss : MonsterAI
 	{
 		if( character.attributes.currectHelth <= 0 )
 		{
-            // The kill is reported in the same frame health reaches zero. The collider is then
-            // disabled so no further hits arrive during the death animation.
+            // The kill is reported once, in the frame health reaches zero. The collider is then
+            // disabled so no further bullets arrive during the death animation; an area hit still
+            // can, and finds the boss already dead.
+            if (controlPosture.isDie)
+                return false;
             taskInterface.KillZombieTask(character.attributes.ID, activeState == ActiveType.Complete,  killTime);
 			controlPosture.isDie = true;
 			controlState = CharacterPosture.Die;

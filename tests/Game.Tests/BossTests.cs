@@ -145,6 +145,8 @@ public class BossTests
         Assert.Equal(0f, bar.bossBlood.value);
         Assert.False(bar.transform.Find("progressMark").gameObject.activeSelf);
         Assert.Equal(1, GameData.GetInt("LTask3ID3001001"));
+        boss.HurtHandle(Shot());
+        Assert.Equal(1, GameData.GetInt("LTask3ID3001001"));
         Seconds(3.1f);
         Assert.DoesNotContain(boss, MonsterManager.monsterList);
         Assert.Empty(Engine.Errors);
