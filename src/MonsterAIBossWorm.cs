@@ -89,7 +89,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
             effectRange = skillRange;
         }
         // With no target it walks along the path until the end, where it attacks if able; in range
-        // or at the path end it idles and drops any speed boost.
+        // or at the path end it drops any speed boost and attacks if able.
         if (target == null)
         {
             if (movePath.path[movePath.cPath].isEnd)
@@ -121,7 +121,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
             }
             if (ownAttack)
             {
-                controlPosture.isIdle = true;
+                controlPosture.isAttack = true;
             }
             else
             {
