@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MonsterBoss : MonsterAI
 {
@@ -658,7 +659,7 @@ public class MonsterBoss : MonsterAI
             bossE.DownLimit = int.Parse(e.GetAttribute("DownLimit"));
             bossE.eventType = (BossLimitType)(int.Parse(e.GetAttribute("EventType")));
             bossE.completeEvent = (BossEventCompleteType)(int.Parse(e.GetAttribute("EndType")));
-            bossE.endTime = float.Parse(e.GetAttribute("EndTime"));
+            bossE.endTime = float.Parse(e.GetAttribute("EndTime"), CultureInfo.InvariantCulture);
             BossEventStore sorte = new BossEventStore();
             sorte.nextEventIndex = e.GetAttribute("NextEvent");
             sorte.endEventIndex = e.GetAttribute("EndEvent");
