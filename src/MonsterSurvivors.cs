@@ -97,7 +97,7 @@ public class MonsterSurvivors : MonsterAIA
         {
             if (barTran != null)
             {
-                ChangeTarget(surviveTran, surviveRadius);
+                ChangeTarget(player.mTran, player.GetComponent<ObjectProperties>().radius);
             }
             else
             {
@@ -108,12 +108,12 @@ public class MonsterSurvivors : MonsterAIA
         {
             if (barTran != null)
             {
-                ChangeTarget(surviveTran, surviveRadius);
+                ChangeTarget(player.mTran, player.GetComponent<ObjectProperties>().radius);
             }
         }
         else if (!target.gameObject.activeSelf && barTran != null)
         {
-            ChangeTarget(surviveTran, surviveRadius);
+            ChangeTarget(player.mTran, player.GetComponent<ObjectProperties>().radius);
         }
         // A held survivor plays its fear animation if the clip exists.
         if (!ownMove && mAnim["fear"])

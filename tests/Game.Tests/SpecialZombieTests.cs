@@ -365,6 +365,19 @@ public class SpecialZombieTests : IDisposable
     }
 
     [Fact]
+    public void TwoSurvivorsMeetingAtTheBarricadeGoOnToThePlayer()
+    {
+        Begin(2, 1);
+        MonsterAI first = Spawn<MonsterSurvivors>("Z1_Survivors", 0.85f);
+        MonsterAI second = Spawn<MonsterSurvivors>("Z1_Survivors", 0.88f);
+        Assert.Equal(player.mTran, first.target);
+        Assert.Equal(player.mTran, second.target);
+        Seconds(8f);
+
+        Assert.Equal(2, GameManager.INSTANCE.SurvivorsStatistics);
+    }
+
+    [Fact]
     public void ACancerKeepsItsPathClosedUntilItIsDestroyed()
     {
         Begin(1, 5, ownMonsters: false);
