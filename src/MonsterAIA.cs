@@ -320,10 +320,10 @@ public class MonsterAIA : MonsterAI
 		{
 			this.mTran.LookAt(new Vector3(this.targetPos.x, this.mTran.position.y, this.targetPos.z));
 			this.attackCurrectTime += Time.deltaTime;
-			if (this.attackCurrectTime < this.character.shootTime)
+			if (this.attackCurrectTime < this.character.shootTime || this.isAttack)
 			{
-				// Damage is dealt once, after the attack clip finishes but before shootTime runs
-				// out.
+				// Damage is dealt once, after the attack clip finishes; a frame that steps past
+				// shootTime first still deals it, and the cycle resets on the next frame.
 				if (this.attackCurrectTime < this.mAnim["attack"].length / this.mAnim["attack"].speed)
 				{
 					this.mAnim.Play("attack");
@@ -351,7 +351,7 @@ public class MonsterAIA : MonsterAI
 			}
 			else
 			{
-				// A new cycle starts once shootTime has elapsed.
+				// A new cycle starts once shootTime has elapsed and the strike has landed.
 				this.attackCurrectTime = 0f;
 				this.isAttack = true;
 			}

@@ -163,10 +163,11 @@ public class MonsterAIDisintegrate : MonsterAIA
 
             // 知道攻击动画播放完毕
             attackCurrectTime += Time.deltaTime;
-            if (attackCurrectTime < character.shootTime)
+            if (attackCurrectTime < character.shootTime || isAttack)
             {
                 // While the clip is still running it keeps playing; after it ends, damage is
-                // applied once and the monster blends to idle until shootTime runs out.
+                // applied once (also in a frame that steps past shootTime first) and the monster
+                // blends to idle until shootTime runs out.
                 if (attackCurrectTime < mAnim["attack"].length / mAnim["attack"].speed)
                 {
                     switch (disintegrateDegree)

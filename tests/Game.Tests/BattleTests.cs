@@ -315,6 +315,19 @@ public class BattleTests
         Assert.False(zombie.character.attributesBonus.isExist(state));
     }
 
+    [Fact]
+    public void AZombieStrikesOnceEachAttackCycleAtAnyFrameRate()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        for (int i = 0; i < 1000 && bar.health == 200f; i++) Engine.Frame(0.035f);   // about 28 frames a second
+        for (int i = 0; i < 3 * 36; i++) Engine.Frame(0.035f);   // three cycles of 1.26 s: 1.2 s of clip, then the strike's frame and the reset's
+
+        Assert.Equal(160f, bar.health);
+    }
+
     // ---- player damage, states and death (job 20) ----
 
     [Theory]
