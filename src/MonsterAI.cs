@@ -318,8 +318,9 @@ public class MonsterAI : ControlManager
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
-		// Burn, lightning and paralysis only cancel skill and hurt here. They become the state
-		// only through the "already playing" branch below.
+		// Burn only cancels skill and hurt here: a burning monster walks and attacks on while
+		// its HurtFollow deals the damage, so Burn is the state only through the "already
+		// playing" branch below.
 		if (controlPosture.isBurn)
 		{
 			controlPosture.isSkill = false;
@@ -328,11 +329,13 @@ public class MonsterAI : ControlManager
 
 		if (controlPosture.isLightning)
 		{
+			controlState = CharacterPosture.Lightning;
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
 		if (controlPosture.isParalysis)
 		{
+			controlState = CharacterPosture.Paralysis;
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}

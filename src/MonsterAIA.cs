@@ -485,8 +485,8 @@ public class MonsterAIA : MonsterAI
 
 	public override void LightningPosture()
 	{
-		// target is used without a null check, so this expects a target to be set.
-		if (!this.movePath.path[this.movePath.cPath].isEnd && (this.mTran.position - this.target.position).magnitude > this.attackRange + this.targetRadius)
+		// Walks on toward its target (or along its path, when it has none) but does not attack.
+		if (!this.movePath.path[this.movePath.cPath].isEnd && (this.target == null || (this.mTran.position - this.target.position).magnitude > this.attackRange + this.targetRadius))
 		{
 			this.WalkPosture();
 		}

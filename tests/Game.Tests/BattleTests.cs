@@ -328,6 +328,27 @@ public class BattleTests
         Assert.Equal(160f, bar.health);
     }
 
+    [Theory]
+    [InlineData("Paralysis_Pro", "Paralysis_time", CharacterPosture.Paralysis)]
+    [InlineData("LightningPro", "LightningTime", CharacterPosture.Lightning)]
+    public void AParalysedOrLightningStruckZombieDoesNotAttack(string chance, string time, CharacterPosture posture)
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        MonsterAI zombie = Zombies[0];
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        for (int i = 0; i < 60 && zombie.controlState != CharacterPosture.Attack; i++) Seconds(0.5f);
+        Hashtable hit = player.GetData();
+        hit[chance] = 1f;
+        hit[time] = 3f;
+        zombie.HurtHandle(hit);
+        Seconds(2.5f);
+
+        Assert.Equal(posture, zombie.controlState);
+        Assert.Equal(200f, bar.health);
+    }
+
     // ---- player damage, states and death (job 20) ----
 
     [Theory]
