@@ -641,10 +641,10 @@ public class MonsterAI : ControlManager
 
 		if (isAddition)
 		{
-			// Only when a drunk addition is running does the base become Damage * additionValue.
+			// Only when a drunk addition is running does the base become additionValue.
 			// Otherwise it stays 1, and the crit and type multipliers below scale that 1 until the
 			// line that multiplies by Damage.
-			damage = (float)param["Damage"] * additionValue;
+			damage = additionValue;
 		}
 		if (!character.attributesBonus.attributesSummary.isDamageImmune)
 		{
@@ -776,8 +776,7 @@ public class MonsterAI : ControlManager
 			}
 			// Scales whatever damage has built up so far, then adds the flat bonus. With no drunk
 			// addition damage starts at 1, so 1 * (Damage 40 * Factor 1) + Add 0 = 40. With a
-			// drunk addition of value 2 it becomes 80 * (40 * 1) + 0 = 3200, so Damage enters
-			// twice.
+			// drunk addition of value 2 it becomes 2 * (40 * 1) + 0 = 80.
 			damage *= (float)param["Damage"] * (float)param["DamageFactor"] + (float)param["DamageAdd"];
 			// A monster with this ID takes no damage on the hit that enrages it.
 			if ((oldActive == ActiveType.UnActive) && (activeState == ActiveType.Active))

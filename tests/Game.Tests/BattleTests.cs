@@ -349,6 +349,23 @@ public class BattleTests
         Assert.Equal(200f, bar.health);
     }
 
+    [Fact]
+    public void ADrunkZombieTakesEachHitTimesTheDrunkValue()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Hashtable hit = player.GetData();
+        hit["CritPro"] = 0f;
+        Hashtable drunk = (Hashtable)hit.Clone();
+        drunk["drunkTime"] = 5f;
+        drunk["drunkValue"] = 2f;
+        zombie.HurtHandle(drunk);
+        zombie.HurtHandle(hit);
+
+        Assert.Equal(100f - 10f - 2f * 10f, zombie.character.attributes.currectHelth);
+    }
+
     // ---- player damage, states and death (job 20) ----
 
     [Theory]
