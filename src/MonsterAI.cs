@@ -187,6 +187,10 @@ public class MonsterAI : ControlManager
 				//limit manage
 				LimitManager();
 			}
+			else if (controlPosture.isRebirth)
+			{
+				controlState = CharacterPosture.Rebirth;
+			}
 			else
 			{
 				controlPosture.isDie = true;
@@ -197,13 +201,18 @@ public class MonsterAI : ControlManager
 	}
 
 	/// <summary>
-	/// Returns false once health reaches 0. Each call at 0 health either uses up one rebirth or
-	/// runs the death handling again, so repeated calls at 0 repeat those effects.
+	/// Returns false once health reaches 0. At 0 health it uses up one rebirth, which the Rebirth
+	/// posture then brings the monster back with, or runs the death handling (DieOnceOption runs
+	/// its effects once). Calls before that rebirth takes place spend no other.
 	/// </summary>
 	public override bool HealthCheck()
 	{
 		if (character.attributes.currectHelth <= 0)
 		{
+			if (controlPosture.isRebirth)
+			{
+				return false;
+			}
 			if (character.attributes.reBirthCount > 0)
 			{
 				controlPosture.isRebirth = true;

@@ -366,6 +366,26 @@ public class BattleTests
         Assert.Equal(100f - 10f - 2f * 10f, zombie.character.attributes.currectHelth);
     }
 
+    [Fact]
+    public void AZombieWithARebirthComesBackOnceThenDies()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        zombie.character.attributes.reBirthCount = 1;
+        Hashtable hit = player.GetData();
+        hit["Damage"] = 500f;
+        zombie.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.Equal(100f, zombie.character.attributes.currectHelth);
+        Assert.Contains(zombie, Zombies);
+
+        zombie.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.DoesNotContain(zombie, Zombies);
+        Assert.Equal(1, GameData.GetInt("ATask3ID3000001"));
+    }
+
     // ---- player damage, states and death (job 20) ----
 
     [Theory]
