@@ -78,7 +78,7 @@ public class MonsterAIBrain : MonsterAIA
 			}
 		}
 		// The rage threshold reuses the 100 value of the cooldown constant.
-		if (rageValue >= _skillCDTime)
+		if (rageValue >= _skillCDTime && !isSingingRight)
 		{
 			isSingingRight = true;
 			this.controlPosture.isSkill = true;

@@ -125,14 +125,7 @@ public class MonsterAIDisintegrate : MonsterAIA
         else
         {
             // 非初始点到终点循环播放正常移动动作.
-            if (mAnim["walkTranslate"])
-            {
-                mAnim.Play("walkTranslate");
-            }
-            else
-            {
-                mAnim.Play("walk");
-            }
+            mAnim.Play("walk");
         }
     }
 

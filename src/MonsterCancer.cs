@@ -170,10 +170,9 @@ public class MonsterCancer : GroundLife
             for (int i = 0; i < pathIndex.Length; i++)
             {
                 MonsterManager.INSTANTIATE.SetPathOpen(pathIndex[i], true, true);
-                // Counted once per opened path, so a blocker with two paths adds 2 to the Cancer
-                // statistic.
-                GameManager.INSTANCE.AddStatistics(StatisticsType.Cancer, 1);
             }
+            // Counted once per destroyed blocker, however many paths it held.
+            GameManager.INSTANCE.AddStatistics(StatisticsType.Cancer, 1);
         }
     }
 

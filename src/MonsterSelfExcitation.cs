@@ -73,7 +73,7 @@ public class MonsterSelfExcitation : MonsterAIA
             // Skips bosses, allies already at their path end, and allies already boosted, so the
             // speed bonus never stacks.
             if (!(MonsterManager.monsterList[i] is MonsterBoss) && Vector3.Distance(MonsterManager.monsterList[i].transform.position, transform.position) < _addSpeedRange
-                && !MonsterManager.monsterList[i].movePath.path[movePath.cPath].isEnd && !MonsterManager.monsterList[i].isSpeedAdd)
+                && !MonsterManager.monsterList[i].movePath.path[MonsterManager.monsterList[i].movePath.cPath].isEnd && !MonsterManager.monsterList[i].isSpeedAdd)
             {
                 MonsterManager.monsterList[i].character.attributes.moveSpeed += _addSpeed;
                 GameObject effectObject = Instantiate(UnityEngine.Resources.Load("Prefabs_Skill/" + e_addSpeed), MonsterManager.monsterList[i].transform.position, Quaternion.identity) as GameObject;
