@@ -187,6 +187,10 @@ public class MonsterAI : ControlManager
 				//limit manage
 				LimitManager();
 			}
+			else if (controlPosture.isRebirth)
+			{
+				controlState = CharacterPosture.Rebirth;
+			}
 			else
 			{
 				controlPosture.isDie = true;
@@ -197,13 +201,18 @@ public class MonsterAI : ControlManager
 	}
 
 	/// <summary>
-	/// Returns false once health reaches 0. Each call at 0 health either uses up one rebirth or
-	/// runs the death handling again, so repeated calls at 0 repeat those effects.
+	/// Returns false once health reaches 0. At 0 health it uses up one rebirth, which the Rebirth
+	/// posture then brings the monster back with, or runs the death handling (DieOnceOption runs
+	/// its effects once). Calls before that rebirth takes place spend no other.
 	/// </summary>
 	public override bool HealthCheck()
 	{
 		if (character.attributes.currectHelth <= 0)
 		{
+			if (controlPosture.isRebirth)
+			{
+				return false;
+			}
 			if (character.attributes.reBirthCount > 0)
 			{
 				controlPosture.isRebirth = true;
@@ -318,8 +327,9 @@ public class MonsterAI : ControlManager
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
-		// Burn, lightning and paralysis only cancel skill and hurt here. They become the state
-		// only through the "already playing" branch below.
+		// Burn only cancels skill and hurt here: a burning monster walks and attacks on while
+		// its HurtFollow deals the damage, so Burn is the state only through the "already
+		// playing" branch below.
 		if (controlPosture.isBurn)
 		{
 			controlPosture.isSkill = false;
@@ -328,11 +338,13 @@ public class MonsterAI : ControlManager
 
 		if (controlPosture.isLightning)
 		{
+			controlState = CharacterPosture.Lightning;
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
 		if (controlPosture.isParalysis)
 		{
+			controlState = CharacterPosture.Paralysis;
 			controlPosture.isSkill = false;
 			controlPosture.isHurt = false;
 		}
@@ -638,10 +650,10 @@ public class MonsterAI : ControlManager
 
 		if (isAddition)
 		{
-			// Only when a drunk addition is running does the base become Damage * additionValue.
+			// Only when a drunk addition is running does the base become additionValue.
 			// Otherwise it stays 1, and the crit and type multipliers below scale that 1 until the
 			// line that multiplies by Damage.
-			damage = (float)param["Damage"] * additionValue;
+			damage = additionValue;
 		}
 		if (!character.attributesBonus.attributesSummary.isDamageImmune)
 		{
@@ -773,8 +785,7 @@ public class MonsterAI : ControlManager
 			}
 			// Scales whatever damage has built up so far, then adds the flat bonus. With no drunk
 			// addition damage starts at 1, so 1 * (Damage 40 * Factor 1) + Add 0 = 40. With a
-			// drunk addition of value 2 it becomes 80 * (40 * 1) + 0 = 3200, so Damage enters
-			// twice.
+			// drunk addition of value 2 it becomes 2 * (40 * 1) + 0 = 80.
 			damage *= (float)param["Damage"] * (float)param["DamageFactor"] + (float)param["DamageAdd"];
 			// A monster with this ID takes no damage on the hit that enrages it.
 			if ((oldActive == ActiveType.UnActive) && (activeState == ActiveType.Active))

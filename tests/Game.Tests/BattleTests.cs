@@ -368,6 +368,77 @@ public class BattleTests
         Assert.False(zombie.character.attributesBonus.isExist(state));
     }
 
+    [Fact]
+    public void AZombieStrikesOnceEachAttackCycleAtAnyFrameRate()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        for (int i = 0; i < 1000 && bar.health == 200f; i++) Engine.Frame(0.035f);   // about 28 frames a second
+        for (int i = 0; i < 3 * 36; i++) Engine.Frame(0.035f);   // three cycles of 1.26 s: 1.2 s of clip, then the strike's frame and the reset's
+
+        Assert.Equal(160f, bar.health);
+    }
+
+    [Theory]
+    [InlineData("Paralysis_Pro", "Paralysis_time", CharacterPosture.Paralysis)]
+    [InlineData("LightningPro", "LightningTime", CharacterPosture.Lightning)]
+    public void AParalysedOrLightningStruckZombieDoesNotAttack(string chance, string time, CharacterPosture posture)
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterManager.INSTANTIATE.SetPathOpenAll(false, false);
+        MonsterAI zombie = Zombies[0];
+        BarricadesSingle bar = Scenes.Find("Bar2").GetComponent<BarricadesSingle>();
+        for (int i = 0; i < 60 && zombie.controlState != CharacterPosture.Attack; i++) Seconds(0.5f);
+        Hashtable hit = player.GetData();
+        hit[chance] = 1f;
+        hit[time] = 3f;
+        zombie.HurtHandle(hit);
+        Seconds(2.5f);
+
+        Assert.Equal(posture, zombie.controlState);
+        Assert.Equal(200f, bar.health);
+    }
+
+    [Fact]
+    public void ADrunkZombieTakesEachHitTimesTheDrunkValue()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Hashtable hit = player.GetData();
+        hit["CritPro"] = 0f;
+        Hashtable drunk = (Hashtable)hit.Clone();
+        drunk["drunkTime"] = 5f;
+        drunk["drunkValue"] = 2f;
+        zombie.HurtHandle(drunk);
+        zombie.HurtHandle(hit);
+
+        Assert.Equal(100f - 10f - 2f * 10f, zombie.character.attributes.currectHelth);
+    }
+
+    [Fact]
+    public void AZombieWithARebirthComesBackOnceThenDies()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        zombie.character.attributes.reBirthCount = 1;
+        Hashtable hit = player.GetData();
+        hit["Damage"] = 500f;
+        zombie.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.Equal(100f, zombie.character.attributes.currectHelth);
+        Assert.Contains(zombie, Zombies);
+
+        zombie.HurtHandle(hit);
+        Program.Frames(2);
+        Assert.DoesNotContain(zombie, Zombies);
+        Assert.Equal(1, GameData.GetInt("ATask3ID3000001"));
+    }
+
     // ---- player damage, states and death (job 20) ----
 
     [Theory]
