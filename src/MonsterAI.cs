@@ -810,9 +810,10 @@ public class MonsterAI : ControlManager
 					hurtTime = (float)param["poisoningTime"];
 					hurtValue = (float)param["poisoningValue"];
 					// Poison runs once per second through ContinueHurt until hurtTime whole
-					// seconds have passed. A second poison hit starts another InvokeRepeating
-					// alongside the first.
-					InvokeRepeating("ContinueHurt", 0, 1);
+					// seconds have passed. A second poison hit renews the time and value of the
+					// one that runs.
+					if (!IsInvoking("ContinueHurt"))
+						InvokeRepeating("ContinueHurt", 0, 1);
 					AttributesBonus temp = new AttributesBonus();
 					temp.bonusKey = "Poison";
 					temp.effectTime = hurtTime;

@@ -420,6 +420,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void APoisonedZombieTakesOneTickASecondHoweverOftenPoisoned()
+    {
+        Begin();
+        Seconds(1.6f);
+        MonsterAI zombie = Zombies[0];
+        Hashtable poison = player.GetData();
+        poison["CritPro"] = 0f;
+        poison["Damage"] = 0f;
+        poison["poisoningTime"] = 3f;
+        poison["poisoningValue"] = 10f;
+        zombie.HurtHandle(poison);
+        zombie.HurtHandle(poison);
+        Seconds(0.5f);
+
+        Assert.Equal(90f, zombie.character.attributes.currectHelth);
+    }
+
+    [Fact]
     public void AZombieWithARebirthComesBackOnceThenDies()
     {
         Begin();
