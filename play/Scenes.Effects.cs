@@ -84,7 +84,6 @@ namespace Play
             ScreenScaleForUI scale = mail.emailView.AddComponent<ScreenScaleForUI>();
             scale.trans = main.emailPanel.transform;
             scale.grid = mail.emailGrid;
-            scale.panel_scale = Vector3.one;
         }
     }
 }
