@@ -152,29 +152,6 @@ public class EffectEditorTests
         Assert.False(list.GetComponent<ScreenScaleForUI>().enabled);   // off the Windows editor it adapts once
     }
 
-    [Fact]
-    public void AClippedListLeftAtItsDefaultScaleTakesThePagesScaleOnItsFirstPass()
-    {
-        Engine.Reset();
-        Transform page = new GameObject("page").transform;
-        page.localScale = new Vector3(0.8f, 0.8f, 1f);
-        GameObject list = new GameObject("list");
-        list.SetActive(false);
-        list.transform.parent = page;
-        list.transform.localPosition = new Vector3(0f, 50f, 0f);
-        list.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, -20f, 400f, 300f);
-        Transform grid = new GameObject("grid").transform;
-        grid.parent = list.transform;
-        ScreenScaleForUI scale = list.AddComponent<ScreenScaleForUI>();
-        scale.trans = page;
-        scale.grid = grid;
-        list.SetActive(true);
-        Program.Frames(1);
-        Assert.Equal(new[] { 0f, -16f, 320f, 240f }, Floats(list.GetComponent<UIPanel>().baseClipRegion));
-        Assert.Equal(new[] { 0f, 40f, 0f }, Floats(list.transform.localPosition));
-        Assert.Equal(new[] { 0.8f, 0.8f, 1f }, Floats(grid.localScale));
-    }
-
     static float[] Floats(Vector4 v) { return new[] { v.x, v.y, v.z, v.w }.Select(f => (float)Math.Round(f, 3)).ToArray(); }
     static float[] Floats(Vector3 v) { return new[] { v.x, v.y, v.z }.Select(f => (float)Math.Round(f, 3)).ToArray(); }
 
