@@ -125,7 +125,14 @@ public class MonsterAIDisintegrate : MonsterAIA
         else
         {
             // 非初始点到终点循环播放正常移动动作.
-            mAnim.Play("walk");
+            if (mAnim["walkTranslate"])
+            {
+                mAnim.Play("walkTranslate");
+            }
+            else
+            {
+                mAnim.Play("walk");
+            }
         }
     }
 
