@@ -435,25 +435,25 @@ public class EmailClickEvent : MonoBehaviour {
 		//编辑前，清除所有邮件
 		getSel.RemoveAll();
 		
-		UILabel[] tttt = new UILabel[eIconNum];
-		UILabel[] ssss = new UILabel[eIconNum];
-		UILabel[] dddd = new UILabel[eIconNum];
-		int[] rrrr = new int[eIconNum];
+		UILabel[] titleLabels = new UILabel[eIconNum];
+		UILabel[] senderLabels = new UILabel[eIconNum];
+		UILabel[] dateLabels = new UILabel[eIconNum];
+		int[] unreadFlags = new int[eIconNum];
 		
 		
 		for(int i=0; i<eIconNum; i++)
 		{
 			
-			tttt[i] = emailIcon[i].transform.FindChild("title").GetComponent<UILabel>();
-			ssss[i] = emailIcon[i].transform.FindChild("sender").GetComponent<UILabel>();
-			dddd[i] = emailIcon[i].transform.FindChild("date").GetComponent<UILabel>();
+			titleLabels[i] = emailIcon[i].transform.FindChild("title").GetComponent<UILabel>();
+			senderLabels[i] = emailIcon[i].transform.FindChild("sender").GetComponent<UILabel>();
+			dateLabels[i] = emailIcon[i].transform.FindChild("date").GetComponent<UILabel>();
 			if(emailIcon[i].GetComponent<NewEmail>() != null)
 			{
-				rrrr[i] = 1;
+				unreadFlags[i] = 1;
 			}
 			else
 			{
-				rrrr[i] = 0;
+				unreadFlags[i] = 0;
 			}
 		}
 		
@@ -461,11 +461,11 @@ public class EmailClickEvent : MonoBehaviour {
 		{
 			XmlElement write = xmlDoc.CreateElement("EmailDetail");
 			getSel.AppendChild(write);
-			write.SetAttribute("title",tttt[i].text);
-			write.SetAttribute("sender",ssss[i].text);
-			write.SetAttribute("date", dddd[i].text);
+			write.SetAttribute("title",titleLabels[i].text);
+			write.SetAttribute("sender",senderLabels[i].text);
+			write.SetAttribute("date", dateLabels[i].text);
 			// A value of 1 marks a mail that still carries NewEmail, which means it is unread.
-			write.SetAttribute("read", rrrr[i].ToString());
+			write.SetAttribute("read", unreadFlags[i].ToString());
 		}
 		
 		xmlDoc.Save(fileName);
