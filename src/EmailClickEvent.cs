@@ -422,7 +422,7 @@ public class EmailClickEvent : MonoBehaviour {
 		// entities named in the save file.
 		xmlDoc.XmlResolver = null;
 		xmlDoc.Load(fileName);
-		XmlNode getSel = xmlDoc.SelectSingleNode("EmailCont").SelectSingleNode("EmailAttribute");
+		XmlNode mailList = xmlDoc.SelectSingleNode("EmailCont").SelectSingleNode("EmailAttribute");
 		
 		// When the component has never been initialised, the method returns before the file is
 		// cleared, so the existing saved mail is left untouched.
@@ -433,7 +433,7 @@ public class EmailClickEvent : MonoBehaviour {
 		int eIconNum = emailIcon.Length;
 		
 		//编辑前，清除所有邮件
-		getSel.RemoveAll();
+		mailList.RemoveAll();
 		
 		UILabel[] titleLabels = new UILabel[eIconNum];
 		UILabel[] senderLabels = new UILabel[eIconNum];
@@ -460,7 +460,7 @@ public class EmailClickEvent : MonoBehaviour {
 		for(int i = 0; i < eIconNum; i++)
 		{
 			XmlElement write = xmlDoc.CreateElement("EmailDetail");
-			getSel.AppendChild(write);
+			mailList.AppendChild(write);
 			write.SetAttribute("title",titleLabels[i].text);
 			write.SetAttribute("sender",senderLabels[i].text);
 			write.SetAttribute("date", dateLabels[i].text);
@@ -489,10 +489,10 @@ public class EmailClickEvent : MonoBehaviour {
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		xmlDoc.Load(fileName);
-		XmlNode getSel = xmlDoc.SelectSingleNode("EmailCont").SelectSingleNode("EmailAttribute");
+		XmlNode mailList = xmlDoc.SelectSingleNode("EmailCont").SelectSingleNode("EmailAttribute");
 		
 		int exi = 0;
-		foreach(XmlElement e in getSel)
+		foreach(XmlElement e in mailList)
 		{
 			// Each mail is placed 92 units below the previous one, e.g. the third mail sits at
 			// y=184, until InitGrid repositions them.
