@@ -529,18 +529,18 @@ public class EmailClickEvent : MonoBehaviour {
 	{
 		
 		int eIconNum = emailGrid.childCount;
-		int read = 0;
+		int unread = 0;
 		
 		for(int i=0; i<eIconNum; i++)
 		{
 			if (emailIcon[i].GetComponent<NewEmail>())
 			{
-				read++;
+				unread++;
 			}
 		}
 		emailNum = emailGrid.childCount;
 		// The label shows unread/total, e.g. "2/5" means 2 unread out of 5.
-		emailNumLabel.text = read.ToString() + "/" + emailNum.ToString();
+		emailNumLabel.text = unread.ToString() + "/" + emailNum.ToString();
 		WriteEmailXml();
 	}
 }
