@@ -251,13 +251,13 @@ public class EmailClickEvent : MonoBehaviour {
 		// iterate over childCount, so the two must stay in step.
 		if(emailGrid.childCount >= 1)
 		{
-			int allemailNum = emailGrid.childCount;
-			emailIcon = new GameObject[allemailNum];
-			for(int i=0; i<allemailNum; i++)
+			int mailCount = emailGrid.childCount;
+			emailIcon = new GameObject[mailCount];
+			for(int i=0; i<mailCount; i++)
 			{
 				emailIcon[i] = emailGrid.GetChild(i).gameObject;
 			}
-			for(int i=0; i<allemailNum; i++)
+			for(int i=0; i<mailCount; i++)
 			{
 				UIEventListener.Get(emailIcon[i]).onClick = emailRead;
 			}
@@ -372,8 +372,8 @@ public class EmailClickEvent : MonoBehaviour {
 	/// </summary>
 	public bool NewEmailPrompt()
 	{
-		int alemail = emailGrid.childCount;
-		for(int j=0; j<alemail; j++)
+		int mailCount = emailGrid.childCount;
+		for(int j=0; j<mailCount; j++)
 		{
 			if(emailIcon[j].GetComponent<NewEmail>())
 			{
@@ -388,8 +388,8 @@ public class EmailClickEvent : MonoBehaviour {
 	/// </summary>
 	public void NewEmailPrompt2()
 	{
-		int alemail = emailGrid.childCount;
-		for(int j=0; j<alemail; j++)
+		int mailCount = emailGrid.childCount;
+		for(int j=0; j<mailCount; j++)
 		{
 			if (emailIcon[j].GetComponent<NewEmail>())
 			{
@@ -491,13 +491,13 @@ public class EmailClickEvent : MonoBehaviour {
 		xmlDoc.Load(fileName);
 		XmlNode mailList = xmlDoc.SelectSingleNode("EmailCont").SelectSingleNode("EmailAttribute");
 		
-		int exi = 0;
+		int mailIndex = 0;
 		foreach(XmlElement e in mailList)
 		{
 			// Each mail is placed 92 units below the previous one, e.g. the third mail sits at
 			// y=184, until InitGrid repositions them.
-			NewEmailAdd1(e.GetAttribute("title"),e.GetAttribute("sender"),e.GetAttribute("date"),int.Parse(e.GetAttribute("read")),exi*92);
-			exi++;
+			NewEmailAdd1(e.GetAttribute("title"),e.GetAttribute("sender"),e.GetAttribute("date"),int.Parse(e.GetAttribute("read")),mailIndex*92);
+			mailIndex++;
 		}
 		InitGrid(emailGrid);
 	}
