@@ -163,12 +163,12 @@ public class EmailClickEvent : MonoBehaviour {
 		AudioManager.PlaySoundName("Z1_Bnt_com_02");
 		
 		/* 读取邮件后去掉此组件 */
-		NewEmail et = obj.GetComponent<NewEmail>();
-		if(et)
+		NewEmail unreadMark = obj.GetComponent<NewEmail>();
+		if(unreadMark)
 		{
 			// Removing the NewEmail component is what marks the mail as read. It is destroyed
 			// immediately so that the following recount no longer sees it.
-			DestroyImmediate(et);
+			DestroyImmediate(unreadMark);
 			NewEmailPrompt2();
 			ReflashEmail();
 		}
