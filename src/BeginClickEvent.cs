@@ -192,15 +192,15 @@ public class BeginClickEvent : MonoBehaviour {
 		// The object's name is parsed at the same fixed positions as selectLevel, so level button
 		// parents must use the "levelB-S" naming.
 		placeShow.text = GetLevelTip(int.Parse(obj.name.Substring(5,1)),int.Parse(obj.name.Substring(7,1)),"name");
-		string XD = GetLevelTip(int.Parse(obj.name.Substring(5,1)),int.Parse(obj.name.Substring(7,1)),"describe");
+		string describe = GetLevelTip(int.Parse(obj.name.Substring(5,1)),int.Parse(obj.name.Substring(7,1)),"describe");
 		// The describe attribute must contain "and"; without it IndexOf returns -1 and Substring
 		// throws. Text before "and" is the weapon and text after it is the fence.
-		int Indexnum = XD.IndexOf("and");
-		string Bomb = XD.Substring(0, Indexnum);
-		string Fence = XD.Substring(Indexnum + 3);
+		int andIndex = describe.IndexOf("and");
+		string weapon = describe.Substring(0, andIndex);
+		string fence = describe.Substring(andIndex + 3);
 		// The [ffb400] ... [-] pairs are NGUI colour codes around the recommended weapon and
 		// fence.
-		prompt.text = "recommend[" + "ffb400" + "]weapon" + Bomb + "[-]" + "and recommend[" + "ffb400" + "]fence" + Fence + "[-]";
+		prompt.text = "recommend[" + "ffb400" + "]weapon" + weapon + "[-]" + "and recommend[" + "ffb400" + "]fence" + fence + "[-]";
 	}
 
 	/// <summary>
