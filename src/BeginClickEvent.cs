@@ -42,7 +42,7 @@ public class BeginClickEvent : MonoBehaviour {
 	/// </summary>
 	private bool isInit = false;
 
-	bool canChange1 = true;
+	bool levelInfoHidden = true;
 
 	/// <summary>
 	/// 选中的关卡
@@ -231,8 +231,8 @@ public class BeginClickEvent : MonoBehaviour {
 		selectMark.transform.localPosition = obj.transform.localPosition;
 
 		//需改变地图小框效果
-		if (canChange1) {
-			canChange1 = false;
+		if (levelInfoHidden) {
+			levelInfoHidden = false;
 
 			tPTween [0].enabled = true;
 			tPTween [0].PlayForward ();
@@ -315,7 +315,7 @@ public class BeginClickEvent : MonoBehaviour {
 	/// </summary>
 	private void MapClick(GameObject obj)
 	{
-		if (!canChange1) {
+		if (!levelInfoHidden) {
 
 			placeShow.text = "Choose levels";
 			
@@ -326,7 +326,7 @@ public class BeginClickEvent : MonoBehaviour {
 			tPTween [1].enabled = true;
 			tPTween [1].PlayReverse ();
 
-			canChange1 = true;
+			levelInfoHidden = true;
 		}
 	}
 
@@ -335,7 +335,7 @@ public class BeginClickEvent : MonoBehaviour {
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	void MapDrag(GameObject obj, Vector2 vec){
-		if (!canChange1) {
+		if (!levelInfoHidden) {
 
 			placeShow.text = "Choose levels";
 
@@ -345,7 +345,7 @@ public class BeginClickEvent : MonoBehaviour {
 
 			tPTween [1].enabled = true;
 			tPTween [1].PlayReverse ();
-			canChange1 = true;
+			levelInfoHidden = true;
 		}
 	}
 
