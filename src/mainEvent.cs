@@ -259,8 +259,7 @@ public class mainEvent : MonoBehaviour {
 
     public void changePageLabel()
     {
-        string name = UIEventTrigger.current.name;
-        switch (name)
+        switch (UIEventTrigger.current.name)
         {
             case "achieveBtn":
                 pageLabel.text = "Achievements";
