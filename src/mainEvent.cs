@@ -706,10 +706,10 @@ public class mainEvent : MonoBehaviour {
         xmlDoc.XmlResolver = null;
         xmlDoc.LoadXml(levelUnlockData.text);
         XmlNode objectNode = xmlDoc.SelectSingleNode("root").SelectSingleNode("LevelUnLockInfo");
-        int node = GameData.GetInt("PlayerLevel");
+        int playerLevel = GameData.GetInt("PlayerLevel");
         // Child n-1 holds player level n; a level past the last child gives null, and nothing is
         // unlocked ("无").
-        XmlNode unLockNode = objectNode.ChildNodes.Item(node - 1);
+        XmlNode unLockNode = objectNode.ChildNodes.Item(playerLevel - 1);
         if (unLockNode != null)
         {
             unlockLevel = unLockNode.Attributes["level"].InnerXml;
