@@ -25,7 +25,7 @@ public class mainEvent : MonoBehaviour {
     public GameObject down;
     public GameObject quitPanel;
     public GameObject activePanel;
-    GameObject ActivePanel;
+    GameObject lastOpenPanel;
 
     public GameObject mainBacfkBtn;
     UIPlayTween[] mainBackBtnPT;
@@ -496,53 +496,53 @@ public class mainEvent : MonoBehaviour {
     {
         if (achievePanel.activeSelf)
         {
-            ActivePanel = achievePanel;
+            lastOpenPanel = achievePanel;
         }
         else if (weaponPanel.activeSelf)
         {
-            ActivePanel = weaponPanel;
+            lastOpenPanel = weaponPanel;
         }
         else if (skillPanel.activeSelf)
         {
-            ActivePanel = skillPanel;
+            lastOpenPanel = skillPanel;
         }
         else if (battlePanel.activeSelf)
         {
-            ActivePanel = battlePanel;
+            lastOpenPanel = battlePanel;
         }
         else if (taskPanel.activeSelf)
         {
-            ActivePanel = taskPanel;
+            lastOpenPanel = taskPanel;
         }
         else
         {
-            ActivePanel = null;
+            lastOpenPanel = null;
         }
     }
 
     public void UnActiveChange()
     {
-        if (ActivePanel == achievePanel)
+        if (lastOpenPanel == achievePanel)
         {
             pageLabel.text = "Achievements";
             down.SetActive(false);
         }
-        else if (ActivePanel == weaponPanel)
+        else if (lastOpenPanel == weaponPanel)
         {
             pageLabel.text = "Armory";
             down.SetActive(false);
         }
-        else if (ActivePanel == skillPanel)
+        else if (lastOpenPanel == skillPanel)
         {
             pageLabel.text = "Skills";
             down.SetActive(false);
         }
-        else if (ActivePanel == battlePanel)
+        else if (lastOpenPanel == battlePanel)
         {
             pageLabel.text = "Battle";
             down.SetActive(false);
         }
-        else if (ActivePanel == taskPanel)
+        else if (lastOpenPanel == taskPanel)
         {
             pageLabel.text = "Task";
             down.SetActive(false);
