@@ -602,7 +602,7 @@ public class newBieGuide:MonoBehaviour
                 }
             }
 
-            Vector3 posLazer = Vector3.zero;
+            Vector3 maskPos = Vector3.zero;
 
             if (guideData.mask1Show == 0)
             {
@@ -618,13 +618,13 @@ public class newBieGuide:MonoBehaviour
                 {
                     mask1.SetActive(true);
                     Vector3 pos = new Vector3(-5.461423f, 0, 2.63413f);
-                    Vector3 posV3 = Camera.main.WorldToScreenPoint(pos);
-                    Vector3 posScreenPlay = myCamera.ScreenToWorldPoint(posV3);
-                    Debug.Log(posScreenPlay);
+                    Vector3 screenPos = Camera.main.WorldToScreenPoint(pos);
+                    Vector3 guideWorldPos = myCamera.ScreenToWorldPoint(screenPos);
+                    Debug.Log(guideWorldPos);
                     // The arrow below is placed from this value; it stays zero unless the mask was
                     // placed here.
-                    posLazer = posScreenPlay;
-                    mask1.transform.position = posScreenPlay;
+                    maskPos = guideWorldPos;
+                    mask1.transform.position = guideWorldPos;
 
                     Vector3 P = mask1.transform.localPosition;
                     mask1.transform.localPosition = new Vector3(P.x, P.y, 0);
@@ -666,7 +666,7 @@ public class newBieGuide:MonoBehaviour
                 guideDirect.SetActive(true);
                 if (curProgress == 78)
                 {
-                    guideDirect.transform.position = new Vector3(posLazer.x, posLazer.y, 0f);
+                    guideDirect.transform.position = new Vector3(maskPos.x, maskPos.y, 0f);
                     Vector3 P = guideDirect.transform.localPosition;
                     // The arrow is shifted left by 200 per unit of mask x-scale: a scale of 1.5
                     // moves it 300 local units.
