@@ -678,8 +678,7 @@ public class newBieGuide:MonoBehaviour
                    
                 }
                 // Applied as a world rotation, not a local one.
-                Quaternion q = Quaternion.Euler(guideData.guideDirectRotation);
-                guideDirect.transform.rotation = q;
+                guideDirect.transform.rotation = Quaternion.Euler(guideData.guideDirectRotation);
             }
         }
     }
