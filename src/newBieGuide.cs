@@ -464,10 +464,10 @@ public class newBieGuide:MonoBehaviour
     /// <param name="guideNum">Guide number.对应的引导步骤</param>
     private void GetUIShowXmlData(int guideNum)
     {
-        TextAsset dialogTextAsset = Resources.Load("XmlData/NPCDialog/GuideData") as TextAsset;
+        TextAsset guideDataAsset = Resources.Load("XmlData/NPCDialog/GuideData") as TextAsset;
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
-        xmlDoc.LoadXml(dialogTextAsset.text);
+        xmlDoc.LoadXml(guideDataAsset.text);
 
         XmlNode xmlInfo = xmlDoc.SelectSingleNode("XmlInfo");
         // The first child of "guide<N>" must carry every attribute read below; vectors are written
