@@ -844,11 +844,11 @@ public class newBieGuide:MonoBehaviour
     public void playerNameSet()
     {
         AudioManager.PlaySoundName("Z1_Bnt_com_02");
-        string playerName = inputText.text;
+        string typedName = inputText.text;
         // Accepts 1 to 8 characters, other than the input's placeholder text.
-        if (!playerName.Equals("Please enter your nickname........") && playerName.Length < 9 && playerName.Length > 0)
+        if (!typedName.Equals("Please enter your nickname........") && typedName.Length < 9 && typedName.Length > 0)
         {
-            playerManager.PlayerName = playerName;
+            playerManager.PlayerName = typedName;
             // A player who left the guide skips to the finished state. The four base skills are
             // unlocked and the reward is marked as taken, so its panel never appears.
             if (GameData.GetInt("guideOpen") == 0)
