@@ -16,7 +16,7 @@ public class PlayerManager : MonoBehaviour {
     /// Cumulative experience thresholds: index L-1 is the total needed to pass level L, and level
     /// 45 is the cap.
     /// </summary>
-    private int[] playerExperience = new int[45] 
+    private int[] experienceTable = new int[45] 
     {
         50,102,160,229,316,430,582,785,
         1053,1403,1852,2420,3129,4002,5064,6342,
@@ -160,12 +160,12 @@ public class PlayerManager : MonoBehaviour {
         {
             // The loop can raise several levels in one call; for example 0 plus 200 experience
             // goes from level 1 to 4 (thresholds 50, 102, 160).
-            if (GameData.GetInt("PlayerLevel")<45 && GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1])
+            if (GameData.GetInt("PlayerLevel")<45 && GameData.GetInt("playerExperience") >= experienceTable[GameData.GetInt("PlayerLevel") - 1])
             {
                 AddPlayerLevel();
             }
        }
-        while (GameData.GetInt("PlayerLevel") < 45 && GameData.GetInt("playerExperience") >= playerExperience[GameData.GetInt("PlayerLevel") - 1]);
+        while (GameData.GetInt("PlayerLevel") < 45 && GameData.GetInt("playerExperience") >= experienceTable[GameData.GetInt("PlayerLevel") - 1]);
     }
     /// <summary>
     /// Raises the level by one with no cap; the editor "a" key also calls this directly.
