@@ -69,8 +69,7 @@ public class LoadingEvent : MonoBehaviour {
             // or Item returns null.
             int index = Random.Range(0, 12);
             XmlNode node = xmlNode.ChildNodes.Item(index);
-            string text = node.InnerXml;
-            tipsText.text = text;
+            tipsText.text = node.InnerXml;
         }
         else
         {
@@ -79,8 +78,7 @@ public class LoadingEvent : MonoBehaviour {
             // tipsNode null.
             string nodeName = "tips" + GameData.GetInt("BigLevel") + "-" + GameData.GetInt("SmallLevel");
             XmlNode tipsNode = xmlNode.SelectSingleNode(nodeName);
-            string dateTips = tipsNode.InnerXml;
-            tipsText.text = dateTips;
+            tipsText.text = tipsNode.InnerXml;
         }
 
         progress.value = 0;
