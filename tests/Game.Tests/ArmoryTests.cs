@@ -1,4 +1,4 @@
-// The armory (job 7): the main menu's armory page from the scene play/ builds, then clicks and frames.
+// The armory: the main menu's armory page from the scene play/ builds, then clicks and frames.
 using System;
 using System.Globalization;
 using System.Linq;

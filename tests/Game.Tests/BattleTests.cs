@@ -1,4 +1,4 @@
-// Battle: level play, aim and fire, zombie AI, player damage (jobs 15, 16, 17, 20). Each test starts as
+// Battle: level play, aim and fire, zombie AI, player damage. Each test starts as
 // Begin on a stage does (BeginClickEvent saves the stage, LoadingEvent names its scene) for a player who has
 // finished the guide with the default items equipped, then taps and runs frames.
 using System;
@@ -40,7 +40,7 @@ public class BattleTests
         Input.SetMouseButton(0, false);
     }
 
-    // ---- level play (job 15) ----
+    // ---- level play ----
 
     [Fact]
     public void TheStageBringsItsZombiesAlongItsPath()
@@ -95,7 +95,7 @@ public class BattleTests
         Assert.Equal("main", Application.loadedLevelName);
     }
 
-    // ---- aim and fire (job 16) ----
+    // ---- aim and fire ----
 
     [Fact]
     public void ATapLocksAZombieAndTheTurretShootsItDead()
@@ -267,7 +267,7 @@ public class BattleTests
         Assert.Equal(bit == "splash" ? 1 : 0, Spawned("Z1_Splash").Length);
     }
 
-    // ---- zombie AI (job 17) ----
+    // ---- zombie AI ----
 
     [Fact]
     public void AZombieBreaksTheBarricadeThenAttacksThePlayer()
@@ -457,7 +457,7 @@ public class BattleTests
         Assert.Equal(1, GameData.GetInt("ATask3ID3000001"));
     }
 
-    // ---- player damage, states and death (job 20) ----
+    // ---- player damage, states and death ----
 
     [Theory]
     [InlineData("Dizzy", 990f)]

@@ -1,4 +1,4 @@
-// Bosses (job 19): each test starts the stage that brings the boss kind (a fresh save with the default
+// Bosses: each test starts the stage that brings the boss kind (a fresh save with the default
 // gear, the scene LoadingEvent names), then hits it with the data a bullet carries and lets time pass.
 // The stage boss's event graph is Level1-7 of XmlData/Enemy/Boss: Opening (idle) -> Walk/Idle loop,
 // SkillTimer (8 s) -> Skill, PhaseOne (down to 50%) -> Rage (crazy) -> Advance + SkillTimer2 (5 s) ->

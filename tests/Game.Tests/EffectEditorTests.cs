@@ -1,4 +1,4 @@
-// Effects and camera (job 25) and the editor tools' table fills (job 26): the scene play/ builds (or the script
+// Effects and camera and the editor tools' table fills: the scene play/ builds (or the script
 // on its object as the scene would have it), then frames, drags and clicks; what is asserted is what the
 // scripts compute (render, particle and GUI texture calls only hold their state).
 using System;

@@ -1,4 +1,4 @@
-// Newbie guide (job 14): a first run from the title through the guide's three battles and the main menu's
+// Newbie guide: a first run from the title through the guide's three battles and the main menu's
 // steps to its end, then the rules it rests on. The guide's dialog advances on a click; steps that point
 // somewhere wait for that button.
 using System;

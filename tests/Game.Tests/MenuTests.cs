@@ -1,4 +1,4 @@
-// Title, loading and main menu: each job from the scene play/ builds, then taps, clicks and frames.
+// Title, loading and main menu: each test starts from the scene play/ builds, then taps, clicks and frames.
 using System;
 using System.IO;
 using IOPath = System.IO.Path;
@@ -145,7 +145,7 @@ public class MenuTests
         Assert.True(AudioManager.Instance.IsPlayingName("Z1_Main_bgmusic_01"));
     }
 
-    // ---- the rules these jobs rest on ----
+    // ---- the rules the menus rest on ----
 
     [Fact]
     public void ANewLevelShowsWhatItUnlocksOnce()

@@ -1,4 +1,4 @@
-// Mailbox, recharge prompt and shop, gift packs and billing (jobs 10-12): from the main menu play/ builds,
+// Mailbox, recharge prompt and shop, gift packs and billing: from the main menu play/ builds,
 // then clicks and frames. A purchase stays unpaid until the test itself calls an SDK success callback.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Weapon skill, HUD skills and props, changing weapon (jobs 21, 22). Each test starts on stage 1-1 as Begin
+// Weapon skill, HUD skills and props, changing weapon. Each test starts on stage 1-1 as Begin
 // does, for a player past the guide with the default weapons, Frostbite and Invincible learned (unless
 // said) and Invincible props in the bag; then kills, places zombies and clicks the HUD's buttons.
 using System;

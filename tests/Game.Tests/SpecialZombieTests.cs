@@ -1,4 +1,4 @@
-// Special zombies, survivors, cancers, transports and neutral creatures (jobs 18, 23, 24). Each test starts a
+// Special zombies, survivors, cancers, transports and neutral creatures. Each test starts a
 // stage as Begin on it does, stops the stage's own monsters where it brings its own (through
 // MonsterManager.InstantiateZombie, as the spawner does), then hits them with a bullet's data, taps, or waits.
 using System;

@@ -1,4 +1,4 @@
-// Daily tasks, the money-task chain, achievements and the statistics behind them (jobs 8, 9): the main
+// Daily tasks, the money-task chain, achievements and the statistics behind them: the main
 // menu's task and achievement pages from the scene play/ builds, then clicks and frames.
 using System;
 using System.Linq;
@@ -66,7 +66,7 @@ public class TaskTests
         Assert.Empty(Engine.Errors);
     }
 
-    // ---- the rules these jobs rest on ----
+    // ---- the rules the tasks rest on ----
 
     [Fact]
     public void ANewDayDrawsFourDistinctTasksAndStartsTheDayAfresh()
