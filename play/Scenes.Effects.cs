@@ -1,4 +1,4 @@
-// Effects and camera (job 25). The effect prefabs the battle instantiates, the hurt flash's edges, main's UI
+// Effects and camera. The effect prefabs the battle instantiates, the hurt flash's edges, main's UI
 // camera, showcase camera and clipped mail list.
 using UnityEngine;
 using static Play.BattleScene;

@@ -1,5 +1,5 @@
 // The main menu (mainEvent): the page buttons, the profile and money bars, settings, the quit dialog
-// and the level-up tip; each page that belongs to its own job is built in its own file.
+// and the level-up tip; each other page is built in its own file.
 using UnityEngine;
 using AnimationOrTween;
 
