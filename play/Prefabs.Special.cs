@@ -27,7 +27,7 @@ namespace Play
         }
 
         /// <summary>A special zombie: a common one's body and values with its own AI and id.</summary>
-        static T Z<T>(string kind, string id, float health = 100f, float moveSpeed = 7f) where T : MonsterAI
+        static T SpecialZombie<T>(string kind, string id, float health = 100f, float moveSpeed = 7f) where T : MonsterAI
         {
             T ai = Prefabs.Zombie<T>("Z1_zombie_" + kind, id, health, 10f, moveSpeed, 15, 5);
             ai.activeMethod = ActiveMethod.BeginFire;
@@ -43,45 +43,45 @@ namespace Play
 
         static void Zombies()
         {
-            Z<MonsterAIBrain>("Brain", "3000002", 300f).activeMethod = ActiveMethod.None;
-            Clips(Z<MonsterClean>("Clean", "3000003").gameObject, "skill", 1.5f);
-            Clips(Z<MonsterCure>("Cure", "3000004").gameObject, "skill", 1.5f);
+            SpecialZombie<MonsterAIBrain>("Brain", "3000002", 300f).activeMethod = ActiveMethod.None;
+            Clips(SpecialZombie<MonsterClean>("Clean", "3000003").gameObject, "skill", 1.5f);
+            Clips(SpecialZombie<MonsterCure>("Cure", "3000004").gameObject, "skill", 1.5f);
 
-            MonsterAIDisintegrate dis = Z<MonsterAIDisintegrate>("Disintegrate", "3000005", 150f);
+            MonsterAIDisintegrate dis = SpecialZombie<MonsterAIDisintegrate>("Disintegrate", "3000005", 150f);
             Clips(dis.gameObject, "attack02", 1.2f, "attack03", 1.2f);
             dis.rightArm = Prefabs.Child(dis.gameObject, "ArmR", new Vector3(0.4f, 1.4f, 0f));
             dis.leftArm = Prefabs.Child(dis.gameObject, "ArmL", new Vector3(-0.4f, 1.4f, 0f));
             dis.body = Prefabs.Child(dis.gameObject, "Body", new Vector3(0f, 1f, 0f));
 
-            MonsterAIDog dog = Z<MonsterAIDog>("Dog", "3000006", 80f, 9f);
+            MonsterAIDog dog = SpecialZombie<MonsterAIDog>("Dog", "3000006", 80f, 9f);
             ByHits(dog);
             dog.GetComponent<Monster>().intensifyBloodPercent = 1.5f;
-            MonsterAIDuChong duChong = Z<MonsterAIDuChong>("DuChong", "3000008", 60f, 5f);
+            MonsterAIDuChong duChong = SpecialZombie<MonsterAIDuChong>("DuChong", "3000008", 60f, 5f);
             duChong.warnRange = 0f;
             duChong.attackRange = 3.5f;
 
-            MonsterAIFat fat = Z<MonsterAIFat>("Fat", "3000009", 200f, 4f);
+            MonsterAIFat fat = SpecialZombie<MonsterAIFat>("Fat", "3000009", 200f, 4f);
             ByHits(fat);
             fat.GetComponent<Monster>().attributes.damage = 40f;
             fat.GetComponent<Monster>().e_CorpseBoom = "Z1_Fat_Boom";
 
-            MonsterFission fission = Z<MonsterFission>("Teleport", "3000010");
+            MonsterFission fission = SpecialZombie<MonsterFission>("Teleport", "3000010");
             fission.bodyPart = new[] { Prefabs.Child(fission.gameObject, "Body", new Vector3(0f, 1f, 0f)) };
             fission.GetComponent<Monster>().a_teleport = "Z1_teleport";
 
-            MonsterAIHiding hiding = Z<MonsterAIHiding>("Hiding", "3000011");
+            MonsterAIHiding hiding = SpecialZombie<MonsterAIHiding>("Hiding", "3000011");
             hiding.zombieMesh1 = Prefabs.Child(hiding.gameObject, "Body", new Vector3(0f, 1f, 0f)).AddComponent<SkinnedMeshRenderer>();
             hiding.zombieMesh2 = Prefabs.Child(hiding.gameObject, "Club", new Vector3(0.4f, 1f, 0.3f)).AddComponent<MeshRenderer>();
 
-            Z<MonsterAIIntensift>("Intensift", "3000012").GetComponent<Monster>().critPro = 0.2f;
-            Z<MonsterRebound>("Rebound", "3000013").GetComponent<Monster>().reBoundRate = 1f;
-            Clips(Z<MonsterSelfExcitation>("SelfExcitation", "3000014").gameObject, "skill", 1.167f);
+            SpecialZombie<MonsterAIIntensift>("Intensift", "3000012").GetComponent<Monster>().critPro = 0.2f;
+            SpecialZombie<MonsterRebound>("Rebound", "3000013").GetComponent<Monster>().reBoundRate = 1f;
+            Clips(SpecialZombie<MonsterSelfExcitation>("SelfExcitation", "3000014").gameObject, "skill", 1.167f);
 
-            MonsterAITransport transport = Z<MonsterAITransport>("Transport", "3000015", 120f, 5f);
+            MonsterAITransport transport = SpecialZombie<MonsterAITransport>("Transport", "3000015", 120f, 5f);
             transport.warnRange = 0f;
             transport.mAnim2 = Clips(Prefabs.Child(transport.gameObject, "Cart", new Vector3(0f, 0.5f, 0.8f)), "walk", 1f, "walkTranslate", 0.8f, "hurt", 0.4f, "die", 1.5f);
 
-            Z<MonsterBloodReturn>("BloodReturn", "3000016").GetComponent<Monster>().bloodAddValue = 5f;
+            SpecialZombie<MonsterBloodReturn>("BloodReturn", "3000016").GetComponent<Monster>().bloodAddValue = 5f;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Play
         /// </summary>
         static void Split()
         {
-            MonsterAITeleport split = Z<MonsterAITeleport>("Fission", "3000017", 160f, 5f);
+            MonsterAITeleport split = SpecialZombie<MonsterAITeleport>("Fission", "3000017", 160f, 5f);
             ByHits(split);
             Clips(split.gameObject, "fenlie", 1f);
             split.leftTran = Prefabs.Child(split.gameObject, "Left", new Vector3(-0.6f, 0f, 0f)).transform;
