@@ -476,17 +476,17 @@ public class MonsterBoss : MonsterAI
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE5)// 爆炸
 			{
 				LevelClickEvent.Instance.nBombHitNum += 1;
-				taskInterface.SkillHitZombieTask("4020100", character.attributes.ID, (int)LevelClickEvent.Instance.nBombHitNum);
+				taskInterface.SkillHitZombieTask("4020100", character.attributes.ID, LevelClickEvent.Instance.nBombHitNum);
 			}
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE4) //冷冻 
 			{
 				LevelClickEvent.Instance.frostHitNum += 1;
-				taskInterface.SkillHitZombieTask("4010100", character.attributes.ID, (int)LevelClickEvent.Instance.frostHitNum);
+				taskInterface.SkillHitZombieTask("4010100", character.attributes.ID, LevelClickEvent.Instance.frostHitNum);
 			}
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE7) //雷电 
 			{
 				LevelClickEvent.Instance.lightingHitNum += 1;
-				taskInterface.SkillHitZombieTask("4030100", character.attributes.ID, (int)LevelClickEvent.Instance.lightingHitNum);
+				taskInterface.SkillHitZombieTask("4030100", character.attributes.ID, LevelClickEvent.Instance.lightingHitNum);
 			}
 		}
 		
@@ -798,7 +798,7 @@ public class MonsterBoss : MonsterAI
 
     public int GetBlood()
     {
-        float percentBlood = (float)character.attributes.currectHelth / (float)character.attributesImplementor.Health;
+        float percentBlood = character.attributes.currectHelth / character.attributesImplementor.Health;
 
         // Returns the health percent, truncated and capped at 100. For example, 750 of 2000 gives
         // 37. This is the value that BloodLimit events compare with DownLimit.
@@ -809,7 +809,7 @@ public class MonsterBoss : MonsterAI
     {
         // Integer division of current health by max health, so the result is 1 at full health and
         // 0 below it.
-        return (int)(character.attributes.currectHelth / (float)character.attributesImplementor.Health);
+        return (int)(character.attributes.currectHelth / character.attributesImplementor.Health);
     }
 
     public virtual void RefreshCaller()
