@@ -157,7 +157,7 @@ public class MonsterAIBossFat : MonsterMidBoss
             Destroy (e_xuli);
         }
 		base.DieOnceOption ();
-		MonsterManager.Remove ((MonsterAI)this);
+		MonsterManager.Remove (this);
         collider.enabled = false;
 		// Only these kill weapon types get the special death effects; any other type just marks
 		// the boss dead.

@@ -260,7 +260,7 @@ public class MonsterAIBossHead : MonsterMidBoss
 		if(controlPosture.isDie)
 			return;
 		base.DieOnceOption ();
-		MonsterManager.Remove ((MonsterAI)this);
+		MonsterManager.Remove (this);
         collider.enabled = false;
 		if (killWeaponType == 32|| killWeaponType == 16||killWeaponType == 64) {
 			

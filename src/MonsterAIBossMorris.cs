@@ -247,7 +247,7 @@ public class MonsterAIBossMorris : MonsterMidBoss
             return;
 
 		base.DieOnceOption ();
-		MonsterManager.Remove ((MonsterAI)this);
+		MonsterManager.Remove (this);
         collider.enabled = false;
 		// The death animation plays only if the clip exists. Otherwise deadTime keeps its earlier
 		// value.
