@@ -212,13 +212,13 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 			}
 			else
 			{
-				int num = UnityEngine.Random.Range(0, 100);
-				if (num < 50)
+				int roll = UnityEngine.Random.Range(0, 100);
+				if (roll < 50)
 				{
 					UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 					UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
 				}
-				else if (num >= 50)
+				else if (roll >= 50)
 				{
 					UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 					UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), this.mTran.position, Quaternion.identity) as UnityEngine.GameObject;

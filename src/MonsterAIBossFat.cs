@@ -174,11 +174,11 @@ public class MonsterAIBossFat : MonsterMidBoss
 			
 				// Range(0,100) gives 0 to 99, so each of the two corpse explosions has a 50
 				// percent chance.
-				int a = UnityEngine.Random.Range(0,100);
-				if( a < 50 ){
+				int roll = UnityEngine.Random.Range(0,100);
+				if( roll < 50 ){
 					Instantiate(Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
 					Instantiate (Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_SeriousDeath), mTran.position, Quaternion.identity);
-				}else if( a >= 50 ){
+				}else if( roll >= 50 ){
 					Instantiate(Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
 					GameObject effct = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), mTran.position, Quaternion.identity) as GameObject;
 					effct.transform.LookAt(MonsterManager.PlayerPosition);

@@ -341,13 +341,13 @@ public class MonsterAIBossShooter : MonsterMidBoss
             }
             else
             {
-                int temp = Random.Range(0, 100);
-                if (temp < 50)
+                int roll = Random.Range(0, 100);
+                if (roll < 50)
                 {
                     Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
                     Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + character.e_SeriousDeath), mTran.position, Quaternion.identity);
                 }
-                else if (temp >= 50)
+                else if (roll >= 50)
                 {
                     Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
                     GameObject Z1_BS = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), mTran.position, Quaternion.identity);
