@@ -221,8 +221,8 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 				else if (roll >= 50)
 				{
 					UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
-					UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), this.mTran.position, Quaternion.identity) as UnityEngine.GameObject;
-					gameObject.transform.LookAt(MonsterManager.PlayerPosition);
+					UnityEngine.GameObject effect = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), this.mTran.position, Quaternion.identity) as UnityEngine.GameObject;
+					effect.transform.LookAt(MonsterManager.PlayerPosition);
 				}
 			}
 		}
@@ -265,18 +265,18 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 						{
 							AudioManager.PlaySoundName(this.a_bug);
 						}
-						GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Skill/" + this.e_skill_bug), this.mouseTransform.position + new Vector3(0f, 0f, 0.4f), Quaternion.identity) as UnityEngine.GameObject;
-						MonsterAIBug component = gameObject.GetComponent<MonsterAIBug>();
+						GameObject bug = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Skill/" + this.e_skill_bug), this.mouseTransform.position + new Vector3(0f, 0f, 0.4f), Quaternion.identity) as UnityEngine.GameObject;
+						MonsterAIBug bugAI = bug.GetComponent<MonsterAIBug>();
 						// The bug is given a fresh path that begins at the mouth and runs straight
 						// to the player's position at spawn time.
-						component.movePath.path.Add(new SinglePath());
-						component.movePath.path[component.movePath.cPath].StartPosition = this.mouseTransform.position;
-						component.activeState = ActiveType.Complete;
-						component.target = this.player.mTran;
-						component.targetRadius = this.targetRadius;
-						component.targetPos = MonsterManager.PlayerPosition;
-						component.movePath.path[component.movePath.cPath].DirectlyToEnd(MonsterManager.PlayerPosition);
-						component.ownAttack = true;
+						bugAI.movePath.path.Add(new SinglePath());
+						bugAI.movePath.path[bugAI.movePath.cPath].StartPosition = this.mouseTransform.position;
+						bugAI.activeState = ActiveType.Complete;
+						bugAI.target = this.player.mTran;
+						bugAI.targetRadius = this.targetRadius;
+						bugAI.targetPos = MonsterManager.PlayerPosition;
+						bugAI.movePath.path[bugAI.movePath.cPath].DirectlyToEnd(MonsterManager.PlayerPosition);
+						bugAI.ownAttack = true;
 						
 
 						// The bug's hit data always freezes: a chance of 1 and this boss's
@@ -299,8 +299,8 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 							data.Add("FrozenTime", this.character.frozenTime);
 						}
 
-						component.hashData = data;
-						component.myPlayer = this.player;
+						bugAI.hashData = data;
+						bugAI.myPlayer = this.player;
 					}
 				}
 				if (this.cSkillingTime <= 0f && this.cSkillEndTime > 0f)
@@ -336,8 +336,8 @@ public class MonsterAIBossBuggers : MonsterMidBoss
 				// remaining 27.8%, ending with the clip.
 				if (this.skill02Time >= this.mAnim["skill02"].length / this.mAnim["skill02"].speed * 0.722f && !this.isSkill02)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Skill/" + this.e_skill02), this.mTran.position, Quaternion.identity) as UnityEngine.GameObject;
-					UnityEngine.Object.Destroy(gameObject, this.mAnim["skill02"].length / this.mAnim["skill02"].speed * 0.278f);
+					GameObject blast = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Skill/" + this.e_skill02), this.mTran.position, Quaternion.identity) as UnityEngine.GameObject;
+					UnityEngine.Object.Destroy(blast, this.mAnim["skill02"].length / this.mAnim["skill02"].speed * 0.278f);
 					this.isSkill02 = true;
 				}
 			}
