@@ -9,7 +9,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
     public float fixedSkillTime = 10.0f;
     private float currentSkillTime;
     public Transform eyeTran;
-    float currentSkillTime1;
+    float skillElapsedTime;
 
     bool isSkillOne = false;
     bool isSkillTwo = false;
@@ -150,14 +150,14 @@ public class MonsterAIBossWorm : MonsterMidBoss
                     controlPosture.skillTime = mAnim["skill02"].length / mAnim["skill02"].speed;
                     is_skill02_a = false;
                     is_skill02_b = false;
-                    currentSkillTime1 = 0;
+                    skillElapsedTime = 0;
                 }
                 else
                 {
                     isSkillOne = true;
                     controlPosture.isSkill = true;
                     controlPosture.skillTime = mAnim["skill01"].length / mAnim["skill01"].speed;
-                    currentSkillTime1 = 0;
+                    skillElapsedTime = 0;
                     is_skill01_a = false;
                     is_skill01_b = false;
                     isXuli = false;
@@ -255,7 +255,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
             if (controlPosture.skillTime > 0)
             {
                 controlPosture.skillTime -= Time.deltaTime;
-                currentSkillTime1 += Time.deltaTime;
+                skillElapsedTime += Time.deltaTime;
 
                 if (!is_skill02_a)
                 {
@@ -285,7 +285,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
 
                 // At 31% of the skill02 clip the blood orb spawns at the player and flies back to
                 // the eye in half the clip length.
-                if (currentSkillTime1 >= mAnim["skill02"].length / mAnim["skill02"].speed * 0.31f && !is_skill02_b)
+                if (skillElapsedTime >= mAnim["skill02"].length / mAnim["skill02"].speed * 0.31f && !is_skill02_b)
                 {
                     is_skill02_b = true;
                     e_skill_02_c = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Skill/" + e_skill02_c), MonsterManager.PlayerPosition + new Vector3(0, 1.5f, 0), Quaternion.identity);
@@ -328,10 +328,10 @@ public class MonsterAIBossWorm : MonsterMidBoss
             if (controlPosture.skillTime > 0)
             {
                 controlPosture.skillTime -= Time.deltaTime;
-                currentSkillTime1 += Time.deltaTime;
+                skillElapsedTime += Time.deltaTime;
                 mAnim.CrossFade("skill01");
 
-                if (currentSkillTime1 > mAnim["skill01"].length / mAnim["skill01"].speed * 0.07f && !isXuli)
+                if (skillElapsedTime > mAnim["skill01"].length / mAnim["skill01"].speed * 0.07f && !isXuli)
                 {
                     isXuli = true;
                     xuli = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Skill/" + e_skill_xuli), mTran.position + new Vector3(0, 1, 0), Quaternion.identity);
@@ -340,7 +340,7 @@ public class MonsterAIBossWorm : MonsterMidBoss
 
                 // At 54% of the skill01 clip the player's weapon energy is reduced by dropEnergy,
                 // floored at 0, and the drain effect plays once.
-                if (currentSkillTime1 > mAnim["skill01"].length / mAnim["skill01"].speed * 0.54f && !is_skill01_a)
+                if (skillElapsedTime > mAnim["skill01"].length / mAnim["skill01"].speed * 0.54f && !is_skill01_a)
                 {
                     is_skill01_a = true;
                     player.character.weapon.energy -= dropEnergy;
