@@ -74,9 +74,9 @@ public class MonsterAIBossWorm : MonsterMidBoss
         if (isSpeedAdd && addspeedEffect != null)
         {
             addspeedEffect.transform.LookAt(movePath.GetPathPoint(character.attributesImplementor.MoveSpeed * Time.deltaTime));
-            Vector3 temp = addspeedEffect.transform.localEulerAngles;
-            temp.x = 0;
-            addspeedEffect.transform.localEulerAngles = temp;
+            Vector3 effectAngle = addspeedEffect.transform.localEulerAngles;
+            effectAngle.x = 0;
+            addspeedEffect.transform.localEulerAngles = effectAngle;
         }
 
         effectRange = 0;
@@ -355,10 +355,10 @@ public class MonsterAIBossWorm : MonsterMidBoss
                     skill01Obj_a.transform.localPosition = new Vector3(0, 0.2f, -0.1f);
 
                     skill01Obj_b = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Skill/" + e_skill01_b), MonsterManager.PlayerPosition, Quaternion.identity);
-                    GoToTarget aa = skill01Obj_b.AddComponent<GoToTarget>();
-                    aa.target = eyeTran.position;
-                    aa.moveTime = 0.49f;
-                    aa.survivalTime = 0.49f;
+                    GoToTarget energyOrb = skill01Obj_b.AddComponent<GoToTarget>();
+                    energyOrb.target = eyeTran.position;
+                    energyOrb.moveTime = 0.49f;
+                    energyOrb.survivalTime = 0.49f;
                 }
                 if (controlPosture.skillTime <= 0)
                 {
