@@ -233,9 +233,9 @@ public class MonsterAIBossShooter : MonsterMidBoss
                     {
                         if (damageMultiple > 0)
                         {
-                            GameObject a = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"])
+                            GameObject hurtEffect = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"])
                                                     , new Vector3(mTran.position.x, 1.3f, mTran.position.z), Quaternion.identity);
-                            a.transform.LookAt(MonsterManager.PlayerPosition);
+                            hurtEffect.transform.LookAt(MonsterManager.PlayerPosition);
                         }
                     }
 
@@ -276,9 +276,9 @@ public class MonsterAIBossShooter : MonsterMidBoss
                 {
                     if (damageMultiple > 0)
                     {
-                        GameObject a = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"])
+                        GameObject hurtEffect = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"])
                                                 , new Vector3(mTran.position.x, 1.3f, mTran.position.z), Quaternion.identity);
-                        a.transform.LookAt(MonsterManager.PlayerPosition);
+                        hurtEffect.transform.LookAt(MonsterManager.PlayerPosition);
                     }
                 }
             }
@@ -441,9 +441,9 @@ public class MonsterAIBossShooter : MonsterMidBoss
                     if (e_dun_obj == null)
                     {
                         e_dun_obj = (GameObject)Object.Instantiate(Resources.Load("Prefabs_Skill/" + e_dun), mTran.position, Quaternion.identity);
-                        Vector3 temp = e_dun_obj.transform.position;
-                        temp += (MonsterManager.PlayerPosition - mTran.position).normalized * 1.5f;
-                        e_dun_obj.transform.position = temp;
+                        Vector3 shieldPos = e_dun_obj.transform.position;
+                        shieldPos += (MonsterManager.PlayerPosition - mTran.position).normalized * 1.5f;
+                        e_dun_obj.transform.position = shieldPos;
                         e_dun_obj.transform.LookAt(MonsterManager.PlayerPosition);
                         e_dun_obj.transform.localScale = new Vector3(2f, 2f, 2f);
                     }
