@@ -24,9 +24,9 @@ public class MonsterSoldier : MonsterAIA
 
     private bool isSinging;
 
-    private float skillCDTime = 6f;
+    private float skillCDTime = _skillCDTime;
 
-    private float singTime = 2f;
+    private float singTime = _singTime;
 
     private bool canAttack = true;
 
@@ -143,8 +143,8 @@ public class MonsterSoldier : MonsterAIA
                     {
                         releaseIceBombSkill();
                     }
-                    skillCDTime = 6f;
-                    singTime = 2f;
+                    skillCDTime = _skillCDTime;
+                    singTime = _singTime;
                     isSinging = false;
                     controlPosture.isSkill = false;
                 }
@@ -154,8 +154,8 @@ public class MonsterSoldier : MonsterAIA
         // cooldown restarts from the full 6 seconds.
         if (isSinging && !controlPosture.isSkill)
         {
-            skillCDTime = 6f;
-            singTime = 2f;
+            skillCDTime = _skillCDTime;
+            singTime = _singTime;
             isSinging = false;
             controlPosture.isSkill = false;
         }
