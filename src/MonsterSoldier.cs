@@ -66,9 +66,9 @@ public class MonsterSoldier : MonsterAIA
         }
         else
         {
-            GameObject nextZombie2 = MonsterManager.INSTANTIATE.InstantiateZombie("Z1_zombie_IceBomb", -1, transform.position);
-            nextZombie2.transform.position = transform.position;
-            newZombie = nextZombie2.GetComponent<MonsterSoldier>();
+            GameObject nextZombie = MonsterManager.INSTANTIATE.InstantiateZombie("Z1_zombie_IceBomb", -1, transform.position);
+            nextZombie.transform.position = transform.position;
+            newZombie = nextZombie.GetComponent<MonsterSoldier>();
         }
         newZombie.character.attributes.moveSpeed *= newZombie.character.TranslateSpeedFactor;
         // The replacement keeps the same fraction of its own health that this zombie had left,
