@@ -660,10 +660,10 @@ public class MonsterBoss : MonsterAI
             bossE.eventType = (BossLimitType)(int.Parse(e.GetAttribute("EventType")));
             bossE.completeEvent = (BossEventCompleteType)(int.Parse(e.GetAttribute("EndType")));
             bossE.endTime = float.Parse(e.GetAttribute("EndTime"), CultureInfo.InvariantCulture);
-            BossEventStore sorte = new BossEventStore();
-            sorte.nextEventIndex = e.GetAttribute("NextEvent");
-            sorte.endEventIndex = e.GetAttribute("EndEvent");
-            storeArray.Add(sorte);
+            BossEventStore store = new BossEventStore();
+            store.nextEventIndex = e.GetAttribute("NextEvent");
+            store.endEventIndex = e.GetAttribute("EndEvent");
+            storeArray.Add(store);
             bossEvent.Add(bossE);
         }
         // This is a second pass because NextEvent and EndEvent hold indices into bossEvent. Every
@@ -674,29 +674,29 @@ public class MonsterBoss : MonsterAI
 
             if (storeArray[i].nextEventIndex != "null")
             {
-                string[] temp;
-                temp = storeArray[i].nextEventIndex.Split(',');
+                string[] nextIndices;
+                nextIndices = storeArray[i].nextEventIndex.Split(',');
 
-                if (temp.Length > 0)
+                if (nextIndices.Length > 0)
                 {
-                    bossEvent[i].nextEvent = new BossEvent[temp.Length];
-                    for (int j = 0; j < temp.Length; j++)
+                    bossEvent[i].nextEvent = new BossEvent[nextIndices.Length];
+                    for (int j = 0; j < nextIndices.Length; j++)
                     {
-                        bossEvent[i].nextEvent[j] = bossEvent[int.Parse(temp[j])];
+                        bossEvent[i].nextEvent[j] = bossEvent[int.Parse(nextIndices[j])];
 
                     }
                 }
             }
             if (storeArray[i].endEventIndex != "null")
             {
-                string[] temp1;
-                temp1 = storeArray[i].endEventIndex.Split(',');
-                if (temp1.Length > 0)
+                string[] endIndices;
+                endIndices = storeArray[i].endEventIndex.Split(',');
+                if (endIndices.Length > 0)
                 {
-                    bossEvent[i].endEvent = new BossEvent[temp1.Length];
-                    for (int j = 0; j < temp1.Length; j++)
+                    bossEvent[i].endEvent = new BossEvent[endIndices.Length];
+                    for (int j = 0; j < endIndices.Length; j++)
                     {
-                        bossEvent[i].endEvent[j] = bossEvent[int.Parse(temp1[j])];
+                        bossEvent[i].endEvent[j] = bossEvent[int.Parse(endIndices[j])];
                     }
                 }
             }
