@@ -82,8 +82,8 @@ public class SinglePath
                 // previous walk is used up.
                 if (randomPathLength <= 0)
                 {
-                    bool isGet = true;
-                    while (isGet)
+                    bool isSearching = true;
+                    while (isSearching)
                     {
                         // The angle is an integer from 0 to 359, yet Sin and Cos take radians, so
                         // points fall scattered around the circle rather than stepped by degree.
@@ -96,7 +96,7 @@ public class SinglePath
                         // away, as the far side of a smaller circle always is.
                         if (randomPathLength > 0.2f || randomPathLength >= path[stopNode].range)
                         {
-                            isGet = false;
+                            isSearching = false;
                         }
                     }
                 }
