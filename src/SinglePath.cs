@@ -246,8 +246,7 @@ public class SinglePath
             case MoveType.WalkToEnd:
                 // Re-aims at the end node on every call, so this walks there in a straight line
                 // and then ends.
-                var endNodePosition = MonsterManager.INSTANTIATE.end.GetEndNode();
-                DirectlyToEnd(endNodePosition);
+                DirectlyToEnd(MonsterManager.INSTANTIATE.end.GetEndNode());
                 break;
         }
         return nextPos;
