@@ -368,7 +368,7 @@ public class SinglePath
         if (stopNode != -1 && path.Count != 1)
         {
             // Node index as a fraction of segments; e.g. node 2 of 5 nodes gives 0.5.
-            stopPrcent = (float)stopNode / (float)(path.Count - 1);
+            stopPrcent = (float)stopNode / (path.Count - 1);
         }
     }
 
