@@ -181,8 +181,6 @@ public class DeBuffShow : MonoBehaviour {
             {
                 buffTP.gameObject.transform.FindChild("buffIcon").GetComponent<UISprite>().spriteName = "buff_energyReturn";
             }    
-            // This local value is not used afterwards.
-            Vector3 to = buffTP.to;
             ResetPosition(buffTP);
 
             // The blessing icon is reset one second after it appears.
