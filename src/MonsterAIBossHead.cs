@@ -416,7 +416,7 @@ public class MonsterAIBossHead : MonsterMidBoss
 			// at speed 1 fires at 1.4 s.
 			if(cSkillStartTime>=mAnim["skill02"].length/mAnim["skill02"].speed*0.7f&&!isCreate)
 			{
-                GameObject go = Instantiate(Resources.Load("Prefabs_Skill/" + e_skill02), mTran.position, Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Prefabs_Skill/" + e_skill02), mTran.position, Quaternion.identity);
                 isCreate = true;
 			
 			}
