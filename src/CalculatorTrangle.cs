@@ -11,19 +11,19 @@ public class CalculatorTrangle {
 		
 		//calc all point
 		float cAngle = Mathf.Atan(_cRadius / distance) * 57.29578f * 2;
-		int parnum = (int)((_angle + cAngle)/14) + 1;
-		Vector3[] all = new Vector3[parnum * 2 + 1];
-		float pangle = (_angle + cAngle) / parnum;
+		int piecesPerSide = (int)((_angle + cAngle)/14) + 1;
+		Vector3[] arcPoints = new Vector3[piecesPerSide * 2 + 1];
+		float pieceAngle = (_angle + cAngle) / piecesPerSide;
 		
-		for (int i = 0; i < all.Length; i++) {
-			all[i] = _point + Quaternion.Euler
+		for (int i = 0; i < arcPoints.Length; i++) {
+			arcPoints[i] = _point + Quaternion.Euler
 					(_rotation.eulerAngles.x,
-					 _rotation.eulerAngles.y - _angle - cAngle + i*pangle,
+					 _rotation.eulerAngles.y - _angle - cAngle + i*pieceAngle,
 					 _rotation.eulerAngles.z) * Vector3.forward * (_radius + _cRadius);
 		}
 		
-		for (int i = 0; i < all.Length - 1;i++) {
-			if (InTriangle(_detecPoint,_point,all[i],all[i+1])) {
+		for (int i = 0; i < arcPoints.Length - 1;i++) {
+			if (InTriangle(_detecPoint,_point,arcPoints[i],arcPoints[i+1])) {
 				return true;
 			}
 		}
