@@ -184,10 +184,10 @@ public class DeBuffShow : MonoBehaviour {
             ResetPosition(buffTP);
 
             // The blessing icon is reset one second after it appears.
-            StartCoroutine(DisAppearObj3(buffTP,1.0f));
+            StartCoroutine(ReplayAfter(buffTP,1.0f));
        }
     }
-    IEnumerator DisAppearObj3(TweenPosition tp,float time)
+    IEnumerator ReplayAfter(TweenPosition tp,float time)
     {
         yield return new WaitForSeconds(time);
         tp.ResetEnableBegin();
