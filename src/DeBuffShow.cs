@@ -181,15 +181,13 @@ public class DeBuffShow : MonoBehaviour {
             {
                 buffTP.gameObject.transform.FindChild("buffIcon").GetComponent<UISprite>().spriteName = "buff_energyReturn";
             }    
-            // This local value is not used afterwards.
-            Vector3 to = buffTP.to;
             ResetPosition(buffTP);
 
             // The blessing icon is reset one second after it appears.
-            StartCoroutine(DisAppearObj3(buffTP,1.0f));
+            StartCoroutine(ReplayAfter(buffTP,1.0f));
        }
     }
-    IEnumerator DisAppearObj3(TweenPosition tp,float time)
+    IEnumerator ReplayAfter(TweenPosition tp,float time)
     {
         yield return new WaitForSeconds(time);
         tp.ResetEnableBegin();

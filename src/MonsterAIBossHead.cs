@@ -260,7 +260,7 @@ public class MonsterAIBossHead : MonsterMidBoss
 		if(controlPosture.isDie)
 			return;
 		base.DieOnceOption ();
-		MonsterManager.Remove ((MonsterAI)this);
+		MonsterManager.Remove (this);
         collider.enabled = false;
 		if (killWeaponType == 32|| killWeaponType == 16||killWeaponType == 64) {
 			
@@ -271,11 +271,11 @@ public class MonsterAIBossHead : MonsterMidBoss
 				controlPosture.deadTime = mAnim["die"].length / mAnim["die"].speed;
 			}else{
 			
-				int a = UnityEngine.Random.Range(0,100);
-				if( a < 50 ){
+				int roll = UnityEngine.Random.Range(0,100);
+				if( roll < 50 ){
 					Instantiate(Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
 					Instantiate (Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_SeriousDeath), mTran.position, Quaternion.identity);
-				}else if( a >= 50 ){
+				}else if( roll >= 50 ){
 					Instantiate(Resources.Load ("Prefabs_Effect/Effect_Bullet/" + character.e_CorpseBoom), mTran.position, Quaternion.identity);
 					GameObject effct = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), mTran.position, Quaternion.identity) as GameObject;
 					effct.transform.LookAt(MonsterManager.PlayerPosition);
@@ -416,7 +416,7 @@ public class MonsterAIBossHead : MonsterMidBoss
 			// at speed 1 fires at 1.4 s.
 			if(cSkillStartTime>=mAnim["skill02"].length/mAnim["skill02"].speed*0.7f&&!isCreate)
 			{
-                GameObject go = Instantiate(Resources.Load("Prefabs_Skill/" + e_skill02), mTran.position, Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Prefabs_Skill/" + e_skill02), mTran.position, Quaternion.identity);
                 isCreate = true;
 			
 			}

@@ -476,17 +476,17 @@ public class MonsterBoss : MonsterAI
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE5)// 爆炸
 			{
 				LevelClickEvent.Instance.nBombHitNum += 1;
-				taskInterface.SkillHitZombieTask("4020100", character.attributes.ID, (int)LevelClickEvent.Instance.nBombHitNum);
+				taskInterface.SkillHitZombieTask("4020100", character.attributes.ID, LevelClickEvent.Instance.nBombHitNum);
 			}
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE4) //冷冻 
 			{
 				LevelClickEvent.Instance.frostHitNum += 1;
-				taskInterface.SkillHitZombieTask("4010100", character.attributes.ID, (int)LevelClickEvent.Instance.frostHitNum);
+				taskInterface.SkillHitZombieTask("4010100", character.attributes.ID, LevelClickEvent.Instance.frostHitNum);
 			}
 			if ((int)param["AttackType"] == (int)SkillNature.PJTYPE7) //雷电 
 			{
 				LevelClickEvent.Instance.lightingHitNum += 1;
-				taskInterface.SkillHitZombieTask("4030100", character.attributes.ID, (int)LevelClickEvent.Instance.lightingHitNum);
+				taskInterface.SkillHitZombieTask("4030100", character.attributes.ID, LevelClickEvent.Instance.lightingHitNum);
 			}
 		}
 		
@@ -660,10 +660,10 @@ public class MonsterBoss : MonsterAI
             bossE.eventType = (BossLimitType)(int.Parse(e.GetAttribute("EventType")));
             bossE.completeEvent = (BossEventCompleteType)(int.Parse(e.GetAttribute("EndType")));
             bossE.endTime = float.Parse(e.GetAttribute("EndTime"), CultureInfo.InvariantCulture);
-            BossEventStore sorte = new BossEventStore();
-            sorte.nextEventIndex = e.GetAttribute("NextEvent");
-            sorte.endEventIndex = e.GetAttribute("EndEvent");
-            storeArray.Add(sorte);
+            BossEventStore store = new BossEventStore();
+            store.nextEventIndex = e.GetAttribute("NextEvent");
+            store.endEventIndex = e.GetAttribute("EndEvent");
+            storeArray.Add(store);
             bossEvent.Add(bossE);
         }
         // This is a second pass because NextEvent and EndEvent hold indices into bossEvent. Every
@@ -674,29 +674,29 @@ public class MonsterBoss : MonsterAI
 
             if (storeArray[i].nextEventIndex != "null")
             {
-                string[] temp;
-                temp = storeArray[i].nextEventIndex.Split(',');
+                string[] nextIndices;
+                nextIndices = storeArray[i].nextEventIndex.Split(',');
 
-                if (temp.Length > 0)
+                if (nextIndices.Length > 0)
                 {
-                    bossEvent[i].nextEvent = new BossEvent[temp.Length];
-                    for (int j = 0; j < temp.Length; j++)
+                    bossEvent[i].nextEvent = new BossEvent[nextIndices.Length];
+                    for (int j = 0; j < nextIndices.Length; j++)
                     {
-                        bossEvent[i].nextEvent[j] = bossEvent[int.Parse(temp[j])];
+                        bossEvent[i].nextEvent[j] = bossEvent[int.Parse(nextIndices[j])];
 
                     }
                 }
             }
             if (storeArray[i].endEventIndex != "null")
             {
-                string[] temp1;
-                temp1 = storeArray[i].endEventIndex.Split(',');
-                if (temp1.Length > 0)
+                string[] endIndices;
+                endIndices = storeArray[i].endEventIndex.Split(',');
+                if (endIndices.Length > 0)
                 {
-                    bossEvent[i].endEvent = new BossEvent[temp1.Length];
-                    for (int j = 0; j < temp1.Length; j++)
+                    bossEvent[i].endEvent = new BossEvent[endIndices.Length];
+                    for (int j = 0; j < endIndices.Length; j++)
                     {
-                        bossEvent[i].endEvent[j] = bossEvent[int.Parse(temp1[j])];
+                        bossEvent[i].endEvent[j] = bossEvent[int.Parse(endIndices[j])];
                     }
                 }
             }
@@ -798,7 +798,7 @@ public class MonsterBoss : MonsterAI
 
     public int GetBlood()
     {
-        float percentBlood = (float)character.attributes.currectHelth / (float)character.attributesImplementor.Health;
+        float percentBlood = character.attributes.currectHelth / character.attributesImplementor.Health;
 
         // Returns the health percent, truncated and capped at 100. For example, 750 of 2000 gives
         // 37. This is the value that BloodLimit events compare with DownLimit.
@@ -809,7 +809,7 @@ public class MonsterBoss : MonsterAI
     {
         // Integer division of current health by max health, so the result is 1 at full health and
         // 0 below it.
-        return (int)(character.attributes.currectHelth / (float)character.attributesImplementor.Health);
+        return (int)(character.attributes.currectHelth / character.attributesImplementor.Health);
     }
 
     public virtual void RefreshCaller()

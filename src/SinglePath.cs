@@ -82,8 +82,8 @@ public class SinglePath
                 // previous walk is used up.
                 if (randomPathLength <= 0)
                 {
-                    bool isGet = true;
-                    while (isGet)
+                    bool isSearching = true;
+                    while (isSearching)
                     {
                         // The angle is an integer from 0 to 359, yet Sin and Cos take radians, so
                         // points fall scattered around the circle rather than stepped by degree.
@@ -96,7 +96,7 @@ public class SinglePath
                         // away, as the far side of a smaller circle always is.
                         if (randomPathLength > 0.2f || randomPathLength >= path[stopNode].range)
                         {
-                            isGet = false;
+                            isSearching = false;
                         }
                     }
                 }
@@ -246,8 +246,7 @@ public class SinglePath
             case MoveType.WalkToEnd:
                 // Re-aims at the end node on every call, so this walks there in a straight line
                 // and then ends.
-                var endNodePosition = MonsterManager.INSTANTIATE.end.GetEndNode();
-                DirectlyToEnd(endNodePosition);
+                DirectlyToEnd(MonsterManager.INSTANTIATE.end.GetEndNode());
                 break;
         }
         return nextPos;
@@ -369,7 +368,7 @@ public class SinglePath
         if (stopNode != -1 && path.Count != 1)
         {
             // Node index as a fraction of segments; e.g. node 2 of 5 nodes gives 0.5.
-            stopPrcent = (float)stopNode / (float)(path.Count - 1);
+            stopPrcent = (float)stopNode / (path.Count - 1);
         }
     }
 
