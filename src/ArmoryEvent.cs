@@ -671,7 +671,7 @@ public class ArmoryEvent : MonoBehaviour
 	/// <param name="obj">Object.</param>
 	void BuyBtnClick (GameObject obj)
 	{
-		int flag = 0;//表示扣费成功或失败
+		int chargeResult = 0;//表示扣费成功或失败
 		int objNum=-1;
 		if(selectEquipBar==1)
 		{
@@ -701,13 +701,13 @@ public class ArmoryEvent : MonoBehaviour
 			// stays -1, so a successful charge would then index FenceInfo with -1.
 			if(fenceData.purchase_type==0)
 				{
-					flag = Money.Instance.GoldAdd(-fenceData.purchase_cost);
+					chargeResult = Money.Instance.GoldAdd(-fenceData.purchase_cost);
 				}else{
-					flag = Money.Instance.DiamondAdd(-fenceData.purchase_cost);
+					chargeResult = Money.Instance.DiamondAdd(-fenceData.purchase_cost);
 				}
 			// A return value of 1 from Money means the charge went through; state only changes in
 			// that case.
-			if(flag==1)
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_buy_01");
 				// The base ID with the level digits set to 00 identifies the item to the task
@@ -983,7 +983,7 @@ public class ArmoryEvent : MonoBehaviour
 	/// <param name="equipType">Equip type.</param>
 	void WeaponBuy(GameObject obj,string[] equipName,ArmoryData[] equipInfo,EquipType equipType)
 	{
-		int flag = 0;//表示钱扣费成功或失败
+		int chargeResult = 0;//表示钱扣费成功或失败
 		int objNum=-1;
 		for(int i=0;i<equipInfo.Length;i++)
 		{
@@ -998,11 +998,11 @@ public class ArmoryEvent : MonoBehaviour
 		// Any purchase_type other than 0 is charged in diamonds.
 		if(weaponData.purchase_type==0)
 		{
-			flag = Money.Instance.GoldAdd(-weaponData.purchase_cost);
+			chargeResult = Money.Instance.GoldAdd(-weaponData.purchase_cost);
 		}else{
-			flag = Money.Instance.DiamondAdd(-weaponData.purchase_cost);
+			chargeResult = Money.Instance.DiamondAdd(-weaponData.purchase_cost);
 		}
-		if(flag==1)
+		if(chargeResult==1)
 		{
 			AudioManager.PlaySoundName("Z1_buy_01");
 			taskInterface.DepotBuyTask(weaponData.ID.Substring(0,5)+"00");
@@ -1167,17 +1167,17 @@ public class ArmoryEvent : MonoBehaviour
 		// classes; the row still comes from selectEquipBar, so the class is decided by the open
 		// tab.
 		GetWeaponXMLData(EquipType.JQ,xmlStartNum[selectEquipBar-1]+(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
+		int chargeResult =0;
 		if(obj == weaponDetailInfo.goldUpgradeBtn)
 		{
 			if(weaponData.upgradeType1==0)
 			{
-				flag = Money.Instance.GoldAdd(-weaponData.goldUpgradeCost);
+				chargeResult = Money.Instance.GoldAdd(-weaponData.goldUpgradeCost);
 			}else if(weaponData.upgradeType1==2)
 			{
-				flag = Money.Instance.tokenAdd(-weaponData.goldUpgradeCost);
+				chargeResult = Money.Instance.tokenAdd(-weaponData.goldUpgradeCost);
 			}
-			if(flag==1)
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1201,8 +1201,8 @@ public class ArmoryEvent : MonoBehaviour
 			
 		}else if(obj == weaponDetailInfo.diamondUpgradeBtn)
 		{
-			flag = Money.Instance.DiamondAdd(-weaponData.diamondUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.DiamondAdd(-weaponData.diamondUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1231,13 +1231,13 @@ public class ArmoryEvent : MonoBehaviour
 		// Like the weapon path, the row is reloaded from the saved level before charging, so the
 		// cost matches the current level and not a stale fenceData.
 		GetWeaponXMLData(EquipType.Fence,(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
+		int chargeResult =0;
 		// Only types 0 (gold) and 2 (tokens) use the coin button; with any other type nothing is
 		// charged and only the panel is refreshed.
 		if(fenceData.upgradeType==0)
 		{
-			flag = Money.Instance.GoldAdd(-fenceData.coinUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.GoldAdd(-fenceData.coinUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1252,8 +1252,8 @@ public class ArmoryEvent : MonoBehaviour
 			}
 		}else if(fenceData.upgradeType==2)
 		{
-			flag = Money.Instance.tokenAdd(-fenceData.coinUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.tokenAdd(-fenceData.coinUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1272,9 +1272,9 @@ public class ArmoryEvent : MonoBehaviour
 	void FenceDiamondUpgradeBtnClick(GameObject obj)
 	{
 		GetWeaponXMLData(EquipType.Fence,(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
-		flag = Money.Instance.DiamondAdd(-fenceData.diamondUpgradeCost);
-		if(flag==1)
+		int chargeResult =0;
+		chargeResult = Money.Instance.DiamondAdd(-fenceData.diamondUpgradeCost);
+		if(chargeResult==1)
 		{
 			AudioManager.PlaySoundName("Z1_weapon_up_01");
 			GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
