@@ -732,8 +732,7 @@ public class ArmoryEvent : MonoBehaviour
 					GameData.SetString("equipBar5ID",fenceData.ID);
 					
 					equipBarLock[4].SetActive(false);
-					Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
-					equipBarTexture[4].mainTexture = texutre;
+					equipBarTexture[4].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
 					equipBarTexture[4].gameObject.SetActive(true);
 					equipBarBG[4].SetActive(true);
 				}
@@ -781,8 +780,7 @@ public class ArmoryEvent : MonoBehaviour
 								GameData.SetString("equipBar5Name",FenceName[i]);
 								GameData.SetInt(FenceName[i]+"State",2);
 								FenceInfo[i].equipedMark.SetActive(true);
-								Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
-								equipBarTexture[4].mainTexture = texutre;
+								equipBarTexture[4].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
 								GameData.SetString("equipBar5ID",fenceData.ID);
 							}
 						}
@@ -1026,8 +1024,7 @@ public class ArmoryEvent : MonoBehaviour
 				equipInfo[objNum].equipedMark.SetActive(true);
 				GameData.SetString("equipBar"+weaponData.type+"ID",weaponData.ID);
 				equipBarLock[weaponData.type-1].SetActive(false);
-				Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar"+weaponData.type+"Name")) as Texture;
-				equipBarTexture[weaponData.type-1].mainTexture = texutre;
+				equipBarTexture[weaponData.type-1].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar"+weaponData.type+"Name")) as Texture;
 				equipBarTexture[weaponData.type-1].gameObject.SetActive(true);
 				equipBarBG[weaponData.type-1].SetActive(true);
 			}
