@@ -322,8 +322,8 @@ public class ArmoryEvent : MonoBehaviour
 	/// Gets the weapon XML data.获取XML中武器数据
 	/// </summary>
 	/// <param name="EType">E type.武器类型</param>
-	/// <param name="_level">_level.武器ID(XML中对应子节点)</param>
-	void GetWeaponXMLData(EquipType EType,int _level)
+	/// <param name="rowIndex">rowIndex.武器ID(XML中对应子节点)</param>
+	void GetWeaponXMLData(EquipType EType,int rowIndex)
 	{
 		if(weaponRoot==null)
 		{
@@ -332,75 +332,75 @@ public class ArmoryEvent : MonoBehaviour
 			docs.LoadXml(textAsset.text);
 			weaponRoot = docs.SelectSingleNode("root");
 		}
-		XmlNode weapon = weaponRoot.SelectSingleNode("weaponInfo");
+		XmlNode table = weaponRoot.SelectSingleNode("weaponInfo");
 		// Rows are addressed by position among the children of weaponInfo, not by ID, so inserting
 		// or reordering a row in the data table shifts every weapon after it; an index past the
 		// end yields a null node and the attribute reads below throw.
-		XmlNode level =weapon.ChildNodes.Item(_level);
+		XmlNode row =table.ChildNodes.Item(rowIndex);
 		//根据XML依次获取信息
 		if(EType==EquipType.JQ||EType==EquipType.HP||EType==EquipType.SD||EType==EquipType.DCP)
 		{
-			weaponData.ID = level.Attributes["ID"].InnerXml;
-			weaponData.Name = level.Attributes["name"].InnerXml;
-			weaponData.type = int.Parse(level.Attributes["type"].InnerXml);
-			weaponData.attack = int.Parse(level.Attributes["attack"].InnerXml);
-			weaponData.attackFrequency = float.Parse(level.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.penetranceRate = float.Parse(level.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.critRate = float.Parse(level.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.splashRate = float.Parse(level.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.maxLevel = int.Parse(level.Attributes["maxlevel"].InnerXml);
-			weaponData.upgradeType1 = int.Parse(level.Attributes["cost_type_1"].InnerXml);
-			weaponData.goldUpgradeCost = int.Parse(level.Attributes["upgrade_cost_1"].InnerXml);
-			weaponData.diamondUpgradeCost = int.Parse(level.Attributes["upgrade_cost_2"].InnerXml);
-			weaponData.wHurtJc = float.Parse(level.Attributes["w_hurt_jc"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.powerAdd = float.Parse(level.Attributes["power_add"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.otherAddRate = float.Parse(level.Attributes["other_add_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.otherAdd = float.Parse(level.Attributes["other_add"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.MPower = float.Parse(level.Attributes["m_power"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.unLockLevel = int.Parse(level.Attributes["unclock_level"].InnerXml);
-			weaponData.purchase_type = int.Parse(level.Attributes["purchase_type"].InnerXml);
-			weaponData.purchase_cost = int.Parse(level.Attributes["purchase_cost"].InnerXml);
-			weaponData.discount = float.Parse(level.Attributes["discount_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.shootCost = float.Parse(level.Attributes["shoot_cost"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.unlockType = int.Parse(level.Attributes["Unlock_Type"].InnerXml);
-			weaponData.unlockSkillName = level.Attributes["Skills_name"].InnerXml;
-			weaponData.unlockSkillLevel=int.Parse(level.Attributes["Skills_Unlock_Rating"].InnerXml);
-			weaponData.achievePercent = int.Parse(level.Attributes["Achievements_Percentage"].InnerXml);
+			weaponData.ID = row.Attributes["ID"].InnerXml;
+			weaponData.Name = row.Attributes["name"].InnerXml;
+			weaponData.type = int.Parse(row.Attributes["type"].InnerXml);
+			weaponData.attack = int.Parse(row.Attributes["attack"].InnerXml);
+			weaponData.attackFrequency = float.Parse(row.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.penetranceRate = float.Parse(row.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.critRate = float.Parse(row.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.splashRate = float.Parse(row.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.maxLevel = int.Parse(row.Attributes["maxlevel"].InnerXml);
+			weaponData.upgradeType1 = int.Parse(row.Attributes["cost_type_1"].InnerXml);
+			weaponData.goldUpgradeCost = int.Parse(row.Attributes["upgrade_cost_1"].InnerXml);
+			weaponData.diamondUpgradeCost = int.Parse(row.Attributes["upgrade_cost_2"].InnerXml);
+			weaponData.wHurtJc = float.Parse(row.Attributes["w_hurt_jc"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.powerAdd = float.Parse(row.Attributes["power_add"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.otherAddRate = float.Parse(row.Attributes["other_add_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.otherAdd = float.Parse(row.Attributes["other_add"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.MPower = float.Parse(row.Attributes["m_power"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.unLockLevel = int.Parse(row.Attributes["unclock_level"].InnerXml);
+			weaponData.purchase_type = int.Parse(row.Attributes["purchase_type"].InnerXml);
+			weaponData.purchase_cost = int.Parse(row.Attributes["purchase_cost"].InnerXml);
+			weaponData.discount = float.Parse(row.Attributes["discount_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.shootCost = float.Parse(row.Attributes["shoot_cost"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.unlockType = int.Parse(row.Attributes["Unlock_Type"].InnerXml);
+			weaponData.unlockSkillName = row.Attributes["Skills_name"].InnerXml;
+			weaponData.unlockSkillLevel=int.Parse(row.Attributes["Skills_Unlock_Rating"].InnerXml);
+			weaponData.achievePercent = int.Parse(row.Attributes["Achievements_Percentage"].InnerXml);
 			//技能信息在技能信息一节获取
 		}else if(EType==EquipType.Fence)
 		{
-			weapon = weaponRoot.SelectSingleNode("fenceInfo");
-			level =weapon.ChildNodes.Item(_level);
-			fenceData.ID = level.Attributes["ID"].InnerXml;
-			fenceData.Name = level.Attributes["name"].InnerXml;
-			fenceData.maxLevel = int.Parse(level.Attributes["maxlevel"].InnerXml);
-			fenceData.MHP = int.Parse(level.Attributes["m_hp"].InnerXml);
-			fenceData.penetranceDef = float.Parse(level.Attributes["penetrance_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.critDef = float.Parse(level.Attributes["crit_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.splashDef = float.Parse(level.Attributes["splash_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.slowDef = float.Parse(level.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.frozenDef = float.Parse(level.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.burnDef = float.Parse(level.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.dizzyDef = float.Parse(level.Attributes["dizzy_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.upgradeType = int.Parse(level.Attributes["upgrade_type"].InnerXml);
-			fenceData.coinUpgradeCost = int.Parse(level.Attributes["upgrade_cost"].InnerXml);
-			fenceData.diamondUpgradeCost = int.Parse(level.Attributes["upgrade_cost2"].InnerXml);
-			fenceData.dodgeRate = float.Parse(level.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.unLockLevel = int.Parse(level.Attributes["unclock_level"].InnerXml);
-			fenceData.purchase_type = int.Parse(level.Attributes["purchase_type"].InnerXml);
-			fenceData.purchase_cost = int.Parse(level.Attributes["purchase_cost"].InnerXml);
-			fenceData.skillDes = level.Attributes["describe"].InnerXml;
+			table = weaponRoot.SelectSingleNode("fenceInfo");
+			row =table.ChildNodes.Item(rowIndex);
+			fenceData.ID = row.Attributes["ID"].InnerXml;
+			fenceData.Name = row.Attributes["name"].InnerXml;
+			fenceData.maxLevel = int.Parse(row.Attributes["maxlevel"].InnerXml);
+			fenceData.MHP = int.Parse(row.Attributes["m_hp"].InnerXml);
+			fenceData.penetranceDef = float.Parse(row.Attributes["penetrance_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.critDef = float.Parse(row.Attributes["crit_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.splashDef = float.Parse(row.Attributes["splash_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.slowDef = float.Parse(row.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.frozenDef = float.Parse(row.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.burnDef = float.Parse(row.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.dizzyDef = float.Parse(row.Attributes["dizzy_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.upgradeType = int.Parse(row.Attributes["upgrade_type"].InnerXml);
+			fenceData.coinUpgradeCost = int.Parse(row.Attributes["upgrade_cost"].InnerXml);
+			fenceData.diamondUpgradeCost = int.Parse(row.Attributes["upgrade_cost2"].InnerXml);
+			fenceData.dodgeRate = float.Parse(row.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.unLockLevel = int.Parse(row.Attributes["unclock_level"].InnerXml);
+			fenceData.purchase_type = int.Parse(row.Attributes["purchase_type"].InnerXml);
+			fenceData.purchase_cost = int.Parse(row.Attributes["purchase_cost"].InnerXml);
+			fenceData.skillDes = row.Attributes["describe"].InnerXml;
 		}
 	}
 	/// <summary>
 	/// Gets the skill XML data.获取技能XML信息
 	/// 1、根据类型查询，由于XML是分类型的
 	/// </summary>
-	/// <param name="equipID">Equip I.</param>
-	void GetSkillXMLData(EquipType EType,int equipID)
+	/// <param name="firstRow">First skill row of the weapon.</param>
+	void GetSkillXMLData(EquipType EType,int firstRow)
 	{
-		XmlNode weapon = weaponRoot.SelectSingleNode("passivitySkillInfo");
-		XmlNode level =null;
+		XmlNode table = weaponRoot.SelectSingleNode("passivitySkillInfo");
+		XmlNode row =null;
 		//根据XML将数据组存到skill组
 		if(EType==EquipType.JQ||EType==EquipType.HP||EType==EquipType.SD||EType==EquipType.DCP)
 		{
@@ -408,8 +408,8 @@ public class ArmoryEvent : MonoBehaviour
 			// are shown or locked by level in the detail panel.
 			for(int i=0;i<4;i++)
 			{
-				level = weapon.ChildNodes.Item(equipID+i);
-				weaponData.skill[i] = level.Attributes["describe"].InnerXml;
+				row = table.ChildNodes.Item(firstRow+i);
+				weaponData.skill[i] = row.Attributes["describe"].InnerXml;
 			}
 		}
 	}
