@@ -902,7 +902,6 @@ public class ArmoryEvent : MonoBehaviour
 						fenceDetailInfo.diamondUpgradeBtn2.SetActive(false);
 						fenceDetailInfo.levelFull.SetActive(true);
 					}
-					int playerLevel = GameData.GetInt("PlayerLevel");
 					weaponDetailInfo.skillDes[0].text = fenceData.skillDes;
 					if(level<fenceData.maxLevel)
 					{
@@ -1446,7 +1445,6 @@ public class ArmoryEvent : MonoBehaviour
 			fenceDetailInfo.diamondUpgradeBtn2.SetActive(false);
 			fenceDetailInfo.levelFull.SetActive(true);
 		}
-		int playerLevel = GameData.GetInt("PlayerLevel");
 		weaponDetailInfo.skillDes[0].text = fenceData.skillDes;
 		if(level<fenceData.maxLevel)
 		{
