@@ -672,7 +672,7 @@ public class ArmoryEvent : MonoBehaviour
 	void BuyBtnClick (GameObject obj)
 	{
 		int chargeResult = 0;//表示扣费成功或失败
-		int objNum=-1;
+		int itemIndex=-1;
 		if(selectEquipBar==1)
 		{
 			WeaponBuy(obj,JQName,JQInfo,EquipType.JQ);
@@ -691,13 +691,13 @@ public class ArmoryEvent : MonoBehaviour
 			{
 				if(FenceInfo[i].buyBtn == obj)
 				{
-					objNum = i;
+					itemIndex = i;
 					int level = GameData.GetInt(FenceName[i]+"Level");
 					GetWeaponXMLData(EquipType.Fence,(15*i)+level-1);
 					break;
 				}
 			}
-			// If no buy button matched, fenceData still holds whatever was last loaded and objNum
+			// If no buy button matched, fenceData still holds whatever was last loaded and itemIndex
 			// stays -1, so a successful charge would then index FenceInfo with -1.
 			if(fenceData.purchase_type==0)
 				{
@@ -714,21 +714,21 @@ public class ArmoryEvent : MonoBehaviour
 				// system whatever its level; a purchase is reported as reaching level 1.
 				taskInterface.DepotBuyTask(fenceData.ID.Substring(0,5)+"00");
 				taskInterface.DepotUpgrageTask(fenceData.ID.Substring(0,5)+"00",1);
-				GameData.SetInt(FenceName[objNum]+"State",1);
-				FenceInfo[objNum].buyBtn.SetActive(false);
-				FenceInfo[objNum].upgradeBtn.SetActive(true);
-				FenceInfo[objNum].levelInfo.SetActive(true);
-				FenceInfo[objNum].attackAbility.SetActive(true);
-				FenceInfo[objNum].attackTo.SetActive(false);
-				FenceInfo[objNum].curLevelText.text = GameData.GetInt(FenceName[objNum]+"Level").ToString();
-				FenceInfo[objNum].curAttackText.text = fenceData.MHP.ToString();
+				GameData.SetInt(FenceName[itemIndex]+"State",1);
+				FenceInfo[itemIndex].buyBtn.SetActive(false);
+				FenceInfo[itemIndex].upgradeBtn.SetActive(true);
+				FenceInfo[itemIndex].levelInfo.SetActive(true);
+				FenceInfo[itemIndex].attackAbility.SetActive(true);
+				FenceInfo[itemIndex].attackTo.SetActive(false);
+				FenceInfo[itemIndex].curLevelText.text = GameData.GetInt(FenceName[itemIndex]+"Level").ToString();
+				FenceInfo[itemIndex].curAttackText.text = fenceData.MHP.ToString();
 				// An empty slot 5 means no barricade is equipped yet, so the first one bought is
 				// equipped automatically.
 				if(GameData.GetString("equipBar5Name").Equals(string.Empty))
 				{
-					GameData.SetString("equipBar5Name",FenceName[objNum]);
-					GameData.SetInt(FenceName[objNum]+"State",2);
-					FenceInfo[objNum].equipedMark.SetActive(true);
+					GameData.SetString("equipBar5Name",FenceName[itemIndex]);
+					GameData.SetInt(FenceName[itemIndex]+"State",2);
+					FenceInfo[itemIndex].equipedMark.SetActive(true);
 					GameData.SetString("equipBar5ID",fenceData.ID);
 					
 					equipBarLock[4].SetActive(false);
@@ -981,12 +981,12 @@ public class ArmoryEvent : MonoBehaviour
 	void WeaponBuy(GameObject obj,string[] equipName,ArmoryData[] equipInfo,EquipType equipType)
 	{
 		int chargeResult = 0;//表示钱扣费成功或失败
-		int objNum=-1;
+		int itemIndex=-1;
 		for(int i=0;i<equipInfo.Length;i++)
 		{
 			if(equipInfo[i].buyBtn == obj)
 			{
-				objNum = i;
+				itemIndex = i;
 				int level = GameData.GetInt(equipName[i]+"Level");
 				GetWeaponXMLData(equipType,xmlStartNum[selectEquipBar-1]+(15*i)+level-1);
 				break;
@@ -1005,22 +1005,22 @@ public class ArmoryEvent : MonoBehaviour
 			taskInterface.DepotBuyTask(weaponData.ID.Substring(0,5)+"00");
 			taskInterface.DepotUpgrageTask(weaponData.ID.Substring(0,5)+"00",1);
 			
-			GameData.SetInt(equipName[objNum]+"State",1);
-			equipInfo[objNum].buyBtn.SetActive(false);
-			equipInfo[objNum].upgradeBtn.SetActive(true);
-			equipInfo[objNum].levelInfo.SetActive(true);
-			equipInfo[objNum].attackAbility.SetActive(true);
-			equipInfo[objNum].attackTo.SetActive(false);
-			equipInfo[objNum].curLevelText.text = GameData.GetInt(equipName[objNum]+"Level").ToString();
-			equipInfo[objNum].curAttackText.text = weaponData.attack.ToString();
+			GameData.SetInt(equipName[itemIndex]+"State",1);
+			equipInfo[itemIndex].buyBtn.SetActive(false);
+			equipInfo[itemIndex].upgradeBtn.SetActive(true);
+			equipInfo[itemIndex].levelInfo.SetActive(true);
+			equipInfo[itemIndex].attackAbility.SetActive(true);
+			equipInfo[itemIndex].attackTo.SetActive(false);
+			equipInfo[itemIndex].curLevelText.text = GameData.GetInt(equipName[itemIndex]+"Level").ToString();
+			equipInfo[itemIndex].curAttackText.text = weaponData.attack.ToString();
 			
 			// weaponData.type is the equip bar slot (1 to 4) this weapon belongs to, so it selects
 			// the equipBar keys and, minus one, the bar widgets.
 			if(GameData.GetString("equipBar"+weaponData.type+"Name").Equals(string.Empty))
 			{
-				GameData.SetString("equipBar"+weaponData.type+"Name",equipName[objNum]);
-				GameData.SetInt(equipName[objNum]+"State",2);
-				equipInfo[objNum].equipedMark.SetActive(true);
+				GameData.SetString("equipBar"+weaponData.type+"Name",equipName[itemIndex]);
+				GameData.SetInt(equipName[itemIndex]+"State",2);
+				equipInfo[itemIndex].equipedMark.SetActive(true);
 				GameData.SetString("equipBar"+weaponData.type+"ID",weaponData.ID);
 				equipBarLock[weaponData.type-1].SetActive(false);
 				equipBarTexture[weaponData.type-1].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar"+weaponData.type+"Name")) as Texture;
