@@ -1489,29 +1489,29 @@ public class ArmoryEvent : MonoBehaviour
 	{
 		// Picks one of the four owned display weapons at random; the one shown before is moved far
 		// off screen instead of destroyed so it can be reused.
-		int random = UnityEngine.Random.Range(0,ownWeapon.Length);
-		if(preWeaponIndex != random)
+		int shownIndex = UnityEngine.Random.Range(0,ownWeapon.Length);
+		if(preWeaponIndex != shownIndex)
 		{
 			if(preWeaponIndex != -1)
 			{
 				ownWeaponObj[preWeaponIndex].transform.position = new Vector3(0,1000,0);
 			}
-			preWeaponIndex = random;
+			preWeaponIndex = shownIndex;
 		}
-		if(ownWeaponObj[random] == null)
+		if(ownWeaponObj[shownIndex] == null)
 		{
-			ownWeaponObj[random] = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[random])) as GameObject;
+			ownWeaponObj[shownIndex] = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[shownIndex])) as GameObject;
 			// The gameplay components are removed so the copy is only a display model.
-			Destroy(ownWeaponObj[random].GetComponent<Weapon>());
-			Destroy(ownWeaponObj[random].GetComponent<AnimationSpeedControl>());
-			current_dizuo = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[random]+"_dizhuo")) as GameObject;
-			current_dizuo.transform.parent = ownWeaponObj[random].transform;
+			Destroy(ownWeaponObj[shownIndex].GetComponent<Weapon>());
+			Destroy(ownWeaponObj[shownIndex].GetComponent<AnimationSpeedControl>());
+			current_dizuo = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[shownIndex]+"_dizhuo")) as GameObject;
+			current_dizuo.transform.parent = ownWeaponObj[shownIndex].transform;
 			current_dizuo.transform.localPosition = new Vector3(0,0,0);
-			ownWeaponObj[random].transform.eulerAngles = new Vector3(0,0,0);
+			ownWeaponObj[shownIndex].transform.eulerAngles = new Vector3(0,0,0);
 		}
 		// weaponPositin holds eight positions, but only the first four are used, matching the four
 		// entries in ownWeapon.
-		ownWeaponObj[random].transform.position = weaponPositin[random];
+		ownWeaponObj[shownIndex].transform.position = weaponPositin[shownIndex];
 	}
 	void WeaponUpgradeTween()
 	{
