@@ -499,10 +499,10 @@ public class achieveEvent : TaskSystem
 
 
     /// <summary>
-    /// i is the slot within the category's grid, not the XML index. keyName and EventID come from
+    /// slot is the index within the category's grid, not the XML index. keyName and EventID come from
     /// the entry loaded just before this call.
     /// </summary>
-    void initData(int i)
+    void initData(int slot)
     {
 
         if (!GameData.HasKey(keyName))
@@ -510,7 +510,7 @@ public class achieveEvent : TaskSystem
             GameData.SetInt(keyName, 0);
         }
 
-        int ac = achieveTypeNum[EventID];
+        int type = achieveTypeNum[EventID];
 
         taskProgressInit(TaskType.achieveTask);
         taskProgressSave(TaskType.achieveTask);
@@ -521,30 +521,30 @@ public class achieveEvent : TaskSystem
             curTaskAmount = TaskTargetTotal;
 
         taskProgressCorrect(ref curTaskAmount, ref TaskTargetTotal);
-        achieveProgressLabel[ac][i].text = curTaskAmount.ToString() + "/" + TaskTargetTotal.ToString();
-        achieveProgress[ac][i].value = (float)(curTaskAmount) / (float)TaskTargetTotal;
+        achieveProgressLabel[type][slot].text = curTaskAmount.ToString() + "/" + TaskTargetTotal.ToString();
+        achieveProgress[type][slot].value = (float)(curTaskAmount) / (float)TaskTargetTotal;
 
         if (curTaskAmount == TaskTargetTotal)
         {
             if (GameData.GetInt(keyName + "Complete") == 1)
             {
-                getRewardBtn[ac][i].SetActive(false);
-                complete[ac][i].SetActive(true);
+                getRewardBtn[type][slot].SetActive(false);
+                complete[type][slot].SetActive(true);
             }
             else
             {
                 GameData.SetInt("newAchieve", 1);
-                achieveLight[ac][i].SetActive(true);
-                complete[ac][i].SetActive(false);
-                getRewardBtn[ac][i].collider.enabled = true;
-                getRewardBtn[ac][i].SetActive(true);
-                getRewardBtn[ac][i].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
+                achieveLight[type][slot].SetActive(true);
+                complete[type][slot].SetActive(false);
+                getRewardBtn[type][slot].collider.enabled = true;
+                getRewardBtn[type][slot].SetActive(true);
+                getRewardBtn[type][slot].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
             }
         }
         else
         {
-            complete[ac][i].SetActive(false);
-            getRewardBtn[ac][i].collider.enabled = false;
+            complete[type][slot].SetActive(false);
+            getRewardBtn[type][slot].collider.enabled = false;
         }
 
         // Claimed achievements are counted even when the saved progress no longer reaches the
