@@ -473,8 +473,8 @@ public class achieveEvent : TaskSystem
 			TextAsset txt = Resources.Load("XmlData/task/taskData") as TextAsset;
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml(txt.text);
-			achieveRoot = xmlDoc.SelectSingleNode("root") as XmlNode;
-			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo") as XmlNode;
+			achieveRoot = xmlDoc.SelectSingleNode("root");
+			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo");
 
 		}
 		
@@ -487,7 +487,7 @@ public class achieveEvent : TaskSystem
 
         for (int i = 0; i < achieveNum; i++)
         {
-            data = achieveTaskNode.ChildNodes.Item(i) as XmlNode;
+            data = achieveTaskNode.ChildNodes.Item(i);
             saveData(TaskType.achieveTask, data);
 
             // Each category has its own running slot index, so the nth achievement of a category
@@ -563,12 +563,12 @@ public class achieveEvent : TaskSystem
 			TextAsset txt = Resources.Load("XmlData/task/taskData") as TextAsset;
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml(txt.text);
-			achieveRoot = xmlDoc.SelectSingleNode("root") as XmlNode;
-			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo") as XmlNode;
+			achieveRoot = xmlDoc.SelectSingleNode("root");
+			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo");
 
 		}
 
-        data = achieveTaskNode.ChildNodes.Item(achieveID) as XmlNode;
+        data = achieveTaskNode.ChildNodes.Item(achieveID);
         saveData(TaskType.achieveTask, data);
     }
 
