@@ -665,13 +665,13 @@ public class achieveEvent : TaskSystem
     {
         AudioManager.PlaySoundName("Z1_task_04");
 
-        // This local shadows the field, and it is 1-based. The field is set 0-based below.
-        int curPageNum = int.Parse(curPage.name.Substring(9));
-        int objNum = int.Parse(obj.name.Substring(9));
-        grid[curPageNum - 1].gameObject.SetActive(false);
-        grid[objNum - 1].gameObject.SetActive(true);
+        // The tab numbers in the names are 1-based; the field curPageNum is set 0-based below.
+        int oldTabNum = int.Parse(curPage.name.Substring(9));
+        int newTabNum = int.Parse(obj.name.Substring(9));
+        grid[oldTabNum - 1].gameObject.SetActive(false);
+        grid[newTabNum - 1].gameObject.SetActive(true);
 
-        this.curPageNum = objNum - 1;
+        this.curPageNum = newTabNum - 1;
         achieveScrollBar.value = 0;
         curPage.collider.enabled = true;
         obj.collider.enabled = false;
