@@ -311,7 +311,7 @@ public class achieveEvent : TaskSystem
             int type = achieveTypeNum[EventID];
             index[type]++;
 
-            int num = index[type] - 1;
+            int slot = index[type] - 1;
 
             if (newBieGuide.guideIsOpen)
             {
@@ -319,12 +319,12 @@ public class achieveEvent : TaskSystem
                 // below refreshes it even if it was already full.
                 if (newBieGuide.curProgress == 72)
                     if (keyName.Equals("ATask_0212"))
-                        achieveProgress[type][num].value = 0;
+                        achieveProgress[type][slot].value = 0;
             }
 
             // Bars already at 1 are not recomputed, so a finished but unclaimed achievement keeps
             // its lit state.
-            if (achieveProgress[type][num].value < 1)
+            if (achieveProgress[type][slot].value < 1)
             {
                 //存档
                 taskProgressSave(TaskType.achieveTask);
@@ -333,18 +333,18 @@ public class achieveEvent : TaskSystem
                 //成就类型矫正
                 taskProgressCorrect(ref curTaskAmount, ref TaskTargetTotal);
                 //成就文本矫正
-                achieveProgressLabel[type][num].text = curTaskAmount.ToString() +"/"+ TaskTargetTotal.ToString();
+                achieveProgressLabel[type][slot].text = curTaskAmount.ToString() +"/"+ TaskTargetTotal.ToString();
                 // taskProgressCorrect has kept the amount within the target, so a full bar is 1.
-                achieveProgress[type][num].value = (float)curTaskAmount / (float)TaskTargetTotal;
+                achieveProgress[type][slot].value = (float)curTaskAmount / (float)TaskTargetTotal;
 
-                if (achieveProgress[type][num].value == 1)
+                if (achieveProgress[type][slot].value == 1)
                 {
-                    achieveLight[type][num].SetActive(true);
-                    complete[type][num].SetActive(false);
-                    getRewardBtn[type][num].collider.enabled = true;
-                    getRewardBtn[type][num].SetActive(true);
-                    getRewardBtn[type][num].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
-                    getRewardBtn[type][num].collider.enabled = true;
+                    achieveLight[type][slot].SetActive(true);
+                    complete[type][slot].SetActive(false);
+                    getRewardBtn[type][slot].collider.enabled = true;
+                    getRewardBtn[type][slot].SetActive(true);
+                    getRewardBtn[type][slot].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
+                    getRewardBtn[type][slot].collider.enabled = true;
 
                 }
             }
@@ -355,14 +355,14 @@ public class achieveEvent : TaskSystem
             {
                 if (GameData.GetInt(keyName + "Complete") == 1)
                 {
-                    achieveItem[type][num].transform.localPosition = completePos + Vector3.down * index[type];
+                    achieveItem[type][slot].transform.localPosition = completePos + Vector3.down * index[type];
                 }
                 else
                 {
-                    if (achieveProgress[type][num].value == 1)
-                        achieveItem[type][num].transform.localPosition = Vector3.zero + Vector3.up * index[type];
+                    if (achieveProgress[type][slot].value == 1)
+                        achieveItem[type][slot].transform.localPosition = Vector3.zero + Vector3.up * index[type];
                     else
-                        achieveItem[type][num].transform.localPosition = Vector3.zero + Vector3.down * index[type];
+                        achieveItem[type][slot].transform.localPosition = Vector3.zero + Vector3.down * index[type];
                 }
             }
         }
