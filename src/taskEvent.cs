@@ -98,16 +98,16 @@ public class taskEvent : TaskSystem {
 			isNewDay = true;
 
 			// 每日任务生成随机数
-			Hashtable hasNum = new Hashtable();
+			Hashtable drawnTasks = new Hashtable();
 			for(int i = 0;i < 4;i ++)
 			{
-				int temNum = UnityEngine.Random.Range(1,21);
-				while(hasNum.ContainsValue(temNum))
+				int taskID = UnityEngine.Random.Range(1,21);
+				while(drawnTasks.ContainsValue(taskID))
 				{
-					temNum = UnityEngine.Random.Range(1,21);
+					taskID = UnityEngine.Random.Range(1,21);
 				}
-				hasNum.Add(i,temNum);
-				GameData.SetInt("dailyTask"+(i+1),temNum);
+				drawnTasks.Add(i,taskID);
+				GameData.SetInt("dailyTask"+(i+1),taskID);
 			}
 
 			if(newBieGuide.curProgress < newBieGuide.baseGuideNum && newBieGuide.guideIsOpen){
@@ -177,9 +177,9 @@ public class taskEvent : TaskSystem {
 	{
 		if(!GameData.HasKey("moneyTaskID")){
 			// Range max is exclusive: the first money task id is 20..32.
-			int temNum = UnityEngine.Random.Range(20,33);
-			GameData.SetInt("moneyTaskID",temNum);
-			GameData.SetString("moneyReflashTask",temNum.ToString());
+			int taskID = UnityEngine.Random.Range(20,33);
+			GameData.SetInt("moneyTaskID",taskID);
+			GameData.SetString("moneyReflashTask",taskID.ToString());
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
 			taskProgressInit(TaskType.moneyTask);
 		}
@@ -197,11 +197,11 @@ public class taskEvent : TaskSystem {
 		}
 		moneyDes.text = TaskDescripe;
 		moneyDifficultDes.text = DifficultDescripe;
-		int num = GameData.GetInt(moneySubTaskKey);
-		taskProgressCorrect(ref num,ref TaskTargetTotal);
-		moneySlider.value = (float)num/(float)TaskTargetTotal;
+		int progress = GameData.GetInt(moneySubTaskKey);
+		taskProgressCorrect(ref progress,ref TaskTargetTotal);
+		moneySlider.value = (float)progress/(float)TaskTargetTotal;
 		
-		moneyCur.text = num+"/"+TaskTargetTotal;
+		moneyCur.text = progress+"/"+TaskTargetTotal;
 		// The price grows by 50 per paid refresh today: dayReflashNum 1 -> 100, 3 -> 200.
 		moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 		if(50+50*GameData.GetInt("dayReflashNum") > GameData.GetInt("gold")){
@@ -291,7 +291,7 @@ public class taskEvent : TaskSystem {
 		if(!GameData.HasKey("moneyTaskLoop")){
 			GameData.SetInt("moneyTaskLoop",0);
 		}
-		int temTaskLoop = GameData.GetInt("moneyTaskLoop")+1;
+		int nextLoop = GameData.GetInt("moneyTaskLoop")+1;
 		
 		int priceConsumble = 0; 
 		if(isRefresh){
@@ -301,21 +301,21 @@ public class taskEvent : TaskSystem {
 		// When isRefresh is false the charge is 0, so the chain advances without paying; this
 		// happens when called from moneyGetBtnClick.
 		if(Money.Instance.GoldAdd(-priceConsumble) == 1){
-			moneyNum.text = "("+temTaskLoop+"/20)";
+			moneyNum.text = "("+nextLoop+"/20)";
 			
-			GameData.SetInt("moneyTaskLoop",temTaskLoop);
+			GameData.SetInt("moneyTaskLoop",nextLoop);
 			if(isRefresh){
 				GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
 			}
 			
-			int randNum = 0;
-			string[] taskNum = GameData.GetString("moneyReflashTask").Split(new char[]{','});
+			int taskID = 0;
+			string[] pastTasks = GameData.GetString("moneyReflashTask").Split(new char[]{','});
 			
-			Hashtable hasNum = new Hashtable();
-			if(taskNum[0].Length!=0){
-				for(int j=0;j<taskNum.Length;j++)
+			Hashtable drawnTasks = new Hashtable();
+			if(pastTasks[0].Length!=0){
+				for(int j=0;j<pastTasks.Length;j++)
 				{
-					hasNum.Add(int.Parse(taskNum[j]),1);
+					drawnTasks.Add(int.Parse(pastTasks[j]),1);
 				}
 			}
 			
@@ -335,11 +335,11 @@ public class taskEvent : TaskSystem {
 			// Redraws until a task outside the history has a reachable levelUnlock; if no task meets
 			// that, this never ends.
 			do{
-				randNum = UnityEngine.Random.Range(0,68);
-				getTaskXMLData(TaskType.moneyTask,randNum);
-			}while(hasNum.ContainsKey(randNum)||pastlevelMax<levelUnlock);
-			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+randNum.ToString());
-			GameData.SetInt("moneyTaskID",randNum);
+				taskID = UnityEngine.Random.Range(0,68);
+				getTaskXMLData(TaskType.moneyTask,taskID);
+			}while(drawnTasks.ContainsKey(taskID)||pastlevelMax<levelUnlock);
+			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+taskID.ToString());
+			GameData.SetInt("moneyTaskID",taskID);
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
 			taskProgressInit(TaskType.moneyTask);
 			moneyRewardSet();
@@ -348,8 +348,8 @@ public class taskEvent : TaskSystem {
 			moneyDifficultDes.text = DifficultDescripe;
 			moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 			taskProgressSave(TaskType.moneyTask);
-			int num = GameData.GetInt(moneySubTaskKey);
-			taskProgressCorrect(ref num,ref TaskTargetTotal);
+			int progress = GameData.GetInt(moneySubTaskKey);
+			taskProgressCorrect(ref progress,ref TaskTargetTotal);
 			moneySlider.value = 0f;
 			
 			moneyCur.text = "0/"+TaskTargetTotal;
@@ -393,16 +393,16 @@ public class taskEvent : TaskSystem {
 		// Set only after the refresh call above, so that call is charged 0.
 		isRefresh = true;
 
-		int sumCom = 0;
+		int completeCount = 0;
 		// All 68 money tasks are walked; when each has Complete == 1 the flags and the history are
 		// reset and the whole-set task is reported.
 		for(int i = 0;i < 68;i++){
 			getTaskXMLData(TaskType.moneyTask,i);
 			if(GameData.GetInt(keyName+"Complete") == 1){
-				sumCom++;
+				completeCount++;
 			}
 		}
-		if(sumCom == 68){
+		if(completeCount == 68){
 			taskInterface.AllMoneyCompleteTask();
 			for(int i = 0;i < 68;i++){
 				getTaskXMLData(TaskType.moneyTask,i);
