@@ -482,9 +482,7 @@ public class taskEvent : TaskSystem {
 					j = 2;
 				}
 				moneyRewardNum[j].text = "x"+TaskRewardsTotal[i].ToString();
-                UISprite temSprite = null;
-				temSprite = i==0?moneyRewardSprite[j]:moneyRewardSprite[j];
-                rewardSpriteSet(temSprite, i == 0 ? TaskRewardsID[0] : TaskRewardsID[1]);
+				rewardSpriteSet(moneyRewardSprite[j],TaskRewardsID[i]);
 			}
 			break;
 		case 3:
