@@ -503,26 +503,26 @@ public class taskEvent : TaskSystem {
         // The XML is parsed once and cached in the shared achieveEvent.achieveRoot.
         if (achieveEvent.achieveRoot == null)
         {
-            TextAsset xmlDoc = Resources.Load("XmlData/task/taskData") as TextAsset;
+            TextAsset textAsset = Resources.Load("XmlData/task/taskData") as TextAsset;
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(xmlDoc.text);
+            doc.LoadXml(textAsset.text);
             achieveEvent.achieveRoot = doc.SelectSingleNode("root");
         }
 
 		if(type == TaskType.dailyTask){
 			// 从预设好的XML文件加载每日任务信息
-			XmlNode info1 = achieveEvent.achieveRoot.SelectSingleNode("dailyTaskInfo");
+			XmlNode taskList = achieveEvent.achieveRoot.SelectSingleNode("dailyTaskInfo");
 			// taskID is a child index, not an id attribute; an index past the end gives null to
 			// saveData.
-			XmlNode node1 = info1.ChildNodes.Item(taskID);
+			XmlNode row = taskList.ChildNodes.Item(taskID);
 
-			saveData(type,node1);
+			saveData(type,row);
 
 		}else{
-			XmlNode info2 = achieveEvent.achieveRoot.SelectSingleNode("moneyTaskInfo");
-			XmlNode node2 = info2.ChildNodes.Item(taskID);
+			XmlNode taskList = achieveEvent.achieveRoot.SelectSingleNode("moneyTaskInfo");
+			XmlNode row = taskList.ChildNodes.Item(taskID);
 			
-			saveData(type,node2);
+			saveData(type,row);
 		}
 	}
 }
