@@ -87,7 +87,7 @@ public class achieveEditExecute : MonoBehaviour
                     if(achieveTypeNum[EventID] == (int)achieveType)
                     {
                         print("j: " + j + "   EventID:" + EventID +"    类型:" + achieveTypeNum[EventID] + "        " + node.Attributes["TaskName"].InnerXml);
-                        initData2(i, j, node);
+                        fillItem(i, j, node);
                         // Resume the next slot's search just past the entry taken here.
                         index = j+1;
                         break;
@@ -96,7 +96,7 @@ public class achieveEditExecute : MonoBehaviour
             }
         }
     }
-    private void initData2(int i, int j, XmlNode data)
+    private void fillItem(int i, int j, XmlNode data)
     {
         // Reward IDs and counts are comma lists that pair up by position; the counts list must
         // have at least as many items as the IDs list.
