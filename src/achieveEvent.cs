@@ -376,7 +376,7 @@ public class achieveEvent : TaskSystem
 
 
     /// <summary>
-    /// getRewardBtnNum leaves the matching achievement loaded in the TaskSystem fields (keyName,
+    /// loadRewardBtnAchieve leaves the matching achievement loaded in the TaskSystem fields (keyName,
     /// EventID, rewards). Everything after it depends on that state.
     /// </summary>
     void getRewardBtnClick(GameObject obj)
@@ -388,7 +388,7 @@ public class achieveEvent : TaskSystem
         AudioManager.PlaySoundName("Z1_task_02");
 
        
-       getRewardBtnNum(obj);
+       loadRewardBtnAchieve(obj);
         // Only 1 to 3 reward entries are paid out. Any other length grants nothing, although the
         // achievement is still marked claimed below.
         switch (TaskRewardsID.Length)
@@ -429,7 +429,7 @@ public class achieveEvent : TaskSystem
         }
 
 
-        // This uses the EventID still loaded by getRewardBtnNum, so it must run before
+        // This uses the EventID still loaded by loadRewardBtnAchieve, so it must run before
         // getNewAchieve and achieveSet reload other entries.
         achieveSubComplete[achieveTypeNum[EventID]]++;
 
@@ -450,7 +450,7 @@ public class achieveEvent : TaskSystem
     /// Matching is by the displayed title text against the TaskName attribute. If no title matches,
     /// the last entry (index 165) stays loaded, and the caller claims that one instead.
     /// </summary>
-    void getRewardBtnNum(GameObject obj)
+    void loadRewardBtnAchieve(GameObject obj)
     {
         string achieveTitle = string.Empty;
         for (int i = 0; i < achieveNum; i++)
