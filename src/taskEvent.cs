@@ -320,13 +320,13 @@ public class taskEvent : TaskSystem {
 			}
 			
 			int pastlevelMax = 0;
-			string temBLevelName;
+			string stageKey;
 			// The inner break leaves only its own row, so pastlevelMax ends as the first uncleared
 			// level of the last big level that has one; it stays 0 if all are cleared.
 			for(int i = 0;i<6;i++){
 				for(int j = 0;j<7;j++){
-                    temBLevelName = "BigLevel" + (i + 1).ToString() + "SmallLevel" + (j + 1).ToString();
-					if(GameData.GetInt(temBLevelName) == 0){
+                    stageKey = "BigLevel" + (i + 1).ToString() + "SmallLevel" + (j + 1).ToString();
+					if(GameData.GetInt(stageKey) == 0){
 						pastlevelMax = (i+1)*10 + j + 1;
                         break;
 					}
@@ -417,9 +417,9 @@ public class taskEvent : TaskSystem {
 
 		// Rewards fill slots by count: one uses the middle slot, two use the outer slots 0 and 2,
 		// three use all. Other counts leave the slots as they were.
-		int times = TaskRewardsID.Length;
+		int rewardCount = TaskRewardsID.Length;
 		int j = 0;
-		switch (times) {
+		switch (rewardCount) {
 		case 1:
 			dailyReward[0].gameObject.SetActive(false);
 			dailyReward[1].gameObject.SetActive(true);
@@ -460,9 +460,9 @@ public class taskEvent : TaskSystem {
 	private void moneyRewardSet()
 	{
 
-		int times = TaskRewardsID.Length;
+		int rewardCount = TaskRewardsID.Length;
 		int j = 0;
-		switch (times) {
+		switch (rewardCount) {
 		case 1:
 			moneyReward[0].gameObject.SetActive(false);
 			moneyReward[1].gameObject.SetActive(true);
