@@ -322,8 +322,8 @@ public class ArmoryEvent : MonoBehaviour
 	/// Gets the weapon XML data.获取XML中武器数据
 	/// </summary>
 	/// <param name="EType">E type.武器类型</param>
-	/// <param name="_level">_level.武器ID(XML中对应子节点)</param>
-	void GetWeaponXMLData(EquipType EType,int _level)
+	/// <param name="rowIndex">rowIndex.武器ID(XML中对应子节点)</param>
+	void GetWeaponXMLData(EquipType EType,int rowIndex)
 	{
 		if(weaponRoot==null)
 		{
@@ -332,75 +332,75 @@ public class ArmoryEvent : MonoBehaviour
 			docs.LoadXml(textAsset.text);
 			weaponRoot = docs.SelectSingleNode("root");
 		}
-		XmlNode weapon = weaponRoot.SelectSingleNode("weaponInfo");
+		XmlNode table = weaponRoot.SelectSingleNode("weaponInfo");
 		// Rows are addressed by position among the children of weaponInfo, not by ID, so inserting
 		// or reordering a row in the data table shifts every weapon after it; an index past the
 		// end yields a null node and the attribute reads below throw.
-		XmlNode level =weapon.ChildNodes.Item(_level);
+		XmlNode row =table.ChildNodes.Item(rowIndex);
 		//根据XML依次获取信息
 		if(EType==EquipType.JQ||EType==EquipType.HP||EType==EquipType.SD||EType==EquipType.DCP)
 		{
-			weaponData.ID = level.Attributes["ID"].InnerXml;
-			weaponData.Name = level.Attributes["name"].InnerXml;
-			weaponData.type = int.Parse(level.Attributes["type"].InnerXml);
-			weaponData.attack = int.Parse(level.Attributes["attack"].InnerXml);
-			weaponData.attackFrequency = float.Parse(level.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.penetranceRate = float.Parse(level.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.critRate = float.Parse(level.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.splashRate = float.Parse(level.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.maxLevel = int.Parse(level.Attributes["maxlevel"].InnerXml);
-			weaponData.upgradeType1 = int.Parse(level.Attributes["cost_type_1"].InnerXml);
-			weaponData.goldUpgradeCost = int.Parse(level.Attributes["upgrade_cost_1"].InnerXml);
-			weaponData.diamondUpgradeCost = int.Parse(level.Attributes["upgrade_cost_2"].InnerXml);
-			weaponData.wHurtJc = float.Parse(level.Attributes["w_hurt_jc"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.powerAdd = float.Parse(level.Attributes["power_add"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.otherAddRate = float.Parse(level.Attributes["other_add_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.otherAdd = float.Parse(level.Attributes["other_add"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.MPower = float.Parse(level.Attributes["m_power"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.unLockLevel = int.Parse(level.Attributes["unclock_level"].InnerXml);
-			weaponData.purchase_type = int.Parse(level.Attributes["purchase_type"].InnerXml);
-			weaponData.purchase_cost = int.Parse(level.Attributes["purchase_cost"].InnerXml);
-			weaponData.discount = float.Parse(level.Attributes["discount_rate"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.shootCost = float.Parse(level.Attributes["shoot_cost"].InnerXml, CultureInfo.InvariantCulture);
-			weaponData.unlockType = int.Parse(level.Attributes["Unlock_Type"].InnerXml);
-			weaponData.unlockSkillName = level.Attributes["Skills_name"].InnerXml;
-			weaponData.unlockSkillLevel=int.Parse(level.Attributes["Skills_Unlock_Rating"].InnerXml);
-			weaponData.achievePercent = int.Parse(level.Attributes["Achievements_Percentage"].InnerXml);
+			weaponData.ID = row.Attributes["ID"].InnerXml;
+			weaponData.Name = row.Attributes["name"].InnerXml;
+			weaponData.type = int.Parse(row.Attributes["type"].InnerXml);
+			weaponData.attack = int.Parse(row.Attributes["attack"].InnerXml);
+			weaponData.attackFrequency = float.Parse(row.Attributes["attack_frequency"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.penetranceRate = float.Parse(row.Attributes["penetrance_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.critRate = float.Parse(row.Attributes["crit_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.splashRate = float.Parse(row.Attributes["splash_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.maxLevel = int.Parse(row.Attributes["maxlevel"].InnerXml);
+			weaponData.upgradeType1 = int.Parse(row.Attributes["cost_type_1"].InnerXml);
+			weaponData.goldUpgradeCost = int.Parse(row.Attributes["upgrade_cost_1"].InnerXml);
+			weaponData.diamondUpgradeCost = int.Parse(row.Attributes["upgrade_cost_2"].InnerXml);
+			weaponData.wHurtJc = float.Parse(row.Attributes["w_hurt_jc"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.powerAdd = float.Parse(row.Attributes["power_add"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.otherAddRate = float.Parse(row.Attributes["other_add_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.otherAdd = float.Parse(row.Attributes["other_add"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.MPower = float.Parse(row.Attributes["m_power"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.unLockLevel = int.Parse(row.Attributes["unclock_level"].InnerXml);
+			weaponData.purchase_type = int.Parse(row.Attributes["purchase_type"].InnerXml);
+			weaponData.purchase_cost = int.Parse(row.Attributes["purchase_cost"].InnerXml);
+			weaponData.discount = float.Parse(row.Attributes["discount_rate"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.shootCost = float.Parse(row.Attributes["shoot_cost"].InnerXml, CultureInfo.InvariantCulture);
+			weaponData.unlockType = int.Parse(row.Attributes["Unlock_Type"].InnerXml);
+			weaponData.unlockSkillName = row.Attributes["Skills_name"].InnerXml;
+			weaponData.unlockSkillLevel=int.Parse(row.Attributes["Skills_Unlock_Rating"].InnerXml);
+			weaponData.achievePercent = int.Parse(row.Attributes["Achievements_Percentage"].InnerXml);
 			//技能信息在技能信息一节获取
 		}else if(EType==EquipType.Fence)
 		{
-			weapon = weaponRoot.SelectSingleNode("fenceInfo");
-			level =weapon.ChildNodes.Item(_level);
-			fenceData.ID = level.Attributes["ID"].InnerXml;
-			fenceData.Name = level.Attributes["name"].InnerXml;
-			fenceData.maxLevel = int.Parse(level.Attributes["maxlevel"].InnerXml);
-			fenceData.MHP = int.Parse(level.Attributes["m_hp"].InnerXml);
-			fenceData.penetranceDef = float.Parse(level.Attributes["penetrance_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.critDef = float.Parse(level.Attributes["crit_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.splashDef = float.Parse(level.Attributes["splash_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.slowDef = float.Parse(level.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.frozenDef = float.Parse(level.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.burnDef = float.Parse(level.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.dizzyDef = float.Parse(level.Attributes["dizzy_def"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.upgradeType = int.Parse(level.Attributes["upgrade_type"].InnerXml);
-			fenceData.coinUpgradeCost = int.Parse(level.Attributes["upgrade_cost"].InnerXml);
-			fenceData.diamondUpgradeCost = int.Parse(level.Attributes["upgrade_cost2"].InnerXml);
-			fenceData.dodgeRate = float.Parse(level.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
-			fenceData.unLockLevel = int.Parse(level.Attributes["unclock_level"].InnerXml);
-			fenceData.purchase_type = int.Parse(level.Attributes["purchase_type"].InnerXml);
-			fenceData.purchase_cost = int.Parse(level.Attributes["purchase_cost"].InnerXml);
-			fenceData.skillDes = level.Attributes["describe"].InnerXml;
+			table = weaponRoot.SelectSingleNode("fenceInfo");
+			row =table.ChildNodes.Item(rowIndex);
+			fenceData.ID = row.Attributes["ID"].InnerXml;
+			fenceData.Name = row.Attributes["name"].InnerXml;
+			fenceData.maxLevel = int.Parse(row.Attributes["maxlevel"].InnerXml);
+			fenceData.MHP = int.Parse(row.Attributes["m_hp"].InnerXml);
+			fenceData.penetranceDef = float.Parse(row.Attributes["penetrance_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.critDef = float.Parse(row.Attributes["crit_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.splashDef = float.Parse(row.Attributes["splash_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.slowDef = float.Parse(row.Attributes["slow_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.frozenDef = float.Parse(row.Attributes["frozen_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.burnDef = float.Parse(row.Attributes["burn_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.dizzyDef = float.Parse(row.Attributes["dizzy_def"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.upgradeType = int.Parse(row.Attributes["upgrade_type"].InnerXml);
+			fenceData.coinUpgradeCost = int.Parse(row.Attributes["upgrade_cost"].InnerXml);
+			fenceData.diamondUpgradeCost = int.Parse(row.Attributes["upgrade_cost2"].InnerXml);
+			fenceData.dodgeRate = float.Parse(row.Attributes["dodge_rate"].InnerXml, CultureInfo.InvariantCulture);
+			fenceData.unLockLevel = int.Parse(row.Attributes["unclock_level"].InnerXml);
+			fenceData.purchase_type = int.Parse(row.Attributes["purchase_type"].InnerXml);
+			fenceData.purchase_cost = int.Parse(row.Attributes["purchase_cost"].InnerXml);
+			fenceData.skillDes = row.Attributes["describe"].InnerXml;
 		}
 	}
 	/// <summary>
 	/// Gets the skill XML data.获取技能XML信息
 	/// 1、根据类型查询，由于XML是分类型的
 	/// </summary>
-	/// <param name="equipID">Equip I.</param>
-	void GetSkillXMLData(EquipType EType,int equipID)
+	/// <param name="firstRow">First skill row of the weapon.</param>
+	void GetSkillXMLData(EquipType EType,int firstRow)
 	{
-		XmlNode weapon = weaponRoot.SelectSingleNode("passivitySkillInfo");
-		XmlNode level =null;
+		XmlNode table = weaponRoot.SelectSingleNode("passivitySkillInfo");
+		XmlNode row =null;
 		//根据XML将数据组存到skill组
 		if(EType==EquipType.JQ||EType==EquipType.HP||EType==EquipType.SD||EType==EquipType.DCP)
 		{
@@ -408,8 +408,8 @@ public class ArmoryEvent : MonoBehaviour
 			// are shown or locked by level in the detail panel.
 			for(int i=0;i<4;i++)
 			{
-				level = weapon.ChildNodes.Item(equipID+i);
-				weaponData.skill[i] = level.Attributes["describe"].InnerXml;
+				row = table.ChildNodes.Item(firstRow+i);
+				weaponData.skill[i] = row.Attributes["describe"].InnerXml;
 			}
 		}
 	}
@@ -671,8 +671,8 @@ public class ArmoryEvent : MonoBehaviour
 	/// <param name="obj">Object.</param>
 	void BuyBtnClick (GameObject obj)
 	{
-		int flag = 0;//表示扣费成功或失败
-		int objNum=-1;
+		int chargeResult = 0;//表示扣费成功或失败
+		int itemIndex=-1;
 		if(selectEquipBar==1)
 		{
 			WeaponBuy(obj,JQName,JQInfo,EquipType.JQ);
@@ -691,49 +691,48 @@ public class ArmoryEvent : MonoBehaviour
 			{
 				if(FenceInfo[i].buyBtn == obj)
 				{
-					objNum = i;
+					itemIndex = i;
 					int level = GameData.GetInt(FenceName[i]+"Level");
 					GetWeaponXMLData(EquipType.Fence,(15*i)+level-1);
 					break;
 				}
 			}
-			// If no buy button matched, fenceData still holds whatever was last loaded and objNum
+			// If no buy button matched, fenceData still holds whatever was last loaded and itemIndex
 			// stays -1, so a successful charge would then index FenceInfo with -1.
 			if(fenceData.purchase_type==0)
 				{
-					flag = Money.Instance.GoldAdd(-fenceData.purchase_cost);
+					chargeResult = Money.Instance.GoldAdd(-fenceData.purchase_cost);
 				}else{
-					flag = Money.Instance.DiamondAdd(-fenceData.purchase_cost);
+					chargeResult = Money.Instance.DiamondAdd(-fenceData.purchase_cost);
 				}
 			// A return value of 1 from Money means the charge went through; state only changes in
 			// that case.
-			if(flag==1)
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_buy_01");
 				// The base ID with the level digits set to 00 identifies the item to the task
 				// system whatever its level; a purchase is reported as reaching level 1.
 				taskInterface.DepotBuyTask(fenceData.ID.Substring(0,5)+"00");
 				taskInterface.DepotUpgrageTask(fenceData.ID.Substring(0,5)+"00",1);
-				GameData.SetInt(FenceName[objNum]+"State",1);
-				FenceInfo[objNum].buyBtn.SetActive(false);
-				FenceInfo[objNum].upgradeBtn.SetActive(true);
-				FenceInfo[objNum].levelInfo.SetActive(true);
-				FenceInfo[objNum].attackAbility.SetActive(true);
-				FenceInfo[objNum].attackTo.SetActive(false);
-				FenceInfo[objNum].curLevelText.text = GameData.GetInt(FenceName[objNum]+"Level").ToString();
-				FenceInfo[objNum].curAttackText.text = fenceData.MHP.ToString();
+				GameData.SetInt(FenceName[itemIndex]+"State",1);
+				FenceInfo[itemIndex].buyBtn.SetActive(false);
+				FenceInfo[itemIndex].upgradeBtn.SetActive(true);
+				FenceInfo[itemIndex].levelInfo.SetActive(true);
+				FenceInfo[itemIndex].attackAbility.SetActive(true);
+				FenceInfo[itemIndex].attackTo.SetActive(false);
+				FenceInfo[itemIndex].curLevelText.text = GameData.GetInt(FenceName[itemIndex]+"Level").ToString();
+				FenceInfo[itemIndex].curAttackText.text = fenceData.MHP.ToString();
 				// An empty slot 5 means no barricade is equipped yet, so the first one bought is
 				// equipped automatically.
 				if(GameData.GetString("equipBar5Name").Equals(string.Empty))
 				{
-					GameData.SetString("equipBar5Name",FenceName[objNum]);
-					GameData.SetInt(FenceName[objNum]+"State",2);
-					FenceInfo[objNum].equipedMark.SetActive(true);
+					GameData.SetString("equipBar5Name",FenceName[itemIndex]);
+					GameData.SetInt(FenceName[itemIndex]+"State",2);
+					FenceInfo[itemIndex].equipedMark.SetActive(true);
 					GameData.SetString("equipBar5ID",fenceData.ID);
 					
 					equipBarLock[4].SetActive(false);
-					Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
-					equipBarTexture[4].mainTexture = texutre;
+					equipBarTexture[4].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
 					equipBarTexture[4].gameObject.SetActive(true);
 					equipBarBG[4].SetActive(true);
 				}
@@ -781,8 +780,7 @@ public class ArmoryEvent : MonoBehaviour
 								GameData.SetString("equipBar5Name",FenceName[i]);
 								GameData.SetInt(FenceName[i]+"State",2);
 								FenceInfo[i].equipedMark.SetActive(true);
-								Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
-								equipBarTexture[4].mainTexture = texutre;
+								equipBarTexture[4].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar5Name")) as Texture;
 								GameData.SetString("equipBar5ID",fenceData.ID);
 							}
 						}
@@ -904,7 +902,6 @@ public class ArmoryEvent : MonoBehaviour
 						fenceDetailInfo.diamondUpgradeBtn2.SetActive(false);
 						fenceDetailInfo.levelFull.SetActive(true);
 					}
-					int playerLevel = GameData.GetInt("PlayerLevel");
 					weaponDetailInfo.skillDes[0].text = fenceData.skillDes;
 					if(level<fenceData.maxLevel)
 					{
@@ -983,13 +980,13 @@ public class ArmoryEvent : MonoBehaviour
 	/// <param name="equipType">Equip type.</param>
 	void WeaponBuy(GameObject obj,string[] equipName,ArmoryData[] equipInfo,EquipType equipType)
 	{
-		int flag = 0;//表示钱扣费成功或失败
-		int objNum=-1;
+		int chargeResult = 0;//表示钱扣费成功或失败
+		int itemIndex=-1;
 		for(int i=0;i<equipInfo.Length;i++)
 		{
 			if(equipInfo[i].buyBtn == obj)
 			{
-				objNum = i;
+				itemIndex = i;
 				int level = GameData.GetInt(equipName[i]+"Level");
 				GetWeaponXMLData(equipType,xmlStartNum[selectEquipBar-1]+(15*i)+level-1);
 				break;
@@ -998,36 +995,35 @@ public class ArmoryEvent : MonoBehaviour
 		// Any purchase_type other than 0 is charged in diamonds.
 		if(weaponData.purchase_type==0)
 		{
-			flag = Money.Instance.GoldAdd(-weaponData.purchase_cost);
+			chargeResult = Money.Instance.GoldAdd(-weaponData.purchase_cost);
 		}else{
-			flag = Money.Instance.DiamondAdd(-weaponData.purchase_cost);
+			chargeResult = Money.Instance.DiamondAdd(-weaponData.purchase_cost);
 		}
-		if(flag==1)
+		if(chargeResult==1)
 		{
 			AudioManager.PlaySoundName("Z1_buy_01");
 			taskInterface.DepotBuyTask(weaponData.ID.Substring(0,5)+"00");
 			taskInterface.DepotUpgrageTask(weaponData.ID.Substring(0,5)+"00",1);
 			
-			GameData.SetInt(equipName[objNum]+"State",1);
-			equipInfo[objNum].buyBtn.SetActive(false);
-			equipInfo[objNum].upgradeBtn.SetActive(true);
-			equipInfo[objNum].levelInfo.SetActive(true);
-			equipInfo[objNum].attackAbility.SetActive(true);
-			equipInfo[objNum].attackTo.SetActive(false);
-			equipInfo[objNum].curLevelText.text = GameData.GetInt(equipName[objNum]+"Level").ToString();
-			equipInfo[objNum].curAttackText.text = weaponData.attack.ToString();
+			GameData.SetInt(equipName[itemIndex]+"State",1);
+			equipInfo[itemIndex].buyBtn.SetActive(false);
+			equipInfo[itemIndex].upgradeBtn.SetActive(true);
+			equipInfo[itemIndex].levelInfo.SetActive(true);
+			equipInfo[itemIndex].attackAbility.SetActive(true);
+			equipInfo[itemIndex].attackTo.SetActive(false);
+			equipInfo[itemIndex].curLevelText.text = GameData.GetInt(equipName[itemIndex]+"Level").ToString();
+			equipInfo[itemIndex].curAttackText.text = weaponData.attack.ToString();
 			
 			// weaponData.type is the equip bar slot (1 to 4) this weapon belongs to, so it selects
 			// the equipBar keys and, minus one, the bar widgets.
 			if(GameData.GetString("equipBar"+weaponData.type+"Name").Equals(string.Empty))
 			{
-				GameData.SetString("equipBar"+weaponData.type+"Name",equipName[objNum]);
-				GameData.SetInt(equipName[objNum]+"State",2);
-				equipInfo[objNum].equipedMark.SetActive(true);
+				GameData.SetString("equipBar"+weaponData.type+"Name",equipName[itemIndex]);
+				GameData.SetInt(equipName[itemIndex]+"State",2);
+				equipInfo[itemIndex].equipedMark.SetActive(true);
 				GameData.SetString("equipBar"+weaponData.type+"ID",weaponData.ID);
 				equipBarLock[weaponData.type-1].SetActive(false);
-				Texture texutre = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar"+weaponData.type+"Name")) as Texture;
-				equipBarTexture[weaponData.type-1].mainTexture = texutre;
+				equipBarTexture[weaponData.type-1].mainTexture = Resources.Load("texture_lhj/weaponEquip/"+GameData.GetString("equipBar"+weaponData.type+"Name")) as Texture;
 				equipBarTexture[weaponData.type-1].gameObject.SetActive(true);
 				equipBarBG[weaponData.type-1].SetActive(true);
 			}
@@ -1167,17 +1163,17 @@ public class ArmoryEvent : MonoBehaviour
 		// classes; the row still comes from selectEquipBar, so the class is decided by the open
 		// tab.
 		GetWeaponXMLData(EquipType.JQ,xmlStartNum[selectEquipBar-1]+(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
+		int chargeResult =0;
 		if(obj == weaponDetailInfo.goldUpgradeBtn)
 		{
 			if(weaponData.upgradeType1==0)
 			{
-				flag = Money.Instance.GoldAdd(-weaponData.goldUpgradeCost);
+				chargeResult = Money.Instance.GoldAdd(-weaponData.goldUpgradeCost);
 			}else if(weaponData.upgradeType1==2)
 			{
-				flag = Money.Instance.tokenAdd(-weaponData.goldUpgradeCost);
+				chargeResult = Money.Instance.tokenAdd(-weaponData.goldUpgradeCost);
 			}
-			if(flag==1)
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1201,8 +1197,8 @@ public class ArmoryEvent : MonoBehaviour
 			
 		}else if(obj == weaponDetailInfo.diamondUpgradeBtn)
 		{
-			flag = Money.Instance.DiamondAdd(-weaponData.diamondUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.DiamondAdd(-weaponData.diamondUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1231,13 +1227,13 @@ public class ArmoryEvent : MonoBehaviour
 		// Like the weapon path, the row is reloaded from the saved level before charging, so the
 		// cost matches the current level and not a stale fenceData.
 		GetWeaponXMLData(EquipType.Fence,(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
+		int chargeResult =0;
 		// Only types 0 (gold) and 2 (tokens) use the coin button; with any other type nothing is
 		// charged and only the panel is refreshed.
 		if(fenceData.upgradeType==0)
 		{
-			flag = Money.Instance.GoldAdd(-fenceData.coinUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.GoldAdd(-fenceData.coinUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1252,8 +1248,8 @@ public class ArmoryEvent : MonoBehaviour
 			}
 		}else if(fenceData.upgradeType==2)
 		{
-			flag = Money.Instance.tokenAdd(-fenceData.coinUpgradeCost);
-			if(flag==1)
+			chargeResult = Money.Instance.tokenAdd(-fenceData.coinUpgradeCost);
+			if(chargeResult==1)
 			{
 				AudioManager.PlaySoundName("Z1_weapon_up_01");
 				GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1272,9 +1268,9 @@ public class ArmoryEvent : MonoBehaviour
 	void FenceDiamondUpgradeBtnClick(GameObject obj)
 	{
 		GetWeaponXMLData(EquipType.Fence,(15*weaponIndex)+GameData.GetInt(selectWeaponName+"Level")-1);
-		int flag =0;
-		flag = Money.Instance.DiamondAdd(-fenceData.diamondUpgradeCost);
-		if(flag==1)
+		int chargeResult =0;
+		chargeResult = Money.Instance.DiamondAdd(-fenceData.diamondUpgradeCost);
+		if(chargeResult==1)
 		{
 			AudioManager.PlaySoundName("Z1_weapon_up_01");
 			GameData.SetInt(selectWeaponName+"Level",GameData.GetInt(selectWeaponName+"Level")+1);
@@ -1449,7 +1445,6 @@ public class ArmoryEvent : MonoBehaviour
 			fenceDetailInfo.diamondUpgradeBtn2.SetActive(false);
 			fenceDetailInfo.levelFull.SetActive(true);
 		}
-		int playerLevel = GameData.GetInt("PlayerLevel");
 		weaponDetailInfo.skillDes[0].text = fenceData.skillDes;
 		if(level<fenceData.maxLevel)
 		{
@@ -1494,29 +1489,29 @@ public class ArmoryEvent : MonoBehaviour
 	{
 		// Picks one of the four owned display weapons at random; the one shown before is moved far
 		// off screen instead of destroyed so it can be reused.
-		int random = UnityEngine.Random.Range(0,ownWeapon.Length);
-		if(preWeaponIndex != random)
+		int shownIndex = UnityEngine.Random.Range(0,ownWeapon.Length);
+		if(preWeaponIndex != shownIndex)
 		{
 			if(preWeaponIndex != -1)
 			{
 				ownWeaponObj[preWeaponIndex].transform.position = new Vector3(0,1000,0);
 			}
-			preWeaponIndex = random;
+			preWeaponIndex = shownIndex;
 		}
-		if(ownWeaponObj[random] == null)
+		if(ownWeaponObj[shownIndex] == null)
 		{
-			ownWeaponObj[random] = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[random])) as GameObject;
+			ownWeaponObj[shownIndex] = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[shownIndex])) as GameObject;
 			// The gameplay components are removed so the copy is only a display model.
-			Destroy(ownWeaponObj[random].GetComponent<Weapon>());
-			Destroy(ownWeaponObj[random].GetComponent<AnimationSpeedControl>());
-			current_dizuo = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[random]+"_dizhuo")) as GameObject;
-			current_dizuo.transform.parent = ownWeaponObj[random].transform;
+			Destroy(ownWeaponObj[shownIndex].GetComponent<Weapon>());
+			Destroy(ownWeaponObj[shownIndex].GetComponent<AnimationSpeedControl>());
+			current_dizuo = Instantiate(Resources.Load("Prefabs_Weapons/"+ownWeapon[shownIndex]+"_dizhuo")) as GameObject;
+			current_dizuo.transform.parent = ownWeaponObj[shownIndex].transform;
 			current_dizuo.transform.localPosition = new Vector3(0,0,0);
-			ownWeaponObj[random].transform.eulerAngles = new Vector3(0,0,0);
+			ownWeaponObj[shownIndex].transform.eulerAngles = new Vector3(0,0,0);
 		}
 		// weaponPositin holds eight positions, but only the first four are used, matching the four
 		// entries in ownWeapon.
-		ownWeaponObj[random].transform.position = weaponPositin[random];
+		ownWeaponObj[shownIndex].transform.position = weaponPositin[shownIndex];
 	}
 	void WeaponUpgradeTween()
 	{

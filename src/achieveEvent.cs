@@ -311,7 +311,7 @@ public class achieveEvent : TaskSystem
             int type = achieveTypeNum[EventID];
             index[type]++;
 
-            int num = index[type] - 1;
+            int slot = index[type] - 1;
 
             if (newBieGuide.guideIsOpen)
             {
@@ -319,12 +319,12 @@ public class achieveEvent : TaskSystem
                 // below refreshes it even if it was already full.
                 if (newBieGuide.curProgress == 72)
                     if (keyName.Equals("ATask_0212"))
-                        achieveProgress[type][num].value = 0;
+                        achieveProgress[type][slot].value = 0;
             }
 
             // Bars already at 1 are not recomputed, so a finished but unclaimed achievement keeps
             // its lit state.
-            if (achieveProgress[type][num].value < 1)
+            if (achieveProgress[type][slot].value < 1)
             {
                 //存档
                 taskProgressSave(TaskType.achieveTask);
@@ -333,18 +333,18 @@ public class achieveEvent : TaskSystem
                 //成就类型矫正
                 taskProgressCorrect(ref curTaskAmount, ref TaskTargetTotal);
                 //成就文本矫正
-                achieveProgressLabel[type][num].text = curTaskAmount.ToString() +"/"+ TaskTargetTotal.ToString();
+                achieveProgressLabel[type][slot].text = curTaskAmount.ToString() +"/"+ TaskTargetTotal.ToString();
                 // taskProgressCorrect has kept the amount within the target, so a full bar is 1.
-                achieveProgress[type][num].value = (float)curTaskAmount / (float)TaskTargetTotal;
+                achieveProgress[type][slot].value = (float)curTaskAmount / (float)TaskTargetTotal;
 
-                if (achieveProgress[type][num].value == 1)
+                if (achieveProgress[type][slot].value == 1)
                 {
-                    achieveLight[type][num].SetActive(true);
-                    complete[type][num].SetActive(false);
-                    getRewardBtn[type][num].collider.enabled = true;
-                    getRewardBtn[type][num].SetActive(true);
-                    getRewardBtn[type][num].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
-                    getRewardBtn[type][num].collider.enabled = true;
+                    achieveLight[type][slot].SetActive(true);
+                    complete[type][slot].SetActive(false);
+                    getRewardBtn[type][slot].collider.enabled = true;
+                    getRewardBtn[type][slot].SetActive(true);
+                    getRewardBtn[type][slot].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
+                    getRewardBtn[type][slot].collider.enabled = true;
 
                 }
             }
@@ -355,14 +355,14 @@ public class achieveEvent : TaskSystem
             {
                 if (GameData.GetInt(keyName + "Complete") == 1)
                 {
-                    achieveItem[type][num].transform.localPosition = completePos + Vector3.down * index[type];
+                    achieveItem[type][slot].transform.localPosition = completePos + Vector3.down * index[type];
                 }
                 else
                 {
-                    if (achieveProgress[type][num].value == 1)
-                        achieveItem[type][num].transform.localPosition = Vector3.zero + Vector3.up * index[type];
+                    if (achieveProgress[type][slot].value == 1)
+                        achieveItem[type][slot].transform.localPosition = Vector3.zero + Vector3.up * index[type];
                     else
-                        achieveItem[type][num].transform.localPosition = Vector3.zero + Vector3.down * index[type];
+                        achieveItem[type][slot].transform.localPosition = Vector3.zero + Vector3.down * index[type];
                 }
             }
         }
@@ -376,7 +376,7 @@ public class achieveEvent : TaskSystem
 
 
     /// <summary>
-    /// getRewardBtnNum leaves the matching achievement loaded in the TaskSystem fields (keyName,
+    /// loadRewardBtnAchieve leaves the matching achievement loaded in the TaskSystem fields (keyName,
     /// EventID, rewards). Everything after it depends on that state.
     /// </summary>
     void getRewardBtnClick(GameObject obj)
@@ -388,7 +388,7 @@ public class achieveEvent : TaskSystem
         AudioManager.PlaySoundName("Z1_task_02");
 
        
-       getRewardBtnNum(obj);
+       loadRewardBtnAchieve(obj);
         // Only 1 to 3 reward entries are paid out. Any other length grants nothing, although the
         // achievement is still marked claimed below.
         switch (TaskRewardsID.Length)
@@ -429,7 +429,7 @@ public class achieveEvent : TaskSystem
         }
 
 
-        // This uses the EventID still loaded by getRewardBtnNum, so it must run before
+        // This uses the EventID still loaded by loadRewardBtnAchieve, so it must run before
         // getNewAchieve and achieveSet reload other entries.
         achieveSubComplete[achieveTypeNum[EventID]]++;
 
@@ -450,7 +450,7 @@ public class achieveEvent : TaskSystem
     /// Matching is by the displayed title text against the TaskName attribute. If no title matches,
     /// the last entry (index 165) stays loaded, and the caller claims that one instead.
     /// </summary>
-    void getRewardBtnNum(GameObject obj)
+    void loadRewardBtnAchieve(GameObject obj)
     {
         string achieveTitle = string.Empty;
         for (int i = 0; i < achieveNum; i++)
@@ -473,8 +473,8 @@ public class achieveEvent : TaskSystem
 			TextAsset txt = Resources.Load("XmlData/task/taskData") as TextAsset;
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml(txt.text);
-			achieveRoot = xmlDoc.SelectSingleNode("root") as XmlNode;
-			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo") as XmlNode;
+			achieveRoot = xmlDoc.SelectSingleNode("root");
+			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo");
 
 		}
 		
@@ -487,7 +487,7 @@ public class achieveEvent : TaskSystem
 
         for (int i = 0; i < achieveNum; i++)
         {
-            data = achieveTaskNode.ChildNodes.Item(i) as XmlNode;
+            data = achieveTaskNode.ChildNodes.Item(i);
             saveData(TaskType.achieveTask, data);
 
             // Each category has its own running slot index, so the nth achievement of a category
@@ -499,10 +499,10 @@ public class achieveEvent : TaskSystem
 
 
     /// <summary>
-    /// i is the slot within the category's grid, not the XML index. keyName and EventID come from
+    /// slot is the index within the category's grid, not the XML index. keyName and EventID come from
     /// the entry loaded just before this call.
     /// </summary>
-    void initData(int i)
+    void initData(int slot)
     {
 
         if (!GameData.HasKey(keyName))
@@ -510,7 +510,7 @@ public class achieveEvent : TaskSystem
             GameData.SetInt(keyName, 0);
         }
 
-        int ac = achieveTypeNum[EventID];
+        int type = achieveTypeNum[EventID];
 
         taskProgressInit(TaskType.achieveTask);
         taskProgressSave(TaskType.achieveTask);
@@ -521,30 +521,30 @@ public class achieveEvent : TaskSystem
             curTaskAmount = TaskTargetTotal;
 
         taskProgressCorrect(ref curTaskAmount, ref TaskTargetTotal);
-        achieveProgressLabel[ac][i].text = curTaskAmount.ToString() + "/" + TaskTargetTotal.ToString();
-        achieveProgress[ac][i].value = (float)(curTaskAmount) / (float)TaskTargetTotal;
+        achieveProgressLabel[type][slot].text = curTaskAmount.ToString() + "/" + TaskTargetTotal.ToString();
+        achieveProgress[type][slot].value = (float)(curTaskAmount) / (float)TaskTargetTotal;
 
         if (curTaskAmount == TaskTargetTotal)
         {
             if (GameData.GetInt(keyName + "Complete") == 1)
             {
-                getRewardBtn[ac][i].SetActive(false);
-                complete[ac][i].SetActive(true);
+                getRewardBtn[type][slot].SetActive(false);
+                complete[type][slot].SetActive(true);
             }
             else
             {
                 GameData.SetInt("newAchieve", 1);
-                achieveLight[ac][i].SetActive(true);
-                complete[ac][i].SetActive(false);
-                getRewardBtn[ac][i].collider.enabled = true;
-                getRewardBtn[ac][i].SetActive(true);
-                getRewardBtn[ac][i].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
+                achieveLight[type][slot].SetActive(true);
+                complete[type][slot].SetActive(false);
+                getRewardBtn[type][slot].collider.enabled = true;
+                getRewardBtn[type][slot].SetActive(true);
+                getRewardBtn[type][slot].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = "flash1";
             }
         }
         else
         {
-            complete[ac][i].SetActive(false);
-            getRewardBtn[ac][i].collider.enabled = false;
+            complete[type][slot].SetActive(false);
+            getRewardBtn[type][slot].collider.enabled = false;
         }
 
         // Claimed achievements are counted even when the saved progress no longer reaches the
@@ -563,12 +563,12 @@ public class achieveEvent : TaskSystem
 			TextAsset txt = Resources.Load("XmlData/task/taskData") as TextAsset;
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.LoadXml(txt.text);
-			achieveRoot = xmlDoc.SelectSingleNode("root") as XmlNode;
-			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo") as XmlNode;
+			achieveRoot = xmlDoc.SelectSingleNode("root");
+			achieveTaskNode = achieveRoot.SelectSingleNode("achieveInfo");
 
 		}
 
-        data = achieveTaskNode.ChildNodes.Item(achieveID) as XmlNode;
+        data = achieveTaskNode.ChildNodes.Item(achieveID);
         saveData(TaskType.achieveTask, data);
     }
 
@@ -665,13 +665,13 @@ public class achieveEvent : TaskSystem
     {
         AudioManager.PlaySoundName("Z1_task_04");
 
-        // This local shadows the field, and it is 1-based. The field is set 0-based below.
-        int curPageNum = int.Parse(curPage.name.Substring(9));
-        int objNum = int.Parse(obj.name.Substring(9));
-        grid[curPageNum - 1].gameObject.SetActive(false);
-        grid[objNum - 1].gameObject.SetActive(true);
+        // The tab numbers in the names are 1-based; the field curPageNum is set 0-based below.
+        int oldTabNum = int.Parse(curPage.name.Substring(9));
+        int newTabNum = int.Parse(obj.name.Substring(9));
+        grid[oldTabNum - 1].gameObject.SetActive(false);
+        grid[newTabNum - 1].gameObject.SetActive(true);
 
-        this.curPageNum = objNum - 1;
+        this.curPageNum = newTabNum - 1;
         achieveScrollBar.value = 0;
         curPage.collider.enabled = true;
         obj.collider.enabled = false;

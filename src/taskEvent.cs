@@ -98,16 +98,16 @@ public class taskEvent : TaskSystem {
 			isNewDay = true;
 
 			// 每日任务生成随机数
-			Hashtable hasNum = new Hashtable();
+			Hashtable drawnTasks = new Hashtable();
 			for(int i = 0;i < 4;i ++)
 			{
-				int temNum = UnityEngine.Random.Range(1,21);
-				while(hasNum.ContainsValue(temNum))
+				int taskID = UnityEngine.Random.Range(1,21);
+				while(drawnTasks.ContainsValue(taskID))
 				{
-					temNum = UnityEngine.Random.Range(1,21);
+					taskID = UnityEngine.Random.Range(1,21);
 				}
-				hasNum.Add(i,temNum);
-				GameData.SetInt("dailyTask"+(i+1),temNum);
+				drawnTasks.Add(i,taskID);
+				GameData.SetInt("dailyTask"+(i+1),taskID);
 			}
 
 			if(newBieGuide.curProgress < newBieGuide.baseGuideNum && newBieGuide.guideIsOpen){
@@ -177,9 +177,9 @@ public class taskEvent : TaskSystem {
 	{
 		if(!GameData.HasKey("moneyTaskID")){
 			// Range max is exclusive: the first money task id is 20..32.
-			int temNum = UnityEngine.Random.Range(20,33);
-			GameData.SetInt("moneyTaskID",temNum);
-			GameData.SetString("moneyReflashTask",temNum.ToString());
+			int taskID = UnityEngine.Random.Range(20,33);
+			GameData.SetInt("moneyTaskID",taskID);
+			GameData.SetString("moneyReflashTask",taskID.ToString());
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
 			taskProgressInit(TaskType.moneyTask);
 		}
@@ -197,11 +197,11 @@ public class taskEvent : TaskSystem {
 		}
 		moneyDes.text = TaskDescripe;
 		moneyDifficultDes.text = DifficultDescripe;
-		int num = GameData.GetInt(moneySubTaskKey);
-		taskProgressCorrect(ref num,ref TaskTargetTotal);
-		moneySlider.value = (float)num/(float)TaskTargetTotal;
+		int progress = GameData.GetInt(moneySubTaskKey);
+		taskProgressCorrect(ref progress,ref TaskTargetTotal);
+		moneySlider.value = (float)progress/(float)TaskTargetTotal;
 		
-		moneyCur.text = num+"/"+TaskTargetTotal;
+		moneyCur.text = progress+"/"+TaskTargetTotal;
 		// The price grows by 50 per paid refresh today: dayReflashNum 1 -> 100, 3 -> 200.
 		moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 		if(50+50*GameData.GetInt("dayReflashNum") > GameData.GetInt("gold")){
@@ -291,7 +291,7 @@ public class taskEvent : TaskSystem {
 		if(!GameData.HasKey("moneyTaskLoop")){
 			GameData.SetInt("moneyTaskLoop",0);
 		}
-		int temTaskLoop = GameData.GetInt("moneyTaskLoop")+1;
+		int nextLoop = GameData.GetInt("moneyTaskLoop")+1;
 		
 		int priceConsumble = 0; 
 		if(isRefresh){
@@ -301,32 +301,32 @@ public class taskEvent : TaskSystem {
 		// When isRefresh is false the charge is 0, so the chain advances without paying; this
 		// happens when called from moneyGetBtnClick.
 		if(Money.Instance.GoldAdd(-priceConsumble) == 1){
-			moneyNum.text = "("+temTaskLoop+"/20)";
+			moneyNum.text = "("+nextLoop+"/20)";
 			
-			GameData.SetInt("moneyTaskLoop",temTaskLoop);
+			GameData.SetInt("moneyTaskLoop",nextLoop);
 			if(isRefresh){
 				GameData.SetInt("dayReflashNum",GameData.GetInt("dayReflashNum")+1);
 			}
 			
-			int randNum = 0;
-			string[] taskNum = GameData.GetString("moneyReflashTask").Split(new char[]{','});
+			int taskID = 0;
+			string[] pastTasks = GameData.GetString("moneyReflashTask").Split(new char[]{','});
 			
-			Hashtable hasNum = new Hashtable();
-			if(taskNum[0].Length!=0){
-				for(int j=0;j<taskNum.Length;j++)
+			Hashtable drawnTasks = new Hashtable();
+			if(pastTasks[0].Length!=0){
+				for(int j=0;j<pastTasks.Length;j++)
 				{
-					hasNum.Add(int.Parse(taskNum[j]),1);
+					drawnTasks.Add(int.Parse(pastTasks[j]),1);
 				}
 			}
 			
 			int pastlevelMax = 0;
-			string temBLevelName;
+			string stageKey;
 			// The inner break leaves only its own row, so pastlevelMax ends as the first uncleared
 			// level of the last big level that has one; it stays 0 if all are cleared.
 			for(int i = 0;i<6;i++){
 				for(int j = 0;j<7;j++){
-                    temBLevelName = "BigLevel" + (i + 1).ToString() + "SmallLevel" + (j + 1).ToString();
-					if(GameData.GetInt(temBLevelName) == 0){
+                    stageKey = "BigLevel" + (i + 1).ToString() + "SmallLevel" + (j + 1).ToString();
+					if(GameData.GetInt(stageKey) == 0){
 						pastlevelMax = (i+1)*10 + j + 1;
                         break;
 					}
@@ -335,11 +335,11 @@ public class taskEvent : TaskSystem {
 			// Redraws until a task outside the history has a reachable levelUnlock; if no task meets
 			// that, this never ends.
 			do{
-				randNum = UnityEngine.Random.Range(0,68);
-				getTaskXMLData(TaskType.moneyTask,randNum);
-			}while(hasNum.ContainsKey(randNum)||pastlevelMax<levelUnlock);
-			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+randNum.ToString());
-			GameData.SetInt("moneyTaskID",randNum);
+				taskID = UnityEngine.Random.Range(0,68);
+				getTaskXMLData(TaskType.moneyTask,taskID);
+			}while(drawnTasks.ContainsKey(taskID)||pastlevelMax<levelUnlock);
+			GameData.SetString("moneyReflashTask",GameData.GetString("moneyReflashTask")+","+taskID.ToString());
+			GameData.SetInt("moneyTaskID",taskID);
 			getTaskXMLData(TaskType.moneyTask,GameData.GetInt("moneyTaskID"));
 			taskProgressInit(TaskType.moneyTask);
 			moneyRewardSet();
@@ -348,8 +348,8 @@ public class taskEvent : TaskSystem {
 			moneyDifficultDes.text = DifficultDescripe;
 			moneyReflahText.text = (50+50*GameData.GetInt("dayReflashNum")).ToString();
 			taskProgressSave(TaskType.moneyTask);
-			int num = GameData.GetInt(moneySubTaskKey);
-			taskProgressCorrect(ref num,ref TaskTargetTotal);
+			int progress = GameData.GetInt(moneySubTaskKey);
+			taskProgressCorrect(ref progress,ref TaskTargetTotal);
 			moneySlider.value = 0f;
 			
 			moneyCur.text = "0/"+TaskTargetTotal;
@@ -393,16 +393,16 @@ public class taskEvent : TaskSystem {
 		// Set only after the refresh call above, so that call is charged 0.
 		isRefresh = true;
 
-		int sumCom = 0;
+		int completeCount = 0;
 		// All 68 money tasks are walked; when each has Complete == 1 the flags and the history are
 		// reset and the whole-set task is reported.
 		for(int i = 0;i < 68;i++){
 			getTaskXMLData(TaskType.moneyTask,i);
 			if(GameData.GetInt(keyName+"Complete") == 1){
-				sumCom++;
+				completeCount++;
 			}
 		}
-		if(sumCom == 68){
+		if(completeCount == 68){
 			taskInterface.AllMoneyCompleteTask();
 			for(int i = 0;i < 68;i++){
 				getTaskXMLData(TaskType.moneyTask,i);
@@ -417,9 +417,9 @@ public class taskEvent : TaskSystem {
 
 		// Rewards fill slots by count: one uses the middle slot, two use the outer slots 0 and 2,
 		// three use all. Other counts leave the slots as they were.
-		int times = TaskRewardsID.Length;
+		int rewardCount = TaskRewardsID.Length;
 		int j = 0;
-		switch (times) {
+		switch (rewardCount) {
 		case 1:
 			dailyReward[0].gameObject.SetActive(false);
 			dailyReward[1].gameObject.SetActive(true);
@@ -460,9 +460,9 @@ public class taskEvent : TaskSystem {
 	private void moneyRewardSet()
 	{
 
-		int times = TaskRewardsID.Length;
+		int rewardCount = TaskRewardsID.Length;
 		int j = 0;
-		switch (times) {
+		switch (rewardCount) {
 		case 1:
 			moneyReward[0].gameObject.SetActive(false);
 			moneyReward[1].gameObject.SetActive(true);
@@ -482,9 +482,7 @@ public class taskEvent : TaskSystem {
 					j = 2;
 				}
 				moneyRewardNum[j].text = "x"+TaskRewardsTotal[i].ToString();
-                UISprite temSprite = null;
-				temSprite = i==0?moneyRewardSprite[j]:moneyRewardSprite[j];
-                rewardSpriteSet(temSprite, i == 0 ? TaskRewardsID[0] : TaskRewardsID[1]);
+				rewardSpriteSet(moneyRewardSprite[j],TaskRewardsID[i]);
 			}
 			break;
 		case 3:
@@ -505,26 +503,26 @@ public class taskEvent : TaskSystem {
         // The XML is parsed once and cached in the shared achieveEvent.achieveRoot.
         if (achieveEvent.achieveRoot == null)
         {
-            TextAsset xmlDoc = Resources.Load("XmlData/task/taskData") as TextAsset;
+            TextAsset textAsset = Resources.Load("XmlData/task/taskData") as TextAsset;
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml(xmlDoc.text);
+            doc.LoadXml(textAsset.text);
             achieveEvent.achieveRoot = doc.SelectSingleNode("root");
         }
 
 		if(type == TaskType.dailyTask){
 			// 从预设好的XML文件加载每日任务信息
-			XmlNode info1 = achieveEvent.achieveRoot.SelectSingleNode("dailyTaskInfo");
+			XmlNode taskList = achieveEvent.achieveRoot.SelectSingleNode("dailyTaskInfo");
 			// taskID is a child index, not an id attribute; an index past the end gives null to
 			// saveData.
-			XmlNode node1 = info1.ChildNodes.Item(taskID);
+			XmlNode row = taskList.ChildNodes.Item(taskID);
 
-			saveData(type,node1);
+			saveData(type,row);
 
 		}else{
-			XmlNode info2 = achieveEvent.achieveRoot.SelectSingleNode("moneyTaskInfo");
-			XmlNode node2 = info2.ChildNodes.Item(taskID);
+			XmlNode taskList = achieveEvent.achieveRoot.SelectSingleNode("moneyTaskInfo");
+			XmlNode row = taskList.ChildNodes.Item(taskID);
 			
-			saveData(type,node2);
+			saveData(type,row);
 		}
 	}
 }
