@@ -9,8 +9,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		int num = UnityEngine.Random.Range(0, total);
-		return num < range;
+		return UnityEngine.Random.Range(0, total) < range;
 	}
 
 	public static bool GetRandom(int range)
@@ -19,8 +18,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		int num = UnityEngine.Random.Range(0, 100);
-		return num < range;
+		return UnityEngine.Random.Range(0, 100) < range;
 	}
 
 	public static bool GetRandom(float range, float total)
@@ -29,8 +27,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		float num = UnityEngine.Random.Range(0f, total);
-		return num < range;
+		return UnityEngine.Random.Range(0f, total) < range;
 	}
 	
 	public static bool GetRandom(float range)
@@ -39,8 +36,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		float num = UnityEngine.Random.Range(0f, 1f);
-		return num < range;
+		return UnityEngine.Random.Range(0f, 1f) < range;
 	}
 
 	public static int GetRandom(float[] range)
