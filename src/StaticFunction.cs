@@ -41,24 +41,24 @@ public class StaticFunction {
 
 	public static int GetRandom(float[] range)
 	{
-		float num = 0f;
+		float total = 0f;
 		for (int i = 0; i < range.Length; i++)
 		{
 			if (range[i] > 0f)
 			{
-				num += range[i];
+				total += range[i];
 			}
 		}
-		if (num < 1f)
+		if (total < 1f)
 		{
-			num = 1f;
+			total = 1f;
 		}
-		float num2 = UnityEngine.Random.Range(0f, num);
+		float roll = UnityEngine.Random.Range(0f, total);
 		for (int j = 0; j < range.Length; j++)
 		{
 			range[j] = (range[j] < 0f) ? 0f : range[j];
-			num2 -= range[j];
-			if (num2 <= 0f)
+			roll -= range[j];
+			if (roll <= 0f)
 			{
 				return j;
 			}
