@@ -3,7 +3,7 @@ using UnityEngine;
 public class DC_CubeCreatGen02 : MonoBehaviour {
 	public Transform m_cube;
 	public float startTime;//出现cube时间
-	bool creatI;//判断是否出现cube
+	bool isCreated;//判断是否出现cube
 	float timer;
 	protected Transform m_transform;
 	
@@ -15,10 +15,10 @@ public class DC_CubeCreatGen02 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		timer += Time.deltaTime;
-		if (timer>= startTime && creatI==false) {//当计时程序到达出现时间，并且没有创建环时
+		if (timer>= startTime && isCreated==false) {//当计时程序到达出现时间，并且没有创建环时
 			// Unlike DC_CubeCreatGen, the copy gets no parent and won't follow this object.
 			Instantiate(m_cube, m_transform.position, m_transform.rotation);//创建环
-			creatI =true;
+			isCreated =true;
 		}
 	}
 }
