@@ -4,7 +4,7 @@ public class prefabsCreat : MonoBehaviour {
 	
 	public Transform m_prefab;
 	public float startTime;//出现cube时间
-	bool creatI;//判断是否出现cube
+	bool isCreated;//判断是否出现cube
 	float timer;
 	protected Transform m_transform;
 	
@@ -17,9 +17,9 @@ public class prefabsCreat : MonoBehaviour {
 	void Update () {
 		timer += Time.deltaTime;
 		// A startTime of zero or less spawns on the first frame, and only once.
-		if (timer>= startTime && creatI==false) {//当计时程序到达出现时间，并且没有创建环时
+		if (timer>= startTime && isCreated==false) {//当计时程序到达出现时间，并且没有创建环时
 			Instantiate(m_prefab, m_transform.position, m_transform.rotation);
-			creatI =true;
+			isCreated =true;
 		}
 	}
 }
