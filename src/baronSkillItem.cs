@@ -58,12 +58,12 @@ public class baronSkillItem : MonoBehaviour {
 		return false;
 	}
 
-	public void AttributeSet(float ran, Hashtable hash, float time0,string e_TriggerN, string _a_TriggerName, string _c_AnimName){
-		range = ran;
+	public void AttributeSet(float _range, Hashtable _hashData, float _time,string _e_TriggerName, string _a_TriggerName, string _c_AnimName){
+		range = _range;
 		// All items share baronSkill's damage table.
-		hashData = hash;
-		time = time0;
-		e_TriggerName = e_TriggerN;
+		hashData = _hashData;
+		time = _time;
+		e_TriggerName = _e_TriggerName;
 		a_TriggerName = _a_TriggerName;
 		c_AnimName = _c_AnimName;
 	}
