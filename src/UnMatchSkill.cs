@@ -7,7 +7,7 @@ public class UnMatchSkill : CharacterSkill {
 	
 	public float endTime;		//技能生存时间
 
-	Player player2;
+	Player playerCharacter;
 
 	private bool isTrigger;		//是否已经触发
 
@@ -30,10 +30,10 @@ public class UnMatchSkill : CharacterSkill {
 
 	public override void SkillBehaviour(){
 
-		if(player2 == null){
-			player2 = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+		if(playerCharacter == null){
+			playerCharacter = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
 		}
-		if(player2!=null){
+		if(playerCharacter!=null){
 			// Triggers once; an "UnMatch" bonus already on (the tortoise shell's) is replaced below.
 			if(isTrigger){
 				return;
@@ -51,7 +51,7 @@ public class UnMatchSkill : CharacterSkill {
 		bonus.bonusKey = "UnMatch";
 		// The bonus lasts as long as this object's countdown.
 		bonus.effectTime = endTime;
-		player2.attributesBonus.AddAttributesBonus(bonus, true);
+		playerCharacter.attributesBonus.AddAttributesBonus(bonus, true);
 		isTrigger = true;
 	}
 
@@ -60,7 +60,7 @@ public class UnMatchSkill : CharacterSkill {
 	/// destroying.
 	/// </summary>
 	private void SKillEnd(){
-		player2.attributesBonus.RemoveAttributesBonus("UnMatch");
+		playerCharacter.attributesBonus.RemoveAttributesBonus("UnMatch");
 		if(invicibleSkill!=null){
 			invicibleSkill.skillCreateObj = null;
 		}
