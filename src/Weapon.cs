@@ -261,8 +261,8 @@ public class Weapon : MonoBehaviour
     public void Init()
     {
         // Starts one below needBulletCount so the first shot wraps the counter. For example,
-        // needBulletCount 1 gives 0 here and 0 again after line 575. needBulletCount must not be
-        // 0, or the modulo at line 575 divides by zero.
+        // needBulletCount 1 gives 0 here and 0 again after a shot. needBulletCount must not be
+        // 0, or the modulo in WeaponAttack divides by zero.
         currectBulletCount = needBulletCount - 1;
         bulletInterval = shootRate;
         currectBulletInterval = 0;
@@ -283,7 +283,7 @@ public class Weapon : MonoBehaviour
     private float[] _totalTurnTime;
     void Update()
     {
-        // Player.isStartShoot stays true for 0.1 s after the latest Single shot; line 475 re-arms
+        // Player.isStartShoot stays true for 0.1 s after the latest Single shot; WeaponAttack re-arms
         // this timer.
         if (shootFlagTime > 0)
         {
