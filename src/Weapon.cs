@@ -615,8 +615,7 @@ public class Weapon : MonoBehaviour
             // Keeps the first object's DestroyLater and then spawns the second prefab. From here
             // on skillObject is the second prefab, so it must carry the WeaponSkill component.
             skill1Destroy = skillObject.GetComponent<DestroyLater>();
-            Vector3 vec = sPos.position;
-            skillObject = Instantiate(Resources.Load("Prefabs_Skill/" + sName2), vec, sPos.rotation) as GameObject;
+            skillObject = Instantiate(Resources.Load("Prefabs_Skill/" + sName2), sPos.position, sPos.rotation) as GameObject;
         }
         WeaponSkill wSkill = skillObject.GetComponent<WeaponSkill>();
         wSkill.player = playerAiA;
