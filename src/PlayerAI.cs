@@ -22,7 +22,6 @@ public class PlayerAI : ControlManager
 	float tortoiseReboundValue;
 	float tortoiseReboundTime;
 
-	static Dictionary<string,int> ca;
 	
 	#endregion
 	
