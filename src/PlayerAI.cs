@@ -767,7 +767,7 @@ public class PlayerAI : ControlManager
 	{
 		// Percentage for the energy bar; if weapon.maxEnergy is 0 the float division gives
 		// infinity or NaN, so the int result is undefined. Values over 100 are clamped.
-		int temp = (int)((float)character.weapon.energy / (float)character.weapon.maxEnergy * 100);
+		int temp = (int)((float)character.weapon.energy / character.weapon.maxEnergy * 100);
 		return temp > 100 ? 100 : temp;
 	}
 	
