@@ -787,8 +787,8 @@ public class PlayerAI : ControlManager
 	//碰撞技能
 	public void DefenceSkill()
 	{
-		string s = GameData.GetString("equipBar5Name");
-		switch (s)
+		string fenceName = GameData.GetString("equipBar5Name");
+		switch (fenceName)
 		{
 		    case "Z1_Fence1":
 			    break;
