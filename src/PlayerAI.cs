@@ -557,7 +557,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("AttackType",0);
 			// Every reflected hit carries EffectMask 1 and zero crit, strike and splash chances,
 			// so only its damage counts and it can never chain a special result.
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
@@ -590,7 +590,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("ShootRate",0f);
 			dataTemp.Add("ID","0");
 			dataTemp.Add("AttackType",0);
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
@@ -625,7 +625,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("ShootRate",0f);
 			dataTemp.Add("ID","0");
 			dataTemp.Add("AttackType",0);
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
