@@ -91,7 +91,7 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if ((hurtBackValue & (int)HurtType.BOMB) != 0)
                                 {//丧尸死亡时产生爆炸效果
                                     Hashtable bombData = hits[i].collider.GetComponent<MonsterAI>().GetData();
-                                    bombData["EffectMask"] = 2;
+                                    bombData["EffectMask"] = (int)Camp.PlayerCamp;
                                     bulletData.playerAiA.HurtHandle(bombData);
                                 }
                                 //如下表示贯通丧尸直接飞行 可以穿透
