@@ -52,9 +52,9 @@ public class Player : Character
         }
         if (weapons[index] == null)
         {
-            GameObject obj = Instantiate(Resources.Load("Prefabs_Weapons/" + weaponName), transform.position, transform.rotation) as GameObject;
-            obj.transform.parent = transform;
-            weapons[index] = obj.GetComponent<Weapon>();
+            GameObject weaponObj = Instantiate(Resources.Load("Prefabs_Weapons/" + weaponName), transform.position, transform.rotation) as GameObject;
+            weaponObj.transform.parent = transform;
+            weapons[index] = weaponObj.GetComponent<Weapon>();
             diZuos[index] = Instantiate(Resources.Load("Prefabs_Weapons/" + weaponName + "_dizhuo"), transform.position, transform.rotation) as GameObject;
             diZuos[index].transform.parent = transform;
 
