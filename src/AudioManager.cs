@@ -21,8 +21,8 @@ public class AudioManager : MonoBehaviour
         {
             if (mInstance == null)
             {
-                GameObject game = new GameObject("Music");
-                mInstance = game.AddComponent<AudioManager>();
+                GameObject musicObject = new GameObject("Music");
+                mInstance = musicObject.AddComponent<AudioManager>();
             }
             return mInstance;
         }
