@@ -767,8 +767,8 @@ public class PlayerAI : ControlManager
 	{
 		// Percentage for the energy bar; if weapon.maxEnergy is 0 the float division gives
 		// infinity or NaN, so the int result is undefined. Values over 100 are clamped.
-		int temp = (int)((float)character.weapon.energy / character.weapon.maxEnergy * 100);
-		return temp > 100 ? 100 : temp;
+		int percent = (int)((float)character.weapon.energy / character.weapon.maxEnergy * 100);
+		return percent > 100 ? 100 : percent;
 	}
 	
 	/// <summary>
