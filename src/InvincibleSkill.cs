@@ -108,27 +108,27 @@ public class InvincibleSkill : PlayerSkillManager
     public override void SkillStateCheck()
     {
         skillCreateObj = Instantiate(Resources.Load("Prefabs_Skill/Z1_UnMatch")) as GameObject;
-        UnMatchSkill us = skillCreateObj.GetComponent<UnMatchSkill>();
-        us.invicibleSkill = this;
-        us.ID = SkillEventManage.baseInvincible.id.ToString();
-        us.mName = SkillEventManage.baseInvincible.name;
-        us.damage = SkillEventManage.baseInvincible.c_skill_value;
-        us.damageFactor = SkillEventManage.baseInvincible.c_skill_modules;
-        us.CDTime = SkillEventManage.baseInvincible.cold_time;
-        us.range = SkillEventManage.baseInvincible.range;
-        us.dizzyPro = SkillEventManage.baseInvincible.dizzy_rate;
-        us.dizzyTime = SkillEventManage.baseInvincible.dizzy_time;
-        us.frozenPro = SkillEventManage.baseInvincible.frozen_rate;
-        us.frozenTime = SkillEventManage.baseInvincible.frozen_time;
-        us.coldPro = SkillEventManage.baseInvincible.slow_rate;
-        us.coldTime = SkillEventManage.baseInvincible.slow_time;
-        us.coldValue = SkillEventManage.baseInvincible.slow_value;
-        us.burnPro = SkillEventManage.baseInvincible.burn_rate;
-        us.burnTime = SkillEventManage.baseInvincible.burn_time;
-        us.burnValue = SkillEventManage.baseInvincible.burn_value;
-        us.lightningPro = SkillEventManage.baseInvincible.current_rate;
-        us.lightningTime = SkillEventManage.baseInvincible.current_time;
-        us.endTime = SkillEventManage.baseInvincible.invincible_time;
+        UnMatchSkill skill = skillCreateObj.GetComponent<UnMatchSkill>();
+        skill.invicibleSkill = this;
+        skill.ID = SkillEventManage.baseInvincible.id.ToString();
+        skill.mName = SkillEventManage.baseInvincible.name;
+        skill.damage = SkillEventManage.baseInvincible.c_skill_value;
+        skill.damageFactor = SkillEventManage.baseInvincible.c_skill_modules;
+        skill.CDTime = SkillEventManage.baseInvincible.cold_time;
+        skill.range = SkillEventManage.baseInvincible.range;
+        skill.dizzyPro = SkillEventManage.baseInvincible.dizzy_rate;
+        skill.dizzyTime = SkillEventManage.baseInvincible.dizzy_time;
+        skill.frozenPro = SkillEventManage.baseInvincible.frozen_rate;
+        skill.frozenTime = SkillEventManage.baseInvincible.frozen_time;
+        skill.coldPro = SkillEventManage.baseInvincible.slow_rate;
+        skill.coldTime = SkillEventManage.baseInvincible.slow_time;
+        skill.coldValue = SkillEventManage.baseInvincible.slow_value;
+        skill.burnPro = SkillEventManage.baseInvincible.burn_rate;
+        skill.burnTime = SkillEventManage.baseInvincible.burn_time;
+        skill.burnValue = SkillEventManage.baseInvincible.burn_value;
+        skill.lightningPro = SkillEventManage.baseInvincible.current_rate;
+        skill.lightningTime = SkillEventManage.baseInvincible.current_time;
+        skill.endTime = SkillEventManage.baseInvincible.invincible_time;
 
         // Records one skill hit for the task system.
         taskInterface.SkillHitZombieTask("4040100", "000000", 1);
@@ -141,9 +141,9 @@ public class InvincibleSkill : PlayerSkillManager
         currentTime = cdTime;
         skillObj.collider.enabled = false;
 
-        if (!us.ID.Equals("0"))
+        if (!skill.ID.Equals("0"))
         {
-            taskInterface.UseSkillTask(us.ID.Substring(0, 5) + "00");
+            taskInterface.UseSkillTask(skill.ID.Substring(0, 5) + "00");
         }
 
         // With probability hp_add_rate, health is raised by hp_add_value. No upper limit is
