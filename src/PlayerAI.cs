@@ -337,15 +337,15 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Dizzy";
 						    bonusScript.effectTime = (float)param["DizzyTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Dizzy), character.upTransform.position, Quaternion.identity ) as GameObject;
-						    EffectFollow dizzyScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize ( character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Dizzy), character.upTransform.position, Quaternion.identity ) as GameObject;
+						    EffectFollow dizzyScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize ( character.attributes.size);
 						    dizzyScript.f_Tran = character.upTransform;
 						    dizzyScript.target = this;
 						    dizzyScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.dizzyEffect = ob;
+						    character.dizzyEffect = effectObj;
 					    }
 					    else
 					    {
@@ -360,16 +360,16 @@ public class PlayerAI : ControlManager
 						    bonusScript.effectTime = (float)param["FrozenTime"];
 						    // The frozen state plays the e_State_Cold prefab, slightly raised and
 						    // brought forward from the character.
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Cold), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
-						    EffectFollow frozenScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
-						    ob.GetComponent <ParticleSetTime>().SetTime(bonusScript.effectTime);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Cold), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
+						    EffectFollow frozenScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    effectObj.GetComponent <ParticleSetTime>().SetTime(bonusScript.effectTime);
 						    frozenScript.f_Tran = mTran;
 						    frozenScript.target = this;
 						    frozenScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.frozenEffect = ob;
+						    character.frozenEffect = effectObj;
 					    }
 					    else
 					    {
@@ -388,15 +388,15 @@ public class PlayerAI : ControlManager
 						    // Cold stores its slow as a negative move speed bonus, so a ColdValue
 						    // of 2 lowers move speed by 2 for ColdTime seconds.
 						    bonusScript.moveSpeedAdd = - (float)param["ColdValue"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Slow), mTran.position, Quaternion.identity ) as GameObject;
-						    EffectFollow coldScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Slow), mTran.position, Quaternion.identity ) as GameObject;
+						    EffectFollow coldScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
 						    coldScript.f_Tran = mTran;
 						    coldScript.target = this;
 						    coldScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.coldEffect = ob;
+						    character.coldEffect = effectObj;
 					    }
 					    else
 					    {
@@ -409,18 +409,18 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Calcination";
 						    bonusScript.effectTime = (float)param["CalcinationTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Burn), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
-						    EffectFollow calcinationScript = ob.GetComponent <EffectFollow>( );
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Burn), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
+						    EffectFollow calcinationScript = effectObj.GetComponent <EffectFollow>( );
 						    calcinationScript.f_Tran = mTran;
 						    calcinationScript.target = this;
 						    calcinationScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.calcinationEffect = ob;
+						    character.calcinationEffect = effectObj;
 						    // Burn alone attaches a HurtFollow that deals CalcinationValue to this
 						    // character while the effect lives; refreshing the burn only lengthens
 						    // its time and keeps the first damage value.
-						    HurtFollow hScript = ob.AddComponent <HurtFollow>( );
+						    HurtFollow hScript = effectObj.AddComponent <HurtFollow>( );
 						    hScript.target = character;
 						    hScript.targetCM = this;
 						    hScript.damage =(float)param["CalcinationValue"];
@@ -437,15 +437,15 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Lightning";
 						    bonusScript.effectTime = (float)param["LightningTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Lightning), mTran.position, Quaternion.identity ) as GameObject;
-						    EffectFollow lightingScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Lightning), mTran.position, Quaternion.identity ) as GameObject;
+						    EffectFollow lightingScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
 						    lightingScript.f_Tran = mTran;
 						    lightingScript.target = this;
 						    lightingScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.lightingEffect = ob;
+						    character.lightingEffect = effectObj;
 					    }
 					    else
 					    {
