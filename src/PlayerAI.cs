@@ -420,10 +420,10 @@ public class PlayerAI : ControlManager
 						    // Burn alone attaches a HurtFollow that deals CalcinationValue to this
 						    // character while the effect lives; refreshing the burn only lengthens
 						    // its time and keeps the first damage value.
-						    HurtFollow hScript = effectObj.AddComponent <HurtFollow>( );
-						    hScript.target = character;
-						    hScript.targetCM = this;
-						    hScript.damage =(float)param["CalcinationValue"];
+						    HurtFollow burnHurt = effectObj.AddComponent <HurtFollow>( );
+						    burnHurt.target = character;
+						    burnHurt.targetCM = this;
+						    burnHurt.damage =(float)param["CalcinationValue"];
 					    }
 					    else
 					    {
