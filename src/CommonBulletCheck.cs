@@ -70,21 +70,21 @@ public class CommonBulletCheck : MonoBehaviour {
                                         {
                                             if (bulletData.e_GroundName != string.Empty)
                                             {
-                                                GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                         hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                                Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                         hits[i].point, Quaternion.Euler(rotaionEuler));
                                             }
                                         } 
                                         else
                                         {
                                            
-                                            GameObject blood = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                            Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                         }
                                     }
                                     else
                                     {
-                                        GameObject blood = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
-                                                                                    hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                        Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
+                                                                                    hits[i].point, Quaternion.Euler(rotaionEuler));
                                     }
                                 }
                                 #endregion
@@ -116,8 +116,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName), 
-                                                                                 hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName), 
+                                                                                 hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;
@@ -135,8 +135,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;
@@ -155,8 +155,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;
