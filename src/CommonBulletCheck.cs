@@ -70,28 +70,28 @@ public class CommonBulletCheck : MonoBehaviour {
                                         {
                                             if (bulletData.e_GroundName != string.Empty)
                                             {
-                                                GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                         hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                                Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                         hits[i].point, Quaternion.Euler(rotaionEuler));
                                             }
                                         } 
                                         else
                                         {
                                            
-                                            GameObject blood = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                            Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                         }
                                     }
                                     else
                                     {
-                                        GameObject blood = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
-                                                                                    hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                        Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_BloodName),
+                                                                                    hits[i].point, Quaternion.Euler(rotaionEuler));
                                     }
                                 }
                                 #endregion
                                 if ((hurtBackValue & (int)HurtType.BOMB) != 0)
                                 {//丧尸死亡时产生爆炸效果
                                     Hashtable bombData = hits[i].collider.GetComponent<MonsterAI>().GetData();
-                                    bombData["EffectMask"] = 2;
+                                    bombData["EffectMask"] = (int)Camp.PlayerCamp;
                                     bulletData.playerAiA.HurtHandle(bombData);
                                 }
                                 //如下表示贯通丧尸直接飞行 可以穿透
@@ -116,8 +116,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName), 
-                                                                                 hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName), 
+                                                                                 hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;
@@ -135,8 +135,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;
@@ -155,8 +155,8 @@ public class CommonBulletCheck : MonoBehaviour {
                                 if (bulletData.e_GroundName != string.Empty)
                                 {
                                     Vector3 rotaionEuler = new Vector3(0.0f, Random.Range(0.0f, 360.0f), 0.0f);
-                                    GameObject Dirt = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
-                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler)) as GameObject;
+                                    Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + bulletData.e_GroundName),
+                                                                                     hits[i].point, Quaternion.Euler(rotaionEuler));
                                 }
                                 Destroy(gameObject);
                                 break;

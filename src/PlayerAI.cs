@@ -22,7 +22,6 @@ public class PlayerAI : ControlManager
 	float tortoiseReboundValue;
 	float tortoiseReboundTime;
 
-	static Dictionary<string,int> ca;
 	
 	#endregion
 	
@@ -338,15 +337,15 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Dizzy";
 						    bonusScript.effectTime = (float)param["DizzyTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Dizzy), character.upTransform.position, Quaternion.identity ) as GameObject;
-						    EffectFollow dizzyScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize ( character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Dizzy), character.upTransform.position, Quaternion.identity ) as GameObject;
+						    EffectFollow dizzyScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize ( character.attributes.size);
 						    dizzyScript.f_Tran = character.upTransform;
 						    dizzyScript.target = this;
 						    dizzyScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.dizzyEffect = ob;
+						    character.dizzyEffect = effectObj;
 					    }
 					    else
 					    {
@@ -361,16 +360,16 @@ public class PlayerAI : ControlManager
 						    bonusScript.effectTime = (float)param["FrozenTime"];
 						    // The frozen state plays the e_State_Cold prefab, slightly raised and
 						    // brought forward from the character.
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Cold), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
-						    EffectFollow frozenScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
-						    ob.GetComponent <ParticleSetTime>().SetTime(bonusScript.effectTime);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Cold), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
+						    EffectFollow frozenScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    effectObj.GetComponent <ParticleSetTime>().SetTime(bonusScript.effectTime);
 						    frozenScript.f_Tran = mTran;
 						    frozenScript.target = this;
 						    frozenScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.frozenEffect = ob;
+						    character.frozenEffect = effectObj;
 					    }
 					    else
 					    {
@@ -389,15 +388,15 @@ public class PlayerAI : ControlManager
 						    // Cold stores its slow as a negative move speed bonus, so a ColdValue
 						    // of 2 lowers move speed by 2 for ColdTime seconds.
 						    bonusScript.moveSpeedAdd = - (float)param["ColdValue"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Slow), mTran.position, Quaternion.identity ) as GameObject;
-						    EffectFollow coldScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Slow), mTran.position, Quaternion.identity ) as GameObject;
+						    EffectFollow coldScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
 						    coldScript.f_Tran = mTran;
 						    coldScript.target = this;
 						    coldScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.coldEffect = ob;
+						    character.coldEffect = effectObj;
 					    }
 					    else
 					    {
@@ -410,21 +409,21 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Calcination";
 						    bonusScript.effectTime = (float)param["CalcinationTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Burn), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
-						    EffectFollow calcinationScript = ob.GetComponent <EffectFollow>( );
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Burn), mTran.position + new Vector3(0,1,-1), Quaternion.identity ) as GameObject;
+						    EffectFollow calcinationScript = effectObj.GetComponent <EffectFollow>( );
 						    calcinationScript.f_Tran = mTran;
 						    calcinationScript.target = this;
 						    calcinationScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.calcinationEffect = ob;
+						    character.calcinationEffect = effectObj;
 						    // Burn alone attaches a HurtFollow that deals CalcinationValue to this
 						    // character while the effect lives; refreshing the burn only lengthens
 						    // its time and keeps the first damage value.
-						    HurtFollow hScript = ob.AddComponent <HurtFollow>( );
-						    hScript.target = character;
-						    hScript.targetCM = this;
-						    hScript.damage =(float)param["CalcinationValue"];
+						    HurtFollow burnHurt = effectObj.AddComponent <HurtFollow>( );
+						    burnHurt.target = character;
+						    burnHurt.targetCM = this;
+						    burnHurt.damage =(float)param["CalcinationValue"];
 					    }
 					    else
 					    {
@@ -438,15 +437,15 @@ public class PlayerAI : ControlManager
 						    AttributesBonus bonusScript = new AttributesBonus();
 						    bonusScript.bonusKey = "Lightning";
 						    bonusScript.effectTime = (float)param["LightningTime"];
-						    GameObject ob = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Lightning), mTran.position, Quaternion.identity ) as GameObject;
-						    EffectFollow lightingScript = ob.GetComponent <EffectFollow>( );
-						    ob.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
+						    GameObject effectObj = Instantiate (Resources.Load ("Prefabs_Skill/"+character.e_State_Lightning), mTran.position, Quaternion.identity ) as GameObject;
+						    EffectFollow lightingScript = effectObj.GetComponent <EffectFollow>( );
+						    effectObj.GetComponent <ParticleFitch>( ).ReSize (character.attributes.size);
 						    lightingScript.f_Tran = mTran;
 						    lightingScript.target = this;
 						    lightingScript.f_Time = bonusScript.effectTime;
-						    bonusScript.effect = ob;
+						    bonusScript.effect = effectObj;
 						    character.attributesBonus.AddAttributesBonus (bonusScript,true); 
-						    character.lightingEffect = ob;
+						    character.lightingEffect = effectObj;
 					    }
 					    else
 					    {
@@ -558,7 +557,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("AttackType",0);
 			// Every reflected hit carries EffectMask 1 and zero crit, strike and splash chances,
 			// so only its damage counts and it can never chain a special result.
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
@@ -591,7 +590,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("ShootRate",0f);
 			dataTemp.Add("ID","0");
 			dataTemp.Add("AttackType",0);
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
@@ -626,7 +625,7 @@ public class PlayerAI : ControlManager
 			dataTemp.Add("ShootRate",0f);
 			dataTemp.Add("ID","0");
 			dataTemp.Add("AttackType",0);
-			dataTemp.Add("EffectMask",1);
+			dataTemp.Add("EffectMask",(int)Camp.EnemyCamp);
 			dataTemp.Add("CritPro",0f);
 			dataTemp.Add("StrikePro",0f);
 			dataTemp.Add("SplashPro",0f);
@@ -768,8 +767,8 @@ public class PlayerAI : ControlManager
 	{
 		// Percentage for the energy bar; if weapon.maxEnergy is 0 the float division gives
 		// infinity or NaN, so the int result is undefined. Values over 100 are clamped.
-		int temp = (int)((float)character.weapon.energy / (float)character.weapon.maxEnergy * 100);
-		return temp > 100 ? 100 : temp;
+		int percent = (int)((float)character.weapon.energy / character.weapon.maxEnergy * 100);
+		return percent > 100 ? 100 : percent;
 	}
 	
 	/// <summary>
@@ -788,8 +787,8 @@ public class PlayerAI : ControlManager
 	//碰撞技能
 	public void DefenceSkill()
 	{
-		string s = GameData.GetString("equipBar5Name");
-		switch (s)
+		string fenceName = GameData.GetString("equipBar5Name");
+		switch (fenceName)
 		{
 		    case "Z1_Fence1":
 			    break;

@@ -9,8 +9,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		int num = UnityEngine.Random.Range(0, total);
-		return num < range;
+		return UnityEngine.Random.Range(0, total) < range;
 	}
 
 	public static bool GetRandom(int range)
@@ -19,8 +18,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		int num = UnityEngine.Random.Range(0, 100);
-		return num < range;
+		return UnityEngine.Random.Range(0, 100) < range;
 	}
 
 	public static bool GetRandom(float range, float total)
@@ -29,8 +27,7 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		float num = UnityEngine.Random.Range(0f, total);
-		return num < range;
+		return UnityEngine.Random.Range(0f, total) < range;
 	}
 	
 	public static bool GetRandom(float range)
@@ -39,30 +36,29 @@ public class StaticFunction {
 		{
 			return false;
 		}
-		float num = UnityEngine.Random.Range(0f, 1f);
-		return num < range;
+		return UnityEngine.Random.Range(0f, 1f) < range;
 	}
 
 	public static int GetRandom(float[] range)
 	{
-		float num = 0f;
+		float total = 0f;
 		for (int i = 0; i < range.Length; i++)
 		{
 			if (range[i] > 0f)
 			{
-				num += range[i];
+				total += range[i];
 			}
 		}
-		if (num < 1f)
+		if (total < 1f)
 		{
-			num = 1f;
+			total = 1f;
 		}
-		float num2 = UnityEngine.Random.Range(0f, num);
+		float roll = UnityEngine.Random.Range(0f, total);
 		for (int j = 0; j < range.Length; j++)
 		{
 			range[j] = (range[j] < 0f) ? 0f : range[j];
-			num2 -= range[j];
-			if (num2 <= 0f)
+			roll -= range[j];
+			if (roll <= 0f)
 			{
 				return j;
 			}
