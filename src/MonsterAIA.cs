@@ -30,8 +30,8 @@ public class MonsterAIA : MonsterAI
 		this.barTran = null;
 		// Start values for the nearest-distance search; any target inside warnRange will be closer
 		// than this.
-		float num = 1000000f;
-		float num2 = 1000000f;
+		float minBarDistance = 1000000f;
+		float minSurviveDistance = 1000000f;
 		for (int i = 0; i < MonsterManager.otherTargetList.Count; i++)
 		{
 			if (MonsterManager.otherTargetList[i].mTran != this.mTran)
@@ -42,10 +42,10 @@ public class MonsterAIA : MonsterAI
 					// barricades are ignored.
 					if (MonsterManager.otherTargetList[i].mTran.parent.parent.GetComponent<Barricades>().barState != BarState.Complete)
 					{
-						float magnitude = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
-						if (magnitude <= this.warnRange + MonsterManager.otherTargetList[i].radius && magnitude < num)
+						float barDistance = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
+						if (barDistance <= this.warnRange + MonsterManager.otherTargetList[i].radius && barDistance < minBarDistance)
 						{
-							num = magnitude;
+							minBarDistance = barDistance;
 							this.barTran = MonsterManager.otherTargetList[i].mTran;
 							this.barRadius = MonsterManager.otherTargetList[i].radius;
 						}
@@ -53,10 +53,10 @@ public class MonsterAIA : MonsterAI
 				}
 				else if (MonsterManager.otherTargetList[i].mTran.CompareTag("Survivors"))
 				{
-					float magnitude2 = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
-					if (magnitude2 <= this.warnRange + MonsterManager.otherTargetList[i].radius && magnitude2 < num2)
+					float surviveDistance = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
+					if (surviveDistance <= this.warnRange + MonsterManager.otherTargetList[i].radius && surviveDistance < minSurviveDistance)
 					{
-						num2 = magnitude2;
+						minSurviveDistance = surviveDistance;
 						this.surviveTran = MonsterManager.otherTargetList[i].mTran;
 						this.surviveRadius = MonsterManager.otherTargetList[i].radius;
 					}
