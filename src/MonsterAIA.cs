@@ -448,8 +448,8 @@ public class MonsterAIA : MonsterAI
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < 50)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < 50)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
 				if (this.mAnim ["die01"]) {
@@ -457,7 +457,7 @@ public class MonsterAIA : MonsterAI
 					this.controlPosture.deadTime = (float)(this.mAnim ["die01"].length / this.mAnim ["die01"].speed);
 				}
 			}
-			else if (num >= 50 && num < 75)
+			else if (roll >= 50 && roll < 75)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
@@ -467,7 +467,7 @@ public class MonsterAIA : MonsterAI
 					this.controlPosture.deadTime = this.mAnim["die02"].length / this.mAnim["die02"].speed;
 				}
 			}
-			else if (num >= 75)
+			else if (roll >= 75)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 				GameObject bonesObj = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), this.mTran.position, Quaternion.identity) as GameObject;
