@@ -432,7 +432,7 @@ public class MonsterAIA : MonsterAI
 			this.target.GetComponent<MonsterSurvivors>().SetLockedState(this, false);
 		}
 		// These weapon types end the death here with no gore effect or death animation.
-		if (this.killWeaponType == 32 || this.killWeaponType == 16 || this.killWeaponType == 64)
+		if (this.killWeaponType == (int)AttackType.BOMB || this.killWeaponType == (int)AttackType.FROST || this.killWeaponType == (int)AttackType.LIGHTNING)
 		{
 			this.controlPosture.isDie = true;
 			return;
