@@ -769,7 +769,7 @@ public class MonsterAI : ControlManager
 			if (character.attributesBonus.attributesSummary.isLightning)
 			{
 				//here exlucde boss,but should not exclude it at this root.
-				if (!((object)this is MonsterBoss))
+				if (!(this is MonsterBoss))
 				{
 					if (StaticFunction.GetRandom(SkillEventManage.baseLighting.current_value))
 					{

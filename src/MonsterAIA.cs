@@ -443,7 +443,7 @@ public class MonsterAIA : MonsterAI
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CommonDeath), this.mTran.position + new Vector3 (0f, 1f, 0f), Quaternion.identity);
 			if (this.mAnim ["die"]) {
 				this.mAnim.Play ("die");
-				this.controlPosture.deadTime = (float)(this.mAnim ["die"].length / this.mAnim ["die"].speed);
+				this.controlPosture.deadTime = this.mAnim ["die"].length / this.mAnim ["die"].speed;
 			}
 		}
 		else
@@ -454,7 +454,7 @@ public class MonsterAIA : MonsterAI
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
 				if (this.mAnim ["die01"]) {
 					this.mAnim.Play ("die01");
-					this.controlPosture.deadTime = (float)(this.mAnim ["die01"].length / this.mAnim ["die01"].speed);
+					this.controlPosture.deadTime = this.mAnim ["die01"].length / this.mAnim ["die01"].speed;
 				}
 			}
 			else if (roll >= 50 && roll < 75)
