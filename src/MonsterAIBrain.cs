@@ -16,9 +16,9 @@ public class MonsterAIBrain : MonsterAIA
 	private bool isSingingLeft = false;
 	private bool isSingingRight = false;
 
-	private float skillCDTime = 100.0f;
-	private float singTimeLeft = 2.0f;
-	private float singTimeRight = 2.0f;
+	private float skillCDTime = _skillCDTime;
+	private float singTimeLeft = _singTime;
+	private float singTimeRight = _singTime;
 
 	private float rageValue = 0.0f;
 	private float curTime = 0.0f;
@@ -51,7 +51,7 @@ public class MonsterAIBrain : MonsterAIA
 			this.controlPosture.isSkill = false;	
 
 			skillCDTime = _skillCDTime;
-			singTimeLeft = 2.0f;
+			singTimeLeft = _singTime;
 			isSingingLeft = false;
 		}
 		// If something else clears isSkill during the song, the song is cancelled and the cooldown
@@ -59,7 +59,7 @@ public class MonsterAIBrain : MonsterAIA
 		if (isSingingLeft && !this.controlPosture.isSkill)
 		{
 			skillCDTime = _skillCDTime;
-			singTimeLeft = 2.0f;
+			singTimeLeft = _singTime;
 			isSingingLeft = false;
 		}
 
@@ -70,7 +70,7 @@ public class MonsterAIBrain : MonsterAIA
 			curTime = Time.time;
 			if (rageValue > 0)
 			{
-				rageValue -= 1;
+				rageValue -= _rageValueMinus;
 				if (rageValue < 0)
 				{
 					rageValue = 0;
@@ -93,13 +93,13 @@ public class MonsterAIBrain : MonsterAIA
 			this.controlPosture.isSkill = false;	
 
 			rageValue = 0.0f;
-			singTimeRight = 2.0f;
+			singTimeRight = _singTime;
 			isSingingRight = false;
 		}
 		if (isSingingRight && !this.controlPosture.isSkill)
 		{
 			rageValue = 0.0f;
-			singTimeRight = 2.0f;
+			singTimeRight = _singTime;
 			isSingingRight = false;
 		}
 	}
