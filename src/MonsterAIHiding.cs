@@ -16,9 +16,9 @@ public class MonsterAIHiding : MonsterAIA
     private const float _skillCDTime = 0f;
 
     /// <summary>
-    /// The sing time.
+    /// The crouch time.
     /// </summary>
-    private const float _singTime = 0.4f;
+    private const float _crouchTime = 0.4f;
 
     /// <summary>
     /// The zombie mesh1.
@@ -33,7 +33,7 @@ public class MonsterAIHiding : MonsterAIA
     /// <summary>
     /// 是否蹲下.
     /// </summary>
-    private bool isSinging = false;
+    private bool isCrouching = false;
 
     /// <summary>
     /// 是否隐藏.
@@ -41,9 +41,9 @@ public class MonsterAIHiding : MonsterAIA
     private bool isHiding = false;
 
     /// <summary>
-    /// The sing time.
+    /// The crouch time.
     /// </summary>
-    private float singTime = _singTime;
+    private float crouchTime = _crouchTime;
 
     /// <summary>
     /// Init this instance.
@@ -67,19 +67,19 @@ public class MonsterAIHiding : MonsterAIA
     {
         // With a cooldown of 0, the crouch starts again as soon as the previous one ends.
         skillCDTime -= Time.deltaTime;
-        if (skillCDTime <= 0f && !isSinging && !isHiding)
+        if (skillCDTime <= 0f && !isCrouching && !isHiding)
         {
-            isSinging = true;
+            isCrouching = true;
             controlPosture.isSkill = true;
         }
 
         // The crouch lasts 0.4 s; when it runs out the meshes hide and skill use is turned off for
         // good.
-        if (isSinging && singTime >= 0f)
+        if (isCrouching && crouchTime >= 0f)
         {
-            singTime -= Time.deltaTime;
+            crouchTime -= Time.deltaTime;
         }
-        else if (!isHiding && singTime <= 0f)
+        else if (!isHiding && crouchTime <= 0f)
         {
             isHiding = true;
 
@@ -92,11 +92,11 @@ public class MonsterAIHiding : MonsterAIA
 
         // If something else clears isSkill during the crouch, the crouch is cancelled and its
         // timers reset.
-        if (isSinging && !controlPosture.isSkill)
+        if (isCrouching && !controlPosture.isSkill)
         {
             skillCDTime = _skillCDTime;
-            singTime = _singTime;
-            isSinging = false;
+            crouchTime = _crouchTime;
+            isCrouching = false;
         }
 
         if (movePath.path[movePath.cPath].isEnd)
