@@ -10,9 +10,9 @@ public class MonsterClean : MonsterAIA
     public float cdTime = 5f;
 
     protected float checkRange = 10f;
-    protected float singerTime = 2f;
+    protected float channelTime = 2f;
 
-    bool isSinger;
+    bool isChanneling;
     MonsterAI needCleanMonster;
 
     float distance = float.PositiveInfinity;
@@ -30,7 +30,7 @@ public class MonsterClean : MonsterAIA
         if(mAnim["skill"]){
             // Channel lasts one play of the skill clip at its speed, e.g. length 3 at speed 1.5
             // gives 2 seconds.
-            singerTime = mAnim["skill"].length / mAnim["skill"].speed;
+            channelTime = mAnim["skill"].length / mAnim["skill"].speed;
         }
     }
 
@@ -66,13 +66,13 @@ public class MonsterClean : MonsterAIA
 
                 if(needCleanMonster)
                 {
-                    isSinger = true;
+                    isChanneling = true;
                     controlPosture.isSkill = true;
-                    controlPosture.skillTime = singerTime;
+                    controlPosture.skillTime = channelTime;
                     // distance is reset on both branches so the next search starts from infinity.
                     distance = float.PositiveInfinity;
                 }else{
-                    isSinger = false;
+                    isChanneling = false;
                     controlPosture.isSkill = false;
                     // With no target found, the cooldown restarts and no skill plays.
                     currentCDTime = cdTime;
@@ -83,9 +83,9 @@ public class MonsterClean : MonsterAIA
 
         // The skill ended by something else before finishing; drop the target and restart the
         // cooldown without cleaning.
-        if(isSinger && !controlPosture.isSkill)
+        if(isChanneling && !controlPosture.isSkill)
         {
-            isSinger = false;
+            isChanneling = false;
             needCleanMonster = null;
             currentCDTime = cdTime;
             controlPosture.skillTime = 0;
@@ -107,7 +107,7 @@ public class MonsterClean : MonsterAIA
             controlPosture.isSkill = false;
             controlPosture.skillTime = 0;
             distance = float.PositiveInfinity;
-            isSinger = false;
+            isChanneling = false;
             currentCDTime = cdTime;
         }
         mAnim.Play("skill");

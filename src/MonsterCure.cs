@@ -10,11 +10,11 @@ public class MonsterCure : MonsterAIA
     public float cdTime = 5f;
 
     protected float checkRange = 10f;
-    protected float singerTime = 2f;
+    protected float channelTime = 2f;
     protected int addBlood = 30;
     public string e_AddBlood = "Z1_addblood";
 
-    bool isSinger;
+    bool isChanneling;
     MonsterAI needCureMonster;
 
     float distance = float.PositiveInfinity;
@@ -29,7 +29,7 @@ public class MonsterCure : MonsterAIA
         currentCDTime = cdTime;
         if(mAnim["skill"]){
             // Channel lasts one play of the skill clip at its speed.
-            singerTime = mAnim["skill"].length / mAnim["skill"].speed;
+            channelTime = mAnim["skill"].length / mAnim["skill"].speed;
         }
     }
 
@@ -63,12 +63,12 @@ public class MonsterCure : MonsterAIA
 
                 if(needCureMonster)
                 {
-                    isSinger = true;
+                    isChanneling = true;
                     controlPosture.isSkill = true;
-                    controlPosture.skillTime = singerTime;
+                    controlPosture.skillTime = channelTime;
                     distance = float.PositiveInfinity;
                 }else{
-                    isSinger = false;
+                    isChanneling = false;
                     controlPosture.isSkill = false;
                     currentCDTime = cdTime;
                     distance = float.PositiveInfinity;
@@ -77,9 +77,9 @@ public class MonsterCure : MonsterAIA
         }
 
         // The skill was interrupted; drop the target and restart the cooldown without healing.
-        if(isSinger && !controlPosture.isSkill)
+        if(isChanneling && !controlPosture.isSkill)
         {
-            isSinger = false;
+            isChanneling = false;
             needCureMonster = null;
             currentCDTime = cdTime;
             controlPosture.skillTime = 0;
@@ -110,7 +110,7 @@ public class MonsterCure : MonsterAIA
             controlPosture.isSkill = false;
             controlPosture.skillTime = 0;
             distance = float.PositiveInfinity;
-            isSinger = false;
+            isChanneling = false;
             currentCDTime = cdTime;
         }
         mAnim.Play("skill");
