@@ -16,7 +16,7 @@ public class MonsterClean : MonsterAIA
     MonsterAI needCleanMonster;
 
     float distance = float.PositiveInfinity;
-    float curDiatance;
+    float curDistance;
 
     public string e_Clean = string.Empty;
 
@@ -53,11 +53,11 @@ public class MonsterClean : MonsterAIA
                             // Excludes itself so it never cleans its own effects.
                             if(MonsterManager.monsterList[i].gameObject != gameObject)
                             {
-                                curDiatance = Vector3.Distance(MonsterManager.monsterList[i].gameObject.transform.position, transform.position);
-                                if(curDiatance < distance)
+                                curDistance = Vector3.Distance(MonsterManager.monsterList[i].gameObject.transform.position, transform.position);
+                                if(curDistance < distance)
                                 {
                                     needCleanMonster = MonsterManager.monsterList[i];
-                                    distance = curDiatance;
+                                    distance = curDistance;
                                 }
                             }
                         }

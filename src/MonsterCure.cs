@@ -18,7 +18,7 @@ public class MonsterCure : MonsterAIA
     MonsterAI needCureMonster;
 
     float distance = float.PositiveInfinity;
-    float curDiatance;
+    float curDistance;
 
     public override void Init()
     {
@@ -51,11 +51,11 @@ public class MonsterCure : MonsterAIA
                         // Excludes itself so it never heals itself.
                         if(MonsterManager.monsterList[i].gameObject != gameObject)
                         {
-                            curDiatance = Vector3.Distance(MonsterManager.monsterList[i].gameObject.transform.position, transform.position);
-                            if(curDiatance < distance)
+                            curDistance = Vector3.Distance(MonsterManager.monsterList[i].gameObject.transform.position, transform.position);
+                            if(curDistance < distance)
                             {
                                 needCureMonster = MonsterManager.monsterList[i];
-                                distance = curDiatance;
+                                distance = curDistance;
                             }
                         }
                     }
