@@ -11,7 +11,7 @@ public class MonsterFission : MonsterAIA
 
     public string e_teleport = "Z1_Teleport_ Effects";
 
-    float telepotTime = 1f;
+    float teleportTime = 1f;
 
     public override void Init()
     {
@@ -29,7 +29,7 @@ public class MonsterFission : MonsterAIA
     {
         ownAttack = true;
         isTeleport = true;
-        controlPosture.skillTime = telepotTime;
+        controlPosture.skillTime = teleportTime;
 
         // Hidden while teleporting, so it cannot be hit.
         collider.enabled = false;
