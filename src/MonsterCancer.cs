@@ -115,10 +115,10 @@ public class MonsterCancer : GroundLife
     {
         base.HurtHandle(param);
 
-        Vector3 v3 = scale;
+        Vector3 barScale = scale;
         // Float ratio, e.g. health 30 of maxBlood 120 gives a quarter-length bar.
-        v3.y *= (health / maxBlood);
-        cancerBlood[0].transform.localScale = v3;
+        barScale.y *= (health / maxBlood);
+        cancerBlood[0].transform.localScale = barScale;
         currentShowTime = cancerShowTime;
         isShow = true;
 

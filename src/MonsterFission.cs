@@ -85,9 +85,9 @@ public class MonsterFission : MonsterAIA
                 ChangeTarget(player.mTran, player.GetComponent<ObjectProperties>().radius);
 
                 // Arrival effect is placed near the end of path 0, at 99% along it.
-                Vector3 v3 = iTween.PointOnPath(movePath.path[0].path, 0.99f);
+                Vector3 arrivalPoint = iTween.PointOnPath(movePath.path[0].path, 0.99f);
 
-                Instantiate(UnityEngine.Resources.Load("Prefabs_Skill/" + e_teleport), v3, mTran.rotation);
+                Instantiate(UnityEngine.Resources.Load("Prefabs_Skill/" + e_teleport), arrivalPoint, mTran.rotation);
             }
         }
     }
