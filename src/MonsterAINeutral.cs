@@ -235,22 +235,22 @@ public class MonsterAINeutral : MonoBehaviour
             case NeutralMonster.rat:
                 if (currentPosture.neutralMonsterType == NeutralMonsterPosture.None)
                 {
-                    // Random.Range with int arguments excludes the upper bound, so flag is 1–3 and
+                    // Random.Range with int arguments excludes the upper bound, so choice is 1–3 and
                     // the empty branch is never taken.
-                    int flag = UnityEngine.Random.Range(1, 4);
-                    if (flag == 1)
+                    int choice = UnityEngine.Random.Range(1, 4);
+                    if (choice == 1)
                     {
                         // 发呆.
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.idle;
                         currentPosture.postureTime = mAnim["idle"].length / mAnim["idle"].speed;
                     }
-                    else if (flag == 2)
+                    else if (choice == 2)
                     {
                         // 吃东西.
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.eat;
                         currentPosture.postureTime = mAnim["eat"].length / mAnim["eat"].speed;
                     }
-                    else if (flag == 3)
+                    else if (choice == 3)
                     {
                         // 走路.
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.walk;
@@ -272,20 +272,20 @@ public class MonsterAINeutral : MonoBehaviour
             case NeutralMonster.raven:
                 if (currentPosture.neutralMonsterType == NeutralMonsterPosture.None)
                 {
-                    int flag = UnityEngine.Random.Range(1, 4);
-                    if (flag == 1)
+                    int choice = UnityEngine.Random.Range(1, 4);
+                    if (choice == 1)
                     {
                         // 发呆.
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.idle;
                         currentPosture.postureTime = mAnim["idle"].length / mAnim["idle"].speed;
                     }
-                    else if (flag == 2)
+                    else if (choice == 2)
                     {
                         // 吃东西.
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.eat;
                         currentPosture.postureTime = mAnim["eat"].length / mAnim["eat"].speed;
                     }
-                    else if (flag == 3)
+                    else if (choice == 3)
                     {
                         currentPosture.neutralMonsterType = NeutralMonsterPosture.fly;
                         // The flight time is the length of both clips, so a flight plays each clip
