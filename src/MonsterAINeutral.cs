@@ -257,8 +257,7 @@ public class MonsterAINeutral : MonoBehaviour
                         currentPosture.postureTime = mAnim["walk"].length / mAnim["walk"].speed;
 
                         moveDir = new Vector3(UnityEngine.Random.Range(-1f, 1f), 0f, UnityEngine.Random.Range(-1f, 1f));
-                        Vector3 forward = mTran.position + moveDir;
-                        mTran.LookAt(forward);
+                        mTran.LookAt(mTran.position + moveDir);
                     }
                     else
                     {
