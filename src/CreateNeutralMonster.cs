@@ -15,27 +15,27 @@ public class CreateNeutralMonster : MonoBehaviour
             {
                 if (neutralMonster[i].neutralMonster == NeutralMonster.rat)
                 {
-                    for (int num = 0; num < neutralMonster[i].createNum; num++)
+                    for (int j = 0; j < neutralMonster[i].createNum; j++)
                     {
                         // Each rat lands at a random point along the (1,0,1) diagonal from its
                         // entry's target, 0 to 1 units out, so several rats may overlap.
                         GameObject monster = Instantiate(Resources.Load("Prefabs_Monster/Z1_Rat"), neutralMonster[i].target + new Vector3(1, 0, 1) * Random.Range(0f, 1f), Quaternion.identity) as GameObject;
-                        MonsterAINeutral mainneutralTemp = monster.GetComponent<MonsterAINeutral>();
+                        MonsterAINeutral creature = monster.GetComponent<MonsterAINeutral>();
                         // Every creature from one entry shares the same target position as the
                         // spawn centre.
-                        mainneutralTemp.target = neutralMonster[i].target;
+                        creature.target = neutralMonster[i].target;
 
                     }
                 }
                 else if (neutralMonster[i].neutralMonster == NeutralMonster.raven)
                 {
-                    for (int num = 0; num < neutralMonster[i].createNum; num++)
+                    for (int j = 0; j < neutralMonster[i].createNum; j++)
                     {
                         // Ravens use a 0.5 to 1.2 offset on the same diagonal, so none spawns
                         // exactly on the target.
                         GameObject monster = Instantiate(Resources.Load("Prefabs_Monster/Z1_Raven"), neutralMonster[i].target + new Vector3(1, 0, 1) * Random.Range(0.5f, 1.2f), Quaternion.identity) as GameObject;
-                        MonsterAINeutral mainneutralTemp = monster.GetComponent<MonsterAINeutral>();
-                        mainneutralTemp.target = neutralMonster[i].target;
+                        MonsterAINeutral creature = monster.GetComponent<MonsterAINeutral>();
+                        creature.target = neutralMonster[i].target;
                     }
                 }
             }
