@@ -92,8 +92,8 @@ public class MonsterManager : MonoBehaviour
             {
                 continue;
             }
-            int num = row.GetAttribute("Num") == string.Empty ? 1 : int.Parse(row.GetAttribute("Num"));
-            for (int i = 0; i < num; i++)
+            int repeats = row.GetAttribute("Num") == string.Empty ? 1 : int.Parse(row.GetAttribute("Num"));
+            for (int i = 0; i < repeats; i++)
             {
                 monsterRows[int.Parse(row.GetAttribute("Path"))].Add(row);
             }
