@@ -503,15 +503,15 @@ public class MonsterAI : ControlManager
 							AttributesBonus attributesBonus = new AttributesBonus();
 							attributesBonus.bonusKey = "Dizzy";
 							attributesBonus.effectTime = (float)param["DizzyTime"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Dizzy), character.upTransform.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
-							temp.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Dizzy), character.upTransform.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
+							effect.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
 							effectFollow.f_Tran = character.upTransform;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.dizzyEffect = temp;
+							character.dizzyEffect = effect;
 						}
 						else
 						{
@@ -527,16 +527,16 @@ public class MonsterAI : ControlManager
 							AttributesBonus attributesBonus = new AttributesBonus();
 							attributesBonus.bonusKey = "Frozen";
 							attributesBonus.effectTime = (float)param["FrozenTime"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Cold), mTran.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
-							temp.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
-							temp.GetComponent<ParticleSetTime>().SetTime(attributesBonus.effectTime);
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Cold), mTran.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
+							effect.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
+							effect.GetComponent<ParticleSetTime>().SetTime(attributesBonus.effectTime);
 							effectFollow.f_Tran = mTran;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.frozenEffect = temp;
+							character.frozenEffect = effect;
 						}
 						else
 						{
@@ -550,15 +550,15 @@ public class MonsterAI : ControlManager
 							attributesBonus.bonusKey = "Cold";
 							attributesBonus.effectTime = (float)param["ColdTime"];
 							attributesBonus.moveSpeedAdd = -(float)param["ColdValue"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Slow), mTran.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
-							temp.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Slow), mTran.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
+							effect.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
 							effectFollow.f_Tran = mTran;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.coldEffect = temp;
+							character.coldEffect = effect;
 
 						}
 						else
@@ -572,18 +572,18 @@ public class MonsterAI : ControlManager
 							AttributesBonus attributesBonus = new AttributesBonus();
 							attributesBonus.bonusKey = "Calcination";
 							attributesBonus.effectTime = (float)param["CalcinationTime"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Burn), mTran.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Burn), mTran.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
 							effectFollow.f_Tran = mTran;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.calcinationEffect = temp;
+							character.calcinationEffect = effect;
 							// Burn is the only state that deals damage over time. It does this
 							// through a HurtFollow on the effect object, which points back at this
 							// monster and its blood bar.
-							HurtFollow hurtFollow = temp.AddComponent<HurtFollow>();
+							HurtFollow hurtFollow = effect.AddComponent<HurtFollow>();
 							hurtFollow.target = character;
 							hurtFollow.targetCM = this;
 							hurtFollow.damage = (float)param["CalcinationValue"];
@@ -603,15 +603,15 @@ public class MonsterAI : ControlManager
 							AttributesBonus attributesBonus = new AttributesBonus();
 							attributesBonus.bonusKey = "Lightning";
 							attributesBonus.effectTime = (float)param["LightningTime"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Lightning), mTran.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
-							temp.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Lightning), mTran.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
+							effect.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
 							effectFollow.f_Tran = mTran;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.lightingEffect = temp;
+							character.lightingEffect = effect;
 						}
 						else
 						{
@@ -624,15 +624,15 @@ public class MonsterAI : ControlManager
 							AttributesBonus attributesBonus = new AttributesBonus();
 							attributesBonus.bonusKey = "Paralysis";
 							attributesBonus.effectTime = (float)param["Paralysis_time"];
-							GameObject temp = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Paralysis), mTran.position, Quaternion.identity) as GameObject;
-							EffectFollow effectFollow = temp.GetComponent<EffectFollow>();
-							temp.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
+							GameObject effect = Instantiate(Resources.Load("Prefabs_Skill/" + character.e_State_Paralysis), mTran.position, Quaternion.identity) as GameObject;
+							EffectFollow effectFollow = effect.GetComponent<EffectFollow>();
+							effect.GetComponent<ParticleFitch>().ReSize(character.attributes.size);
 							effectFollow.f_Tran = mTran;
 							effectFollow.target = this;
 							effectFollow.f_Time = attributesBonus.effectTime;
-							attributesBonus.effect = temp;
+							attributesBonus.effect = effect;
 							character.attributesBonus.AddAttributesBonus(attributesBonus, true);
-							character.paralysisEffect = temp;
+							character.paralysisEffect = effect;
 						}
 						else
 						{
