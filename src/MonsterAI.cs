@@ -489,13 +489,13 @@ public class MonsterAI : ControlManager
 				// subtracted from it. The returned index picks at most one state per hit, in the
 				// order dizzy, frozen, cold, burn, lightning, paralysis. Every key listed here
 				// must be present once "DizzyPro" is, or the cast throws.
-				int random = StaticFunction.GetRandom(new float[]{(float)param["DizzyPro"] - character.attributesImplementor.rDizzyPro,
+				int stateIndex = StaticFunction.GetRandom(new float[]{(float)param["DizzyPro"] - character.attributesImplementor.rDizzyPro,
                                                                 (float)param["FrozenPro"] - character.attributesImplementor.rFrozenPro,
                                                                 (float)param["ColdPro"] - character.attributesImplementor.rColdPro,
                                                                 (float)param["CalcinationPro"] - character.attributesImplementor.rCalcinationPro,
                                                                 (float)param["LightningPro"] - character.attributesImplementor.rLightningPro, (float)param["Paralysis_Pro"] - character.attributesImplementor.rParalysisPro
 															  });
-				switch (random)
+				switch (stateIndex)
 				{
 					case 0:
 						if (!character.dizzyEffect)
