@@ -855,8 +855,8 @@ public class MonsterAI : ControlManager
 			}
 			else if (param.ContainsKey("HurtEffect") && damage > 0 && (string)param["HurtEffect"] != "")
 			{
-				GameObject tmp = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"]), new Vector3(mTran.position.x, 1.3f, mTran.position.z), Quaternion.identity) as GameObject;
-				tmp.transform.LookAt(MonsterManager.PlayerPosition);
+				GameObject hurtEffect = Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + (string)param["HurtEffect"]), new Vector3(mTran.position.x, 1.3f, mTran.position.z), Quaternion.identity) as GameObject;
+				hurtEffect.transform.LookAt(MonsterManager.PlayerPosition);
 			}
 		}
 
