@@ -814,10 +814,10 @@ public class MonsterAI : ControlManager
 					// one that runs.
 					if (!IsInvoking("ContinueHurt"))
 						InvokeRepeating("ContinueHurt", 0, 1);
-					AttributesBonus temp = new AttributesBonus();
-					temp.bonusKey = "Poison";
-					temp.effectTime = hurtTime;
-					character.attributesBonus.AddAttributesBonus(temp, true);
+					AttributesBonus poisonBonus = new AttributesBonus();
+					poisonBonus.bonusKey = "Poison";
+					poisonBonus.effectTime = hurtTime;
+					character.attributesBonus.AddAttributesBonus(poisonBonus, true);
 				}
 			}
 			if (param.ContainsKey("drunkTime"))
@@ -827,10 +827,10 @@ public class MonsterAI : ControlManager
 					additionTime = (float)param["drunkTime"];
 					additionValue = (float)param["drunkValue"];
 					isAddition = true;
-					AttributesBonus temp = new AttributesBonus();
-					temp.bonusKey = "Drunk";
-					temp.effectTime = additionTime;
-					character.attributesBonus.AddAttributesBonus(temp, true);
+					AttributesBonus drunkBonus = new AttributesBonus();
+					drunkBonus.bonusKey = "Drunk";
+					drunkBonus.effectTime = additionTime;
+					character.attributesBonus.AddAttributesBonus(drunkBonus, true);
 				}
 			}
 
