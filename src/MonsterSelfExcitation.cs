@@ -11,8 +11,8 @@ public class MonsterSelfExcitation : MonsterAIA
     const float _addSpeedRange = 4f;
     const float _addSpeed = 4f;
 
-    float skillCDTime = 4f;
-    float singTime = 1.167f;
+    float skillCDTime = _skillCDTime;
+    float singTime = _singTime;
 
     bool isSinging = false;
     bool isAddSpeed = false;
