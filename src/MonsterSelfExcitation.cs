@@ -7,14 +7,14 @@ public class MonsterSelfExcitation : MonsterAIA
     /// Reset values for the cooldown and channel timers.
     /// </summary>
     const float _skillCDTime = 4f;
-    const float _singTime = 1.167f;
+    const float _channelTime = 1.167f;
     const float _addSpeedRange = 4f;
     const float _addSpeed = 4f;
 
     float skillCDTime = _skillCDTime;
-    float singTime = _singTime;
+    float channelTime = _channelTime;
 
-    bool isSinging = false;
+    bool isChanneling = false;
     bool isAddSpeed = false;
 
     public string e_addSpeed = "Z1_jiasu";
@@ -33,24 +33,24 @@ public class MonsterSelfExcitation : MonsterAIA
 
         // Starts a channel only once: after a speed-up, isAddSpeed stays true and no new channel
         // begins.
-        if (!isAddSpeed && skillCDTime <= 0 && !isSinging)
+        if (!isAddSpeed && skillCDTime <= 0 && !isChanneling)
         {
 			if(mAnim["skill"]){
 				mAnim.Play("skill");
 			}
 
-            isSinging = true;
+            isChanneling = true;
             controlPosture.isSkill = true;
         }
 
-        if (isSinging && singTime >= 0)
+        if (isChanneling && channelTime >= 0)
         {
-            singTime -= Time.deltaTime;
+            channelTime -= Time.deltaTime;
 			if(mAnim["skill"]){
 				mAnim.Play("skill");
 			}
-        } else if (!isAddSpeed && singTime <= 0) {
-            isSinging = false;
+        } else if (!isAddSpeed && channelTime <= 0) {
+            isChanneling = false;
             isAddSpeed = true;
             controlPosture.isSkill = false;
 
@@ -58,11 +58,11 @@ public class MonsterSelfExcitation : MonsterAIA
         }
 
         // The channel was interrupted, so both timers restart from the constants.
-        if (isSinging && !controlPosture.isSkill)
+        if (isChanneling && !controlPosture.isSkill)
         {
             skillCDTime = _skillCDTime;
-            singTime = _singTime;
-            isSinging = false;
+            channelTime = _channelTime;
+            isChanneling = false;
         }
     }
 
