@@ -165,9 +165,9 @@ public class MonsterAIBug : MonsterAIA
             ray.origin = prePos;
             ray.direction = (nowPos - prePos).normalized;
 
-            Vector3 temp = transform.localEulerAngles;
+            Vector3 angles = transform.localEulerAngles;
             // Setting the Z euler angle to 180 flips the model upside down while it falls.
-            transform.localEulerAngles = new Vector3(temp.x, temp.y, 180);
+            transform.localEulerAngles = new Vector3(angles.x, angles.y, 180);
             
             transform.position -= downSpeed * Time.deltaTime * Vector3.up;
             // With a 0.4 ray length and a fall of 2 units per second, ground is seen within about
