@@ -30,8 +30,8 @@ public class MonsterAIA : MonsterAI
 		this.barTran = null;
 		// Start values for the nearest-distance search; any target inside warnRange will be closer
 		// than this.
-		float num = 1000000f;
-		float num2 = 1000000f;
+		float minBarDistance = 1000000f;
+		float minSurviveDistance = 1000000f;
 		for (int i = 0; i < MonsterManager.otherTargetList.Count; i++)
 		{
 			if (MonsterManager.otherTargetList[i].mTran != this.mTran)
@@ -42,10 +42,10 @@ public class MonsterAIA : MonsterAI
 					// barricades are ignored.
 					if (MonsterManager.otherTargetList[i].mTran.parent.parent.GetComponent<Barricades>().barState != BarState.Complete)
 					{
-						float magnitude = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
-						if (magnitude <= this.warnRange + MonsterManager.otherTargetList[i].radius && magnitude < num)
+						float barDistance = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
+						if (barDistance <= this.warnRange + MonsterManager.otherTargetList[i].radius && barDistance < minBarDistance)
 						{
-							num = magnitude;
+							minBarDistance = barDistance;
 							this.barTran = MonsterManager.otherTargetList[i].mTran;
 							this.barRadius = MonsterManager.otherTargetList[i].radius;
 						}
@@ -53,10 +53,10 @@ public class MonsterAIA : MonsterAI
 				}
 				else if (MonsterManager.otherTargetList[i].mTran.CompareTag("Survivors"))
 				{
-					float magnitude2 = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
-					if (magnitude2 <= this.warnRange + MonsterManager.otherTargetList[i].radius && magnitude2 < num2)
+					float surviveDistance = (this.mTran.position - MonsterManager.otherTargetList[i].mTran.position).magnitude;
+					if (surviveDistance <= this.warnRange + MonsterManager.otherTargetList[i].radius && surviveDistance < minSurviveDistance)
 					{
-						num2 = magnitude2;
+						minSurviveDistance = surviveDistance;
 						this.surviveTran = MonsterManager.otherTargetList[i].mTran;
 						this.surviveRadius = MonsterManager.otherTargetList[i].radius;
 					}
@@ -432,7 +432,7 @@ public class MonsterAIA : MonsterAI
 			this.target.GetComponent<MonsterSurvivors>().SetLockedState(this, false);
 		}
 		// These weapon types end the death here with no gore effect or death animation.
-		if (this.killWeaponType == 32 || this.killWeaponType == 16 || this.killWeaponType == 64)
+		if (this.killWeaponType == (int)AttackType.BOMB || this.killWeaponType == (int)AttackType.FROST || this.killWeaponType == (int)AttackType.LIGHTNING)
 		{
 			this.controlPosture.isDie = true;
 			return;
@@ -443,21 +443,21 @@ public class MonsterAIA : MonsterAI
 			UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CommonDeath), this.mTran.position + new Vector3 (0f, 1f, 0f), Quaternion.identity);
 			if (this.mAnim ["die"]) {
 				this.mAnim.Play ("die");
-				this.controlPosture.deadTime = (float)(this.mAnim ["die"].length / this.mAnim ["die"].speed);
+				this.controlPosture.deadTime = this.mAnim ["die"].length / this.mAnim ["die"].speed;
 			}
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < 50)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < 50)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
 				if (this.mAnim ["die01"]) {
 					this.mAnim.Play ("die01");
-					this.controlPosture.deadTime = (float)(this.mAnim ["die01"].length / this.mAnim ["die01"].speed);
+					this.controlPosture.deadTime = this.mAnim ["die01"].length / this.mAnim ["die01"].speed;
 				}
 			}
-			else if (num >= 50 && num < 75)
+			else if (roll >= 50 && roll < 75)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_SeriousDeath), this.mTran.position, Quaternion.identity);
@@ -467,7 +467,7 @@ public class MonsterAIA : MonsterAI
 					this.controlPosture.deadTime = this.mAnim["die02"].length / this.mAnim["die02"].speed;
 				}
 			}
-			else if (num >= 75)
+			else if (roll >= 75)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/" + this.character.e_CorpseBoom), this.mTran.position, Quaternion.identity);
 				GameObject bonesObj = UnityEngine.Object.Instantiate(Resources.Load("Prefabs_Effect/Effect_Bullet/Z1_SD_BS"), this.mTran.position, Quaternion.identity) as GameObject;
