@@ -10,7 +10,7 @@ public class CalculatorTrangle {
 		}
 		
 		//calc all point
-		float cAngle = Mathf.Atan(_cRadius / distance) * 57.29578f * 2;
+		float cAngle = Mathf.Atan(_cRadius / distance) * Mathf.Rad2Deg * 2;
 		int piecesPerSide = (int)((_angle + cAngle)/14) + 1;
 		Vector3[] arcPoints = new Vector3[piecesPerSide * 2 + 1];
 		float pieceAngle = (_angle + cAngle) / piecesPerSide;
@@ -47,7 +47,7 @@ public class CalculatorTrangle {
 	{
 		Vector3 v = _detecPoint - _point;
 		float distance = v.magnitude;
-		float offset = Mathf.Atan(_cRadius/distance)*57.29578f*2;
+		float offset = Mathf.Atan(_cRadius/distance)*Mathf.Rad2Deg*2;
 		if (distance <= _radius) 
 		{
 			if(Vector2.Angle(new Vector2(v.x, v.z), new Vector2(forward.x, forward.z)) < _angle + offset)
